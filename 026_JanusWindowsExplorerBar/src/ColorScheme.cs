@@ -20,7 +20,7 @@ namespace Janus.Windows.ExplorerBar
         internal ColorScheme(Office2007ColorScheme officeColorScheme, Color officeCustomColor) {
             if (officeColorScheme == Office2007ColorScheme.Default)
             {
-                officeColorScheme = HelperFunctions.a(Janus.Windows.Common.VisualStyleManager.DefaultOffice2007ColorScheme);
+                officeColorScheme = HelperFunctions.ConvertColorScheme(Janus.Windows.Common.VisualStyleManager.DefaultOffice2007ColorScheme);
             }
             if (officeCustomColor.IsEmpty)
             {
@@ -87,48 +87,48 @@ namespace Janus.Windows.ExplorerBar
 
         private void b(Color c) {
             Color baseColor = c;
-            Color color2 = HelperFunctions.a(c, Color.White, 40);
+            Color color2 = HelperFunctions.BlendColors(c, Color.White, 40);
             Color color3 = color2;
-            Color color4 = HelperFunctions.a(baseColor, Color.White, 0x19);
+            Color color4 = HelperFunctions.BlendColors(baseColor, Color.White, 0x19);
             this.buttonBorderColor = color4;
             this.groupBorderColor = color3;
-            this.buttonBackgroundColor = HelperFunctions.a(color2, Color.White, 60);
-            this.buttonBackgroundColorGradient = HelperFunctions.a(color2, Color.White, 0x37);
-            this.groupBackgroundColor = HelperFunctions.a(color2, Color.White, 5);
-            this.groupBackgroundColorGradient = HelperFunctions.a(color3, Color.White, 80);
-            this.GroupCaptionColor = HelperFunctions.a(color3, Color.Black, 15);
-            this.SelectionBorderColor = HelperFunctions.a(color2, Color.White, 0x23);
+            this.buttonBackgroundColor = HelperFunctions.BlendColors(color2, Color.White, 60);
+            this.buttonBackgroundColorGradient = HelperFunctions.BlendColors(color2, Color.White, 0x37);
+            this.groupBackgroundColor = HelperFunctions.BlendColors(color2, Color.White, 5);
+            this.groupBackgroundColorGradient = HelperFunctions.BlendColors(color3, Color.White, 80);
+            this.GroupCaptionColor = HelperFunctions.BlendColors(color3, Color.Black, 15);
+            this.SelectionBorderColor = HelperFunctions.BlendColors(color2, Color.White, 0x23);
         }
 
         private void c(Color c) {
             Color color = c;
             if (c.GetBrightness() > 0.95) {
-                c = HelperFunctions.a(c, Color.Black, 30);
+                c = HelperFunctions.BlendColors(c, Color.Black, 30);
             } else {
-                c = HelperFunctions.a(c, Color.Black, 10);
+                c = HelperFunctions.BlendColors(c, Color.Black, 10);
             }
-            Color color2 = HelperFunctions.a(c, Color.Black, 10);
+            Color color2 = HelperFunctions.BlendColors(c, Color.Black, 10);
             this.buttonBorderColor = color2;
             this.groupBorderColor = color;
-            this.buttonBackgroundColor = HelperFunctions.a(c, Color.White, 60);
-            this.buttonBackgroundColorGradient = HelperFunctions.a(c, Color.White, 0x37);
-            this.groupBackgroundColor = HelperFunctions.a(c, Color.White, 5);
-            this.groupBackgroundColorGradient = HelperFunctions.a(color, Color.White, 80);
-            this.GroupCaptionColor = HelperFunctions.a(color, Color.Black, 15);
-            this.SelectionBorderColor = HelperFunctions.a(c, Color.White, 0x23);
+            this.buttonBackgroundColor = HelperFunctions.BlendColors(c, Color.White, 60);
+            this.buttonBackgroundColorGradient = HelperFunctions.BlendColors(c, Color.White, 0x37);
+            this.groupBackgroundColor = HelperFunctions.BlendColors(c, Color.White, 5);
+            this.groupBackgroundColorGradient = HelperFunctions.BlendColors(color, Color.White, 80);
+            this.GroupCaptionColor = HelperFunctions.BlendColors(color, Color.Black, 15);
+            this.SelectionBorderColor = HelperFunctions.BlendColors(c, Color.White, 0x23);
         }
 
         private void d(Color c) {
-            Color color = HelperFunctions.a(c, Color.White, 0x19);
+            Color color = HelperFunctions.BlendColors(c, Color.White, 0x19);
             Color color2 = color;
             this.buttonBorderColor = c;
             this.groupBorderColor = color2;
-            this.buttonBackgroundColor = HelperFunctions.a(c, Color.White, 60);
-            this.buttonBackgroundColorGradient = HelperFunctions.a(c, Color.White, 0x37);
-            this.groupBackgroundColor = HelperFunctions.a(c, Color.White, 5);
-            this.groupBackgroundColorGradient = HelperFunctions.a(color2, Color.White, 80);
-            this.GroupCaptionColor = HelperFunctions.a(color2, Color.Black, 15);
-            this.SelectionBorderColor = HelperFunctions.a(c, Color.White, 0x23);
+            this.buttonBackgroundColor = HelperFunctions.BlendColors(c, Color.White, 60);
+            this.buttonBackgroundColorGradient = HelperFunctions.BlendColors(c, Color.White, 0x37);
+            this.groupBackgroundColor = HelperFunctions.BlendColors(c, Color.White, 5);
+            this.groupBackgroundColorGradient = HelperFunctions.BlendColors(color2, Color.White, 80);
+            this.GroupCaptionColor = HelperFunctions.BlendColors(color2, Color.Black, 15);
+            this.SelectionBorderColor = HelperFunctions.BlendColors(c, Color.White, 0x23);
         }
 
 		public void DrawContentBackground(Graphics graphics, Rectangle rect, Rectangle clipRect)
@@ -142,7 +142,7 @@ namespace Janus.Windows.ExplorerBar
         public void DrawGroupBackground(Graphics graphics, Rectangle clientRect, bool useGradient, HeaderRoundCorners roundCorners)
         {
             int r = 4;
-            GraphicsPath path = HelperFunctions.a(clientRect, roundCorners, r);
+            GraphicsPath path = HelperFunctions.CreateRoundedPath(clientRect, roundCorners, r);
             RectangleF ef = path.GetBounds();
             Rectangle rectangle = new Rectangle((int) ef.Left, (int) ef.Top, (int) ef.Width, (int) ef.Height);
             if ((rectangle.Height == 0) || (rectangle.Width == 0))
@@ -218,7 +218,7 @@ namespace Janus.Windows.ExplorerBar
                 }
                 using (Pen pen = new Pen(this.SelectionBackgroundColor))
                 {
-                    HelperFunctions.a(graphics, pen, rect);
+                    HelperFunctions.DrawBorder(graphics, pen, rect);
                 }
             }
         }
@@ -226,7 +226,7 @@ namespace Janus.Windows.ExplorerBar
 		public Rectangle DrawGroupContainerBorder(Graphics graphics, Rectangle rect)
         {
             using (Pen pen = new Pen(this.buttonBorderColor)) {
-                rect = HelperFunctions.a(graphics, pen, rect);
+                rect = HelperFunctions.DrawBorder(graphics, pen, rect);
             }
             return rect;
         }

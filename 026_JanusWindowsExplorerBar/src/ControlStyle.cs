@@ -856,7 +856,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (hoverBrush == null)
                 {
-                    hoverBrush = new SolidBrush(HelperFunctions.a(HoverBlendColor, HoverBaseColor, hoverBlend));
+                    hoverBrush = new SolidBrush(HelperFunctions.BlendColors(HoverBlendColor, HoverBaseColor, hoverBlend));
                 }
 
                 return hoverBrush;
@@ -869,7 +869,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (hoverSelectedBrush == null)
                 {
-                    hoverSelectedBrush = new SolidBrush(HelperFunctions.a(HoverBlendColor, HoverBaseColor, (float) hoverSelectedBlend));
+                    hoverSelectedBrush = new SolidBrush(HelperFunctions.BlendColors(HoverBlendColor, HoverBaseColor, (float) hoverSelectedBlend));
                 }
 
                 return hoverSelectedBrush;
@@ -929,16 +929,16 @@ namespace Janus.Windows.ExplorerBar
                 switch (buttonAppearance)
                 {
                     case ScrollBarAppearance.Regular:
-                        bounds = HelperFunctions.a(graphics, ControlDarkPen, bounds);
+                        bounds = HelperFunctions.DrawBorder(graphics, ControlDarkPen, bounds);
                         break;
                     case ScrollBarAppearance.Light3D:
                     case ScrollBarAppearance.PopUp:
-                        bounds = HelperFunctions.a(graphics, this, bounds, BorderStyle.SunkenLight3D);
+                        bounds = HelperFunctions.DrawBorder(graphics, this, bounds, BorderStyle.SunkenLight3D);
                         break;
                     case ScrollBarAppearance.Flat:
                     case ScrollBarAppearance.FlatBorderless:
                         brush = HoverSelectedBrush;
-                        bounds = HelperFunctions.a(graphics, HoverPen, bounds);
+                        bounds = HelperFunctions.DrawBorder(graphics, HoverPen, bounds);
                         break;
                 }
             }
@@ -947,36 +947,36 @@ namespace Janus.Windows.ExplorerBar
                 switch (buttonAppearance)
                 {
                     case ScrollBarAppearance.Regular:
-                        bounds = HelperFunctions.a(graphics, this, bounds, BorderStyle.Raised);
+                        bounds = HelperFunctions.DrawBorder(graphics, this, bounds, BorderStyle.Raised);
                         break;
                     case ScrollBarAppearance.Light3D:
-                        bounds = HelperFunctions.a(graphics, this, bounds, BorderStyle.RaisedLight3D);
+                        bounds = HelperFunctions.DrawBorder(graphics, this, bounds, BorderStyle.RaisedLight3D);
                         break;
                     case ScrollBarAppearance.Flat:
                         if (hot)
                         {
-                            bounds = HelperFunctions.a(graphics, HoverPen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, HoverPen, bounds);
                             brush = HoverBrush;
                         }
                         else if (owner != null)
-                            bounds = HelperFunctions.a(graphics, WindowFramePen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, WindowFramePen, bounds);
                         else
-                            bounds = HelperFunctions.a(graphics, ControlDarkPen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, ControlDarkPen, bounds);
                         break;
                     case ScrollBarAppearance.FlatBorderless:
                         if (hot)
                         {
-                            bounds = HelperFunctions.a(graphics, HoverPen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, HoverPen, bounds);
                             brush = HoverBrush;
                         }
                         break;
                     case ScrollBarAppearance.PopUp:
                         if (hot)
-                            bounds = HelperFunctions.a(graphics, this, bounds, BorderStyle.RaisedLight3D);
+                            bounds = HelperFunctions.DrawBorder(graphics, this, bounds, BorderStyle.RaisedLight3D);
                         else if (owner != null)
-                            bounds = HelperFunctions.a(graphics, WindowFramePen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, WindowFramePen, bounds);
                         else
-                            bounds = HelperFunctions.a(graphics, ControlDarkPen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, ControlDarkPen, bounds);
                         break;
                 }
             }
@@ -993,16 +993,16 @@ namespace Janus.Windows.ExplorerBar
                 switch (buttonAppearance)
                 {
                     case ScrollBarAppearance.Regular:
-                        bounds = HelperFunctions.a(graphics, ControlDarkPen, bounds);
+                        bounds = HelperFunctions.DrawBorder(graphics, ControlDarkPen, bounds);
                         break;
                     case ScrollBarAppearance.Light3D:
                     case ScrollBarAppearance.PopUp:
-                        bounds = HelperFunctions.a(graphics, this, bounds, BorderStyle.SunkenLight3D);
+                        bounds = HelperFunctions.DrawBorder(graphics, this, bounds, BorderStyle.SunkenLight3D);
                         break;
                     case ScrollBarAppearance.Flat:
                     case ScrollBarAppearance.FlatBorderless:
                         brush = HoverSelectedBrush;
-                        bounds = HelperFunctions.a(graphics, HoverPen, bounds);
+                        bounds = HelperFunctions.DrawBorder(graphics, HoverPen, bounds);
                         break;
                 }
             }
@@ -1011,36 +1011,36 @@ namespace Janus.Windows.ExplorerBar
                 switch (buttonAppearance)
                 {
                     case ScrollBarAppearance.Regular:
-                        bounds = HelperFunctions.a(graphics, this, bounds, BorderStyle.Raised);
+                        bounds = HelperFunctions.DrawBorder(graphics, this, bounds, BorderStyle.Raised);
                         break;
                     case ScrollBarAppearance.Light3D:
-                        bounds = HelperFunctions.a(graphics, this, bounds, BorderStyle.RaisedLight3D);
+                        bounds = HelperFunctions.DrawBorder(graphics, this, bounds, BorderStyle.RaisedLight3D);
                         break;
                     case ScrollBarAppearance.Flat:
                         if (hot)
                         {
-                            bounds = HelperFunctions.a(graphics, HoverPen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, HoverPen, bounds);
                             brush = HoverBrush;
                         }
                         else if (owner != null)
-                            bounds = HelperFunctions.a(graphics, WindowFramePen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, WindowFramePen, bounds);
                         else
-                            bounds = HelperFunctions.a(graphics, ControlDarkPen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, ControlDarkPen, bounds);
                         break;
                     case ScrollBarAppearance.FlatBorderless:
                         if (hot)
                         {
-                            bounds = HelperFunctions.a(graphics, HoverPen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, HoverPen, bounds);
                             brush = HoverBrush;
                         }
                         break;
                     case ScrollBarAppearance.PopUp:
                         if (hot)
-                            bounds = HelperFunctions.a(graphics, this, bounds, BorderStyle.RaisedLight3D);
+                            bounds = HelperFunctions.DrawBorder(graphics, this, bounds, BorderStyle.RaisedLight3D);
                         else if (owner != null)
-                            bounds = HelperFunctions.a(graphics, WindowFramePen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, WindowFramePen, bounds);
                         else
-                            bounds = HelperFunctions.a(graphics, ControlDarkPen, bounds);
+                            bounds = HelperFunctions.DrawBorder(graphics, ControlDarkPen, bounds);
                         break;
                 }
             }

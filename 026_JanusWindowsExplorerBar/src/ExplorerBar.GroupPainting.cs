@@ -352,7 +352,7 @@ namespace Janus.Windows.ExplorerBar
                             DrawGroupHeader(graphics, @group, @group.GetHeaderBounds(), headerStyle, true);
                         }
                         // Only the control-wide VS2005 style draws a line one pixel below the
-                        // header. Themed headers take a colour from HelperFunctions.a on normalColors.m and normalColors.n with
+                        // header. Themed headers take a colour from HelperFunctions.BlendColors on normalColors.m and normalColors.n with
                         // 0.83. Otherwise the header style's brush for GetHeaderBounds() is used, and no line is
                         // drawn when that brush is null.
                         if (VisualStyle == VisualStyle.VS2005)
@@ -362,7 +362,7 @@ namespace Janus.Windows.ExplorerBar
                             Brush lineBrush;
                             if (themedHeader)
                             {
-                                linePen = new Pen(HelperFunctions.a(normalColors.m, normalColors.n, 0.83f));
+                                linePen = new Pen(HelperFunctions.BlendColors(normalColors.m, normalColors.n, 0.83f));
                             }
                             else
                             {
@@ -471,7 +471,7 @@ namespace Janus.Windows.ExplorerBar
                 }
                 Pen borderPen = new Pen(borderColor);
                 // Without a visible caption, meaning ShowGroupCaption is false or the header
-                // height is 0, the whole rectangle is outlined through HelperFunctions.a.
+                // height is 0, the whole rectangle is outlined through HelperFunctions.DrawBorder.
                 if (!group.ShowGroupCaption || group.HeaderHeight == 0)
                 {
                     // Container groups move up one pixel and grow by one, so the bottom edge stays
@@ -482,7 +482,7 @@ namespace Janus.Windows.ExplorerBar
                         bounds.Y -= 1;
                         bounds.Height += 1;
                     }
-                    HelperFunctions.a(graphics, borderPen, bounds);
+                    HelperFunctions.DrawBorder(graphics, borderPen, bounds);
                 }
                 else
                 {
@@ -669,7 +669,7 @@ namespace Janus.Windows.ExplorerBar
                 // Office 2007 hands the button to GetOffice2007Painter(). Office 2003 uses normalColors when themed, and
                 // otherwise draws a fill and frame only when hot. VS2005 draws the same hot-only
                 // fill and frame. Other styles use normalColors when themed and return without a glyph, or
-                // otherwise use HelperFunctions.a. Every path except that themed return then adds the tinted
+                // otherwise use HelperFunctions.DrawBorder. Every path except that themed return then adds the tinted
                 // close glyph.
                 switch (currentStyle)
                 {
@@ -702,7 +702,7 @@ namespace Janus.Windows.ExplorerBar
                                 Pen framePen = new Pen(frameColor);
                                 try
                                 {
-                                    HelperFunctions.a(graphics, framePen, group.GetCloseButtonBounds());
+                                    HelperFunctions.DrawBorder(graphics, framePen, group.GetCloseButtonBounds());
                                 }
                                 finally
                                 {
@@ -732,7 +732,7 @@ namespace Janus.Windows.ExplorerBar
                             Pen vsFramePen = new Pen(vsFrameColor);
                             try
                             {
-                                HelperFunctions.a(graphics, vsFramePen, group.GetCloseButtonBounds());
+                                HelperFunctions.DrawBorder(graphics, vsFramePen, group.GetCloseButtonBounds());
                             }
                             finally
                             {
@@ -753,11 +753,11 @@ namespace Janus.Windows.ExplorerBar
                         }
                         else
                         {
-                            HelperFunctions.a(graphics, group.GetCloseButtonBounds(), hot, style, group.CloseButtonDown);
+                            HelperFunctions.DrawButtonFrame(graphics, group.GetCloseButtonBounds(), hot, style, group.CloseButtonDown);
                             break;
                         }
                 }
-                Image glyph = HelperFunctions.a(HeaderButtonImages.c());
+                Image glyph = HelperFunctions.MakeTransparent(HeaderButtonImages.c());
                 Rectangle bounds = group.GetCloseButtonBounds();
                 if (glyph != null)
                 {
@@ -815,8 +815,8 @@ namespace Janus.Windows.ExplorerBar
                 windowColor = SystemColors.Window;
                 highlightColor = SystemColors.Highlight;
             }
-            Color blended = HelperFunctions.a(controlColor, highlightColor, 0.1f);
-            Color result = HelperFunctions.a(blended, windowColor, 0.33f);
+            Color blended = HelperFunctions.BlendColors(controlColor, highlightColor, 0.1f);
+            Color result = HelperFunctions.BlendColors(blended, windowColor, 0.33f);
             // Brightness averages R, G and B and scales the result to 0..1; white gives 1.0 and a
             // mid grey of 128 gives about 0.50.
             float brightness = (result.R + result.G + result.B) / 3f / 255f;
@@ -826,7 +826,7 @@ namespace Janus.Windows.ExplorerBar
             if (brightness >= 0.85f)
             {
                 float darkness = brightness - 0.45f;
-                return HelperFunctions.a(HelperFunctions.a(blended, Color.Black, 1f - darkness), windowColor, 0.33f);
+                return HelperFunctions.BlendColors(HelperFunctions.BlendColors(blended, Color.Black, 1f - darkness), windowColor, 0.33f);
             }
             return result;
         }
@@ -914,7 +914,7 @@ namespace Janus.Windows.ExplorerBar
                                 Pen framePen = new Pen(frameColor);
                                 try
                                 {
-                                    HelperFunctions.a(graphics, framePen, group.GetExpandButtonBounds());
+                                    HelperFunctions.DrawBorder(graphics, framePen, group.GetExpandButtonBounds());
                                 }
                                 finally
                                 {
@@ -953,7 +953,7 @@ namespace Janus.Windows.ExplorerBar
                         }
                         else
                         {
-                            HelperFunctions.a(graphics, group.GetExpandButtonBounds(), hot, style, false);
+                            HelperFunctions.DrawButtonFrame(graphics, group.GetExpandButtonBounds(), hot, style, false);
                             break;
                         }
                 }
@@ -967,11 +967,11 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (this.VisualStyle != VisualStyle.VS2005)
                         {
-                            glyph = HelperFunctions.a(HeaderButtonImages.b());
+                            glyph = HelperFunctions.MakeTransparent(HeaderButtonImages.b());
                         }
                         else
                         {
-                            glyph = HelperFunctions.a(HeaderButtonImages.e());
+                            glyph = HelperFunctions.MakeTransparent(HeaderButtonImages.e());
                         }
                     }
                     catch
@@ -985,11 +985,11 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (this.VisualStyle != VisualStyle.VS2005)
                         {
-                            glyph = HelperFunctions.a(HeaderButtonImages.a());
+                            glyph = HelperFunctions.MakeTransparent(HeaderButtonImages.a());
                         }
                         else
                         {
-                            glyph = HelperFunctions.a(HeaderButtonImages.d());
+                            glyph = HelperFunctions.MakeTransparent(HeaderButtonImages.d());
                         }
                     }
                     catch
@@ -1173,7 +1173,7 @@ namespace Janus.Windows.ExplorerBar
                     corners = HeaderRoundCorners.None;
                 }
             }
-            GraphicsPath path = HelperFunctions.a(bounds, corners, radius);
+            GraphicsPath path = HelperFunctions.CreateRoundedPath(bounds, corners, radius);
             // A null brush leaves the path unfilled, and the Office 2003 outline below is skipped
             // as well.
             if (brush != null)

@@ -153,11 +153,11 @@ namespace Janus.Windows.ExplorerBar
 
                 if (activeItem != null)
                 {
-                    // Container items and an already focused control skip the HelperFunctions.a(this) call,
+                    // Container items and an already focused control skip the HelperFunctions.FocusControl(this) call,
                     // which is the same call OnMouseDown makes when kx is set.
                     if (!ActiveItem.Container && !this.Focused)
                     {
-                        HelperFunctions.a(this);
+                        HelperFunctions.FocusControl(this);
                     }
 
                     // Setting an item clears the explicit group, so ActiveGroup falls back to the
@@ -409,7 +409,7 @@ namespace Janus.Windows.ExplorerBar
 
                         using (System.Drawing.Pen highlightPen = new Pen(highlightColor))
                         {
-                            HelperFunctions.a(graphics, highlightPen, bounds);
+                            HelperFunctions.DrawBorder(graphics, highlightPen, bounds);
                         }
                     }
                 }
@@ -445,7 +445,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 // An icon wins over an image, but only for ordinary items. Other item types fall
                 // through to the image branch.
-                HelperFunctions.a(graphics, item.Icon, imageBounds, enabled, formatStyle.BackColor);
+                HelperFunctions.DrawIcon(graphics, item.Icon, imageBounds, enabled, formatStyle.BackColor);
             }
             else
             {
@@ -603,7 +603,7 @@ namespace Janus.Windows.ExplorerBar
                                 // so it stays clear of the neighbouring rows.
                                 focusBounds.Inflate(-1, -1);
                                 focusPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
-                                HelperFunctions.a(graphics, focusPen, focusBounds);
+                                HelperFunctions.DrawBorder(graphics, focusPen, focusBounds);
                                 focusPen.Dispose();
                                 focusPen = null;
                             }
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.ExplorerBar
                 // FlatBorderColor and the configured style.
                 ExplorerBarFormatStyle backgroundStyle = CreateControlFormatStyle();
                 backgroundStyle = backgroundStyle.GetUpdatedStyle(backgroundItemStyle);
-                layoutArea = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, GetBorderStyle());
+                layoutArea = HelperFunctions.DrawBorder(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, GetBorderStyle());
                 return;
             }
 
@@ -1159,20 +1159,20 @@ namespace Janus.Windows.ExplorerBar
             {
                 using (System.Drawing.Pen borderPen = new System.Drawing.Pen(normalColors.g))
                 {
-                    layoutArea = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
+                    layoutArea = HelperFunctions.DrawBorder(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else if (borderStyle == VS.VS2005)
             {
                 using (System.Drawing.Pen borderPen = new System.Drawing.Pen(normalColors.n))
                 {
-                    layoutArea = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
+                    layoutArea = HelperFunctions.DrawBorder(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else
             {
-                layoutArea = HelperFunctions.a(graphics, normalColors.ComboBorderBrush, this.ClientRectangle);
-                layoutArea = HelperFunctions.a(graphics, System.Drawing.SystemPens.ControlLightLight, layoutArea);
+                layoutArea = HelperFunctions.DrawBorder(graphics, normalColors.ComboBorderBrush, this.ClientRectangle);
+                layoutArea = HelperFunctions.DrawBorder(graphics, System.Drawing.SystemPens.ControlLightLight, layoutArea);
             }
         }
 
@@ -1371,7 +1371,7 @@ namespace Janus.Windows.ExplorerBar
 
             if (kx)
             {
-                HelperFunctions.a(this);
+                HelperFunctions.FocusControl(this);
             }
 
             // Headers are tested before items, so a point on a header never presses an item.

@@ -710,7 +710,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			ScrollAreaInfo region2;
 			bool disabled = !this.Enabled;
-			Janus.Windows.Common.Office2007ScrollBarRenderer o2007ScrollBarRenderer = Janus.Windows.Common.Office2007SchemeInformation.GetScrollbarRenderer( HelperFunctions.a( this.ColorScheme ),this.TabGroupColor );
+			Janus.Windows.Common.Office2007ScrollBarRenderer o2007ScrollBarRenderer = Janus.Windows.Common.Office2007SchemeInformation.GetScrollbarRenderer( HelperFunctions.ConvertColorScheme( this.ColorScheme ),this.TabGroupColor );
 			o2007ScrollBarRenderer.DrawScrollBackground( g,this.ClientRectangle, this.scrollBarType == ScrollBarType.Vertical );
 			if ( this.scrollBarType == ScrollBarType.Vertical )
 			{

@@ -94,26 +94,26 @@ namespace Janus.Windows.ExplorerBar
 		{
 			CheckedListBox clbox = (CheckedListBox)sender;
 			object oo = clbox.Items[e.Index];
-            if (HelperFunctions.a(All, oo, (System.Collections.IComparer)null) == 0)
+            if (HelperFunctions.CompareValues(All, oo, (System.Collections.IComparer)null) == 0)
 			{
 				if (e.NewValue == CheckState.Checked)
 				{
 					for (int i = 0 ; i < clbox.Items.Count ; i++)
 					{
-                        if (HelperFunctions.a(clbox.Items[i], None, (System.Collections.IComparer)null) == 0)
+                        if (HelperFunctions.CompareValues(clbox.Items[i], None, (System.Collections.IComparer)null) == 0)
 							clbox.SetItemChecked(i, false);
-                        else if (HelperFunctions.a(clbox.Items[i], All, (System.Collections.IComparer)null) != 0)
+                        else if (HelperFunctions.CompareValues(clbox.Items[i], All, (System.Collections.IComparer)null) != 0)
 							clbox.SetItemChecked(i, true);
 					}
 				}				
 			}
-            else if (HelperFunctions.a(oo, None, (System.Collections.IComparer)null) == 0)
+            else if (HelperFunctions.CompareValues(oo, None, (System.Collections.IComparer)null) == 0)
 			{
 				if (e.NewValue == CheckState.Checked)
 				{
 					for (int i = 0 ; i < clbox.Items.Count ; i++)
 					{
-                        if (HelperFunctions.a(clbox.Items[i], None, (System.Collections.IComparer)null) != 0)
+                        if (HelperFunctions.CompareValues(clbox.Items[i], None, (System.Collections.IComparer)null) != 0)
 							clbox.SetItemChecked(i, false);
 					}
 				}				

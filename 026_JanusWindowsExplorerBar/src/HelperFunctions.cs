@@ -17,7 +17,7 @@ namespace Janus.Windows.ExplorerBar
 	
 	internal class HelperFunctions
 	{
-        internal static Color a(Color firstColor, Color secondColor, int alpha)
+        internal static Color BlendColors(Color firstColor, Color secondColor, int alpha)
         {
             if (alpha > 100)
                 alpha = 100;
@@ -32,7 +32,7 @@ namespace Janus.Windows.ExplorerBar
 
             return Color.FromArgb(red, green, blue);
         }
-        internal static Office2007ColorScheme a(Janus.Windows.Common.Office2007ColorScheme value)
+        internal static Office2007ColorScheme ConvertColorScheme(Janus.Windows.Common.Office2007ColorScheme value)
         {
             Office2007ColorScheme color;
             switch (value)
@@ -55,7 +55,7 @@ namespace Janus.Windows.ExplorerBar
             }
             return color;
         }
-        internal static Janus.Windows.Common.Office2007ColorScheme a(Office2007ColorScheme value)
+        internal static Janus.Windows.Common.Office2007ColorScheme ConvertColorScheme(Office2007ColorScheme value)
         {
             Janus.Windows.Common.Office2007ColorScheme color;
             switch (value)
@@ -78,7 +78,7 @@ namespace Janus.Windows.ExplorerBar
             }
             return color;
         }	
-		internal static void a(Control c)
+		internal static void FocusControl(Control c)
 		{
             UIPermission p = new UIPermission(UIPermissionWindow.AllWindows);
             p.Assert();
@@ -153,7 +153,7 @@ namespace Janus.Windows.ExplorerBar
 				CodeAccessPermission.RevertAssert();
 			}
         }
-        public static void a(Graphics g, Icon icon,Rectangle bounds , bool enabled, System.Drawing.Color transparentColor)
+        public static void DrawIcon(Graphics g, Icon icon,Rectangle bounds , bool enabled, System.Drawing.Color transparentColor)
         {
             Icon iconResized = null;
             Icon iconTemporal = null;
@@ -204,7 +204,7 @@ namespace Janus.Windows.ExplorerBar
            
         }
       
-        public static Bitmap a(Bitmap b)
+        public static Bitmap MakeTransparent(Bitmap b)
         {
             try
             {
@@ -219,7 +219,7 @@ namespace Janus.Windows.ExplorerBar
                 return null;
             }
         }
-        public static object a(SerializationInfo info, string valueName, Type type, object defaultValue)
+        public static object GetSerializedValue(SerializationInfo info, string valueName, Type type, object defaultValue)
         {
             try
             {
@@ -231,7 +231,7 @@ namespace Janus.Windows.ExplorerBar
                 return defaultValue;
             }
         }
-        public static GraphicsPath a(Rectangle rectangle, HeaderRoundCorners roundCorners, int cornerWidth)
+        public static GraphicsPath CreateRoundedPath(Rectangle rectangle, HeaderRoundCorners roundCorners, int cornerWidth)
         {
 
             GraphicsPath r = new GraphicsPath();
@@ -276,7 +276,7 @@ namespace Janus.Windows.ExplorerBar
            
             return r;
         }
-        public static int a(object first, object second, IComparer customComparer)
+        public static int CompareValues(object first, object second, IComparer customComparer)
         {
             int result = 0;
             try
@@ -331,7 +331,7 @@ namespace Janus.Windows.ExplorerBar
 
         }
        
-        public static Brush a(Color backColor, int alpha, AlphaMode alphaMode)
+        public static Brush GetAlphaBrush(Color backColor, int alpha, AlphaMode alphaMode)
         {
             if (alphaMode == AlphaMode.Empty)
             {
@@ -349,7 +349,7 @@ namespace Janus.Windows.ExplorerBar
                     return new SolidBrush(backColor);
             }
         }
-        public static Rectangle a(Graphics g, Pen borderPen, Rectangle r)
+        public static Rectangle DrawBorder(Graphics g, Pen borderPen, Rectangle r)
         {
             g.DrawLine(borderPen, r.Left, r.Bottom - 1, r.Left, r.Top);
             g.DrawLine(borderPen, r.Left, r.Top, r.Right - 1, r.Top);
@@ -359,7 +359,7 @@ namespace Janus.Windows.ExplorerBar
             return r;
         }
 
-        public static Rectangle a(Graphics g, Color color, Color defaultColor, Rectangle rect, BorderStyle borderStyle)
+        public static Rectangle DrawBorder(Graphics g, Color color, Color defaultColor, Rectangle rect, BorderStyle borderStyle)
         {
             if (borderStyle == BorderStyle.None)
                 return rect;
@@ -373,7 +373,7 @@ namespace Janus.Windows.ExplorerBar
             if (borderStyle == BorderStyle.Flat)
             {
                 p = new Pen(defaultColor);
-                rect = HelperFunctions.a(g, p, rect);
+                rect = HelperFunctions.DrawBorder(g, p, rect);
                 p.Dispose();
                 p = null;
                 return rect;
@@ -449,7 +449,7 @@ namespace Janus.Windows.ExplorerBar
             return rect;
         }
         
-        public static Rectangle a (Graphics g, ControlStyle controlStyle, Rectangle rect, BorderStyle borderStyle)
+        public static Rectangle DrawBorder (Graphics g, ControlStyle controlStyle, Rectangle rect, BorderStyle borderStyle)
 		{
 			if (controlStyle == null || borderStyle == BorderStyle.None)
 				return rect;
@@ -457,7 +457,7 @@ namespace Janus.Windows.ExplorerBar
 
             if (borderStyle == BorderStyle.Flat)
             {
-                rect = HelperFunctions.a(g, controlStyle.WindowFramePen, rect);
+                rect = HelperFunctions.DrawBorder(g, controlStyle.WindowFramePen, rect);
                 return rect;
             }		
             switch (borderStyle)
@@ -530,7 +530,7 @@ namespace Janus.Windows.ExplorerBar
 
 		}
 
-        public static Brush a(Color firstColor, Color secondColor, Rectangle rectangle, BackgroundGradientMode gradientMode)
+        public static Brush CreateGradientBrush(Color firstColor, Color secondColor, Rectangle rectangle, BackgroundGradientMode gradientMode)
         {
             switch (gradientMode)
             {
@@ -562,7 +562,7 @@ namespace Janus.Windows.ExplorerBar
         /// <param name="secondColor">The second color.</param>
         /// <param name="percentage">The share of the first color, from 0 to 1.</param>
         /// <returns>The blended color.</returns>
-        public static Color a(Color firstColor, Color secondColor, float percentage)
+        public static Color BlendColors(Color firstColor, Color secondColor, float percentage)
         {
             if (firstColor == Color.Empty)
                 return secondColor;
@@ -593,18 +593,18 @@ namespace Janus.Windows.ExplorerBar
 
             return Color.FromArgb(finalR, finalG, finalB);
         }
-        public static void a(Graphics g, Rectangle rectangle, bool mouseDown, ExplorerBarFormatStyle formatStyle, bool mouseOver)
+        public static void DrawButtonFrame(Graphics g, Rectangle rectangle, bool mouseDown, ExplorerBarFormatStyle formatStyle, bool mouseOver)
         {
             Brush brush1 = formatStyle.GetCachedBackBrush(rectangle);
             if (mouseDown)
             {                
                 if (mouseOver)
                 {
-                    rectangle = HelperFunctions.a(g, formatStyle.BackColor, formatStyle.BackColor, rectangle, BorderStyle.SunkenLight3D);
+                    rectangle = HelperFunctions.DrawBorder(g, formatStyle.BackColor, formatStyle.BackColor, rectangle, BorderStyle.SunkenLight3D);
                 }
                 else
                 {                    
-                    rectangle = HelperFunctions.a(g, formatStyle.BackColor, formatStyle.BackColor, rectangle, BorderStyle.RaisedLight3D);
+                    rectangle = HelperFunctions.DrawBorder(g, formatStyle.BackColor, formatStyle.BackColor, rectangle, BorderStyle.RaisedLight3D);
                 }
             }
             
@@ -617,7 +617,7 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// Validates if the specified value is null or a DBNull
         /// </summary>
-        public static bool a(object value)
+        public static bool IsNullOrDBNull(object value)
         {
             if (value == null) return true;
             if (Convert.IsDBNull(value)) return true;

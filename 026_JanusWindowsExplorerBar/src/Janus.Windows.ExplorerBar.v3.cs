@@ -350,7 +350,7 @@ namespace Janus.Windows.ExplorerBar
                 focusPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                 focusBounds = bounds;
                 focusBounds.Inflate(-2, -2);
-                Janus.Windows.ExplorerBar.HelperFunctions.a(graphics, focusPen, focusBounds);
+                Janus.Windows.ExplorerBar.HelperFunctions.DrawBorder(graphics, focusPen, focusBounds);
                 focusPen.Dispose();
                 focusPen = null;
             }

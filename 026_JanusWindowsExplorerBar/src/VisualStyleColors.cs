@@ -63,7 +63,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (officeColorScheme == Office2007ColorScheme.Default)
 			{
-				officeColorScheme = HelperFunctions.a(VisualStyleManager.DefaultOffice2007ColorScheme);
+				officeColorScheme = HelperFunctions.ConvertColorScheme(VisualStyleManager.DefaultOffice2007ColorScheme);
 			}
 			if (officeCustomColor.IsEmpty)
 			{
@@ -135,18 +135,18 @@ namespace Janus.Windows.ExplorerBar
 					this.h = controlDarkColor;
 					break;
 				case VisualStyle.Office2003:
-					this.c = HelperFunctions.a(controlColor, windowColor, 0.15f);
-					this.d = HelperFunctions.a(controlColor, windowColor, 0.2f);
+					this.c = HelperFunctions.BlendColors(controlColor, windowColor, 0.15f);
+					this.d = HelperFunctions.BlendColors(controlColor, windowColor, 0.2f);
 					this.sl = BackgroundGradientMode.Vertical;
 					this.b = Color.Blue;
-					this.e = HelperFunctions.a(controlColor, windowColor, 0.42f);
-					this.f = HelperFunctions.a(controlColor, windowColor, 0.7f);
+					this.e = HelperFunctions.BlendColors(controlColor, windowColor, 0.42f);
+					this.f = HelperFunctions.BlendColors(controlColor, windowColor, 0.7f);
 					this.si = BackgroundGradientMode.Horizontal;
 					this.h = controlColor;
 					this.i = controlDarkColor;
 					this.j = highlightTextColor;
 					this.sj = BackgroundGradientMode.Horizontal;
-					this.k = HelperFunctions.a(controlColor, windowColor, 0.5f);
+					this.k = HelperFunctions.BlendColors(controlColor, windowColor, 0.5f);
 					this.l = controlColor;
 					this.sk = BackgroundGradientMode.Vertical;
 					break;
@@ -160,20 +160,20 @@ namespace Janus.Windows.ExplorerBar
 			this.p = grayTextColor;
 			if (this.visualStyle != VisualStyle.Standard)
 			{
-				Color color = HelperFunctions.a(controlColor, highlightColor, 0.1f);
-				Color color2 = HelperFunctions.a(color, windowColor, 0.33f);
+				Color color = HelperFunctions.BlendColors(controlColor, highlightColor, 0.1f);
+				Color color2 = HelperFunctions.BlendColors(color, windowColor, 0.33f);
 				float num = (float) (color2.R + color2.G + color2.B) / 3f / 255f;
 				if (num >= 0.85f)
 				{
 					float num2 = num - 0.45f;
-					this.m = HelperFunctions.a(HelperFunctions.a(color, Color.Black, 1f - num2), windowColor, 0.33f);
+					this.m = HelperFunctions.BlendColors(HelperFunctions.BlendColors(color, Color.Black, 1f - num2), windowColor, 0.33f);
 				}
 				else
 				{
 					this.m = color2;
 				}
-				this.o = HelperFunctions.a(HelperFunctions.a(controlColor, highlightColor, 0.8f), windowColor, 0.53f);
-				this.n = HelperFunctions.a(highlightColor, windowColor, 0.5f);
+				this.o = HelperFunctions.BlendColors(HelperFunctions.BlendColors(controlColor, highlightColor, 0.8f), windowColor, 0.53f);
+				this.n = HelperFunctions.BlendColors(highlightColor, windowColor, 0.5f);
 				this.sm = BackgroundGradientMode.Solid;
 			}
 		}
@@ -231,9 +231,9 @@ namespace Janus.Windows.ExplorerBar
 				b = color;
 				g = color;
 				j = Color.White;
-				color = HelperFunctions.a(color, Color.White, 40);
+				color = HelperFunctions.BlendColors(color, Color.White, 40);
 				k = color;
-				c = HelperFunctions.a(color, Color.White, 80);
+				c = HelperFunctions.BlendColors(color, Color.White, 80);
 				return;
 			}
 			else if (brightness >= 0.75)
@@ -241,27 +241,27 @@ namespace Janus.Windows.ExplorerBar
 				Color color2 = color;
 				if (color.GetBrightness() > 0.95)
 				{
-					color = HelperFunctions.a(color, Color.Black, 30);
+					color = HelperFunctions.BlendColors(color, Color.Black, 30);
 				}
 				else
 				{
-					color = HelperFunctions.a(color, Color.Black, 10);
+					color = HelperFunctions.BlendColors(color, Color.Black, 10);
 				}
-				Color color3 = HelperFunctions.a(color, Color.Black, 35);
+				Color color3 = HelperFunctions.BlendColors(color, Color.Black, 35);
 				b = color3;
 				g = color3;
-				j = HelperFunctions.a(color, Color.Black, 45);
+				j = HelperFunctions.BlendColors(color, Color.Black, 45);
 				k = color2;
-				c = HelperFunctions.a(color2, Color.White, 80);
+				c = HelperFunctions.BlendColors(color2, Color.White, 80);
 				return;
 			}
-			Color color4 = HelperFunctions.a(color, Color.Black, 50);
+			Color color4 = HelperFunctions.BlendColors(color, Color.Black, 50);
 			b = color4;
 			g = color4;
 			j = color4;
-			Color color5 = HelperFunctions.a(color, Color.White, 25);
+			Color color5 = HelperFunctions.BlendColors(color, Color.White, 25);
 			k = color5;
-			c = HelperFunctions.a(color5, Color.White, 80);
+			c = HelperFunctions.BlendColors(color5, Color.White, 80);
 			return;
 		}
 	}

@@ -174,7 +174,7 @@ namespace Janus.Windows.ExplorerBar.Design
 		{
 			Rectangle rect;
 			rect = new Rectangle(r.Left + 1, r.Top + 1, 18, (r.Height - 2));
-			rect = HelperFunctions.a(g, SystemPens.WindowFrame, rect);
+			rect = HelperFunctions.DrawBorder(g, SystemPens.WindowFrame, rect);
 			g.FillRectangle(SystemBrushes.Window, rect);
 			string text = "";
 			if (imageIndex == -1)
