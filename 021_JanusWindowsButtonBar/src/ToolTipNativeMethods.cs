@@ -1,5 +1,4 @@
-// The Win32 declarations (user32, gdi32) that the layered tooltip window ToolTipWindow calls, under the names
-// ToolTipWindow uses for them.
+// The Win32 declarations (user32, gdi32) that the layered tooltip window ToolTipWindow calls.
 using System;
 using System.Runtime.InteropServices;
 
@@ -9,7 +8,7 @@ namespace Janus.Windows.ButtonBar
 	{
 		/// <summary>POINT.</summary>
 		[StructLayout(LayoutKind.Sequential)]
-		internal struct ac
+		internal struct POINT
 		{
 			public int a;
 			public int b;
@@ -17,7 +16,7 @@ namespace Janus.Windows.ButtonBar
 
 		/// <summary>SIZE.</summary>
 		[StructLayout(LayoutKind.Sequential)]
-		internal struct ad
+		internal struct SIZE
 		{
 			public int a;
 			public int b;
@@ -25,7 +24,7 @@ namespace Janus.Windows.ButtonBar
 
 		/// <summary>RECT: left, top, right, bottom.</summary>
 		[StructLayout(LayoutKind.Sequential)]
-		internal struct ae
+		internal struct RECT
 		{
 			public int a;
 			public int b;
@@ -35,11 +34,11 @@ namespace Janus.Windows.ButtonBar
 
 		/// <summary>PAINTSTRUCT.</summary>
 		[StructLayout(LayoutKind.Sequential)]
-		internal struct af
+		internal struct PAINTSTRUCT
 		{
 			public IntPtr a;
 			public int b;
-			public ae c;
+			public RECT c;
 			public int d;
 			public int e;
 			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
@@ -48,7 +47,7 @@ namespace Janus.Windows.ButtonBar
 
 		/// <summary>BLENDFUNCTION: operation, flags, constant alpha, alpha format.</summary>
 		[StructLayout(LayoutKind.Sequential, Pack = 1)]
-		internal struct ag
+		internal struct BLENDFUNCTION
 		{
 			public byte a;
 			public byte b;
@@ -57,45 +56,45 @@ namespace Janus.Windows.ButtonBar
 		}
 
 		[DllImport("user32.dll", EntryPoint = "GetDC")]
-		internal static extern IntPtr c(IntPtr hWnd);
+		internal static extern IntPtr GetDC(IntPtr hWnd);
 
 		[DllImport("user32.dll", EntryPoint = "ReleaseDC")]
-		internal static extern int a(IntPtr hWnd, IntPtr hDC);
+		internal static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
 
 		[DllImport("gdi32.dll", EntryPoint = "CreateCompatibleDC")]
-		internal static extern IntPtr e(IntPtr hDC);
+		internal static extern IntPtr CreateCompatibleDC(IntPtr hDC);
 
 		[DllImport("gdi32.dll", EntryPoint = "DeleteDC")]
-		internal static extern bool vq(IntPtr hDC);
+		internal static extern bool DeleteDC(IntPtr hDC);
 
 		[DllImport("gdi32.dll", EntryPoint = "SelectObject")]
-		internal static extern IntPtr b(IntPtr hDC, IntPtr hObject);
+		internal static extern IntPtr SelectObject(IntPtr hDC, IntPtr hObject);
 
 		[DllImport("gdi32.dll", EntryPoint = "DeleteObject")]
-		internal static extern bool b(IntPtr hObject);
+		internal static extern bool DeleteObject(IntPtr hObject);
 
 		[DllImport("user32.dll", EntryPoint = "UpdateLayeredWindow")]
-		internal static extern bool a(IntPtr hwnd, IntPtr hdcDst, ref ac pptDst, ref ad psize, IntPtr hdcSrc, ref ac pprSrc, int crKey, ref ag pblend, int dwFlags);
+		internal static extern bool UpdateLayeredWindow(IntPtr hwnd, IntPtr hdcDst, ref POINT pptDst, ref SIZE psize, IntPtr hdcSrc, ref POINT pprSrc, int crKey, ref BLENDFUNCTION pblend, int dwFlags);
 
 		[DllImport("user32.dll", EntryPoint = "ShowWindow")]
-		internal static extern bool a(IntPtr hWnd, int nCmdShow);
+		internal static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
 
 		[DllImport("user32.dll", EntryPoint = "LoadCursor")]
-		internal static extern IntPtr a(IntPtr hInstance, uint lpCursorName);
+		internal static extern IntPtr LoadCursor(IntPtr hInstance, uint lpCursorName);
 
 		[DllImport("user32.dll", EntryPoint = "SetCursor")]
-		internal static extern IntPtr d(IntPtr hCursor);
+		internal static extern IntPtr SetCursor(IntPtr hCursor);
 
 		[DllImport("user32.dll", EntryPoint = "SetWindowPos")]
-		internal static extern bool a(IntPtr hWnd, IntPtr hWndInsertAfter, int X, int Y, int cx, int cy, int uFlags);
+		internal static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int X, int Y, int cx, int cy, int uFlags);
 
 		[DllImport("user32.dll", EntryPoint = "BeginPaint")]
-		internal static extern IntPtr a(IntPtr hWnd, ref af lpPaint);
+		internal static extern IntPtr BeginPaint(IntPtr hWnd, ref PAINTSTRUCT lpPaint);
 
 		[DllImport("user32.dll", EntryPoint = "EndPaint")]
-		internal static extern bool vs(IntPtr hWnd, ref af lpPaint);
+		internal static extern bool EndPaint(IntPtr hWnd, ref PAINTSTRUCT lpPaint);
 
 		[DllImport("user32.dll", EntryPoint = "GetClientRect")]
-		internal static extern bool a(IntPtr hWnd, ref ae lpRect);
+		internal static extern bool GetClientRect(IntPtr hWnd, ref RECT lpRect);
 	}
 }

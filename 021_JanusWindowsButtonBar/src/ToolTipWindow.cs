@@ -222,13 +222,13 @@ namespace Janus.Windows.ButtonBar
 		{
 			ButtonBarTextFormat jnsr = new ButtonBarTextFormat(!compatibleTextRendering);
 			jnsr.Multiline = true;
-			IntPtr dc = ToolTipNativeMethods.c(IntPtr.Zero);
+			IntPtr dc = ToolTipNativeMethods.GetDC(IntPtr.Zero);
 			Graphics graphics = HelperFunctions.Graphics_FromHdc(dc);
 			tipSize = jnsr.MeasureText(graphics, text, Font, 10000).ToSize();
 			tipSize.Height++;
 			tipSize.Width++;
 			graphics.Dispose();
-			ToolTipNativeMethods.a(IntPtr.Zero, dc);
+			ToolTipNativeMethods.ReleaseDC(IntPtr.Zero, dc);
 			tipSize.Width += 6;
 			tipSize.Height += 8;
 			jnsr.ResetFormat();
@@ -294,7 +294,7 @@ namespace Janus.Windows.ButtonBar
 				createParams.ExStyle += 524288;
 			}
 			CreateHandle(createParams);
-			ToolTipNativeMethods.a(Handle, 4);
+			ToolTipNativeMethods.ShowWindow(Handle, 4);
 			if (layered && fadeIn && fadeTimer != null)
 			{
 				fadeTimer.Start();
@@ -354,7 +354,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				CreateTipWindow();
 			}
-			ToolTipNativeMethods.d(ToolTipNativeMethods.a(IntPtr.Zero, 32512U));
+			ToolTipNativeMethods.SetCursor(ToolTipNativeMethods.LoadCursor(IntPtr.Zero, 32512U));
 			shown = true;
 		}
 
@@ -381,7 +381,7 @@ namespace Janus.Windows.ButtonBar
 				return;
 			}
 			location = screenLocation;
-			ToolTipNativeMethods.a(Handle, IntPtr.Zero, screenLocation.X, screenLocation.Y, 0, 0, 529);
+			ToolTipNativeMethods.SetWindowPos(Handle, IntPtr.Zero, screenLocation.X, screenLocation.Y, 0, 0, 529);
 			if (layered)
 			{
 				UpdateLayered(location);
@@ -412,7 +412,7 @@ namespace Janus.Windows.ButtonBar
 			}
 			if (shown)
 			{
-				ToolTipNativeMethods.a(Handle, 0);
+				ToolTipNativeMethods.ShowWindow(Handle, 0);
 				DestroyHandle();
 			}
 			if (removeFilterTimer != null)
@@ -452,7 +452,7 @@ namespace Janus.Windows.ButtonBar
 			Application.RemoveMessageFilter(this);
 			if (shown)
 			{
-				ToolTipNativeMethods.a(Handle, 0);
+				ToolTipNativeMethods.ShowWindow(Handle, 0);
 				DestroyHandle();
 				if (removeFilterTimer != null)
 				{
@@ -536,7 +536,7 @@ namespace Janus.Windows.ButtonBar
 				OnPaintMessage(m);
 				return;
 			case 32:
-				ToolTipNativeMethods.d(ToolTipNativeMethods.a(IntPtr.Zero, 32512U));
+				ToolTipNativeMethods.SetCursor(ToolTipNativeMethods.LoadCursor(IntPtr.Zero, 32512U));
 				return;
 			case 33:
 				m.Result = (IntPtr)3;
@@ -568,39 +568,39 @@ namespace Janus.Windows.ButtonBar
 			}
 			Rectangle bounds = new Rectangle(0, 0, tipSize.Width, tipSize.Height);
 			PaintTip(graphics, bounds);
-			IntPtr dc = ToolTipNativeMethods.c(IntPtr.Zero);
-			IntPtr hdc = ToolTipNativeMethods.e(dc);
+			IntPtr dc = ToolTipNativeMethods.GetDC(IntPtr.Zero);
+			IntPtr hdc = ToolTipNativeMethods.CreateCompatibleDC(dc);
 			IntPtr hgdiobj = bitmap.GetHbitmap(Color.FromArgb(0));
-			IntPtr hgdiobj2 = ToolTipNativeMethods.b(hdc, hgdiobj);
-			ToolTipNativeMethods.ac ac;
+			IntPtr hgdiobj2 = ToolTipNativeMethods.SelectObject(hdc, hgdiobj);
+			ToolTipNativeMethods.POINT ac;
 			ac.a = screenPos.X;
 			ac.b = screenPos.Y;
-			ToolTipNativeMethods.ac ac2;
+			ToolTipNativeMethods.POINT ac2;
 			ac2.a = 0;
 			ac2.b = 0;
-			ToolTipNativeMethods.ad ad;
+			ToolTipNativeMethods.SIZE ad;
 			ad.a = tipSize.Width;
 			ad.b = tipSize.Height;
-			ToolTipNativeMethods.ag ag = default(ToolTipNativeMethods.ag);
+			ToolTipNativeMethods.BLENDFUNCTION ag = default(ToolTipNativeMethods.BLENDFUNCTION);
 			ag.a = 0;
 			ag.c = (byte)opacity;
 			ag.b = 0;
 			ag.d = 1;
-			ToolTipNativeMethods.a(Handle, dc, ref ac, ref ad, hdc, ref ac2, 0, ref ag, 2);
-			ToolTipNativeMethods.b(hdc, hgdiobj2);
-			ToolTipNativeMethods.a(IntPtr.Zero, dc);
-			ToolTipNativeMethods.b(hgdiobj);
-			ToolTipNativeMethods.vq(hdc);
+			ToolTipNativeMethods.UpdateLayeredWindow(Handle, dc, ref ac, ref ad, hdc, ref ac2, 0, ref ag, 2);
+			ToolTipNativeMethods.SelectObject(hdc, hgdiobj2);
+			ToolTipNativeMethods.ReleaseDC(IntPtr.Zero, dc);
+			ToolTipNativeMethods.DeleteObject(hgdiobj);
+			ToolTipNativeMethods.DeleteDC(hdc);
 			graphics.Dispose();
 			bitmap.Dispose();
 		}
 
 		protected void OnPaintMessage(Message m)
 		{
-			ToolTipNativeMethods.af af = default(ToolTipNativeMethods.af);
-			IntPtr hdc = ToolTipNativeMethods.a(m.HWnd, ref af);
-			ToolTipNativeMethods.ae ae = default(ToolTipNativeMethods.ae);
-			ToolTipNativeMethods.a(m.HWnd, ref ae);
+			ToolTipNativeMethods.PAINTSTRUCT af = default(ToolTipNativeMethods.PAINTSTRUCT);
+			IntPtr hdc = ToolTipNativeMethods.BeginPaint(m.HWnd, ref af);
+			ToolTipNativeMethods.RECT ae = default(ToolTipNativeMethods.RECT);
+			ToolTipNativeMethods.GetClientRect(m.HWnd, ref ae);
 			Rectangle bounds = new Rectangle(0, 0, ae.c - ae.a, ae.d - ae.b);
 			Graphics graphics = HelperFunctions.Graphics_FromHdc(hdc);
 			Bitmap bitmap = new Bitmap(bounds.Width, bounds.Height);
@@ -614,7 +614,7 @@ namespace Janus.Windows.ButtonBar
 			graphics2.Dispose();
 			bitmap.Dispose();
 			graphics.Dispose();
-			ToolTipNativeMethods.vs(m.HWnd, ref af);
+			ToolTipNativeMethods.EndPaint(m.HWnd, ref af);
 		}
 
 		private void InitializeTimers()
