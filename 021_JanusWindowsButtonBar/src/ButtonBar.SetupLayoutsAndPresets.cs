@@ -515,7 +515,7 @@ namespace Janus.Windows.ButtonBar
             this.GroupsBackgroundFormatStyle.Reset();
             this.GroupsStateStyles.Reset();
             this.ResetBlendColor();
-            this.alpha = -1;
+            this.alpha = AlphaEmpty;
             this.DragStyle = DragStyle.DropLine;
             foreach (ButtonBarGroup group in this.groups)
             {

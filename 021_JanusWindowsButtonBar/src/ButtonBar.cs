@@ -209,7 +209,7 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// Starts at AlphaEmpty rather than an opacity value.
         /// </summary>
-        private int alpha = -1;
+        private int alpha = AlphaEmpty;
         private AlphaMode alphaMode = AlphaMode.Opaque;
         private AlphaMode floatingAlphaMode;
         private AlphaMode floatingTransparencyMode;

@@ -59,7 +59,7 @@ namespace Janus.Windows.ButtonBar
                 info.AddValue("PredefinedStyle", this.predefinedStyle);
             }
 
-            if (this.alpha != -1)
+            if (this.alpha != AlphaEmpty)
             {
                 info.AddValue("Alpha", this.alpha);
             }
@@ -962,7 +962,7 @@ namespace Janus.Windows.ButtonBar
         {
             if (alphaMode == AlphaMode.UseAlpha)
             {
-                if (alpha == -1)
+                if (alpha == AlphaEmpty)
                     return 0xff;
                 else
                     return alpha;
@@ -991,7 +991,7 @@ namespace Janus.Windows.ButtonBar
                     return System.Drawing.Color.Transparent;
 
                 case Janus.Windows.ButtonBar.AlphaMode.UseAlpha:
-                    if (alpha == -1)
+                    if (alpha == AlphaEmpty)
                     {
                         alpha = 0xff;
                     }

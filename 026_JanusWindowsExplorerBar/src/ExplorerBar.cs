@@ -156,10 +156,10 @@ namespace Janus.Windows.ExplorerBar
         private int lastMouseX = -1;
         private int lastMouseY = -1;
         /// <summary>
-        /// Starts at -1, the same value as AlphaEmpty, and alphaMode starts at Opaque; WriteLayout
+        /// Starts at AlphaEmpty, and alphaMode starts at Opaque; WriteLayout
         /// treats both as defaults and leaves them out.
         /// </summary>
-        private int alpha = -1;
+        private int alpha = AlphaEmpty;
         private AlphaMode alphaMode = AlphaMode.Opaque;
         #endregion
 
@@ -414,7 +414,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 writer.AddValue(ResourceStrings.Decode("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"), visualStyle);
             }
-            if (alpha != -1)
+            if (alpha != AlphaEmpty)
             {
                 writer.AddValue(ResourceStrings.Decode("ᒪᓕᓙᓑᓊ"), alpha);
             }

@@ -67,7 +67,7 @@ namespace Janus.Windows.ExplorerBar
         {
             if (this.predefinedStyle != PredefinedStyle.None)
                 info.AddValue("PredefinedStyle", this.predefinedStyle);
-            if (this.alpha != -1)
+            if (this.alpha != AlphaEmpty)
                 info.AddValue("Alpha", this.alpha);
             if (!this.backColor.IsEmpty)
                 info.AddValue("BackColor", this.backColor);
@@ -120,7 +120,7 @@ namespace Janus.Windows.ExplorerBar
         private BackgroundGradientMode defaultBackgroundGradientMode;
         private Brush foreBrush;
 
-        private int alpha = -1;
+        private int alpha = AlphaEmpty;
         private bool canRaiseEvents = true;
         private float blendGradient = -1;
         private float blend = -1;
@@ -186,7 +186,7 @@ namespace Janus.Windows.ExplorerBar
             foreColor = Color.Empty;
             foreColorAlphaMode = AlphaMode.Empty;
             blend = -1;
-            alpha = -1;
+            alpha = AlphaEmpty;
             backgroundThemeStyle = this.GetDefaultBackgroundThemeStyle();
             foregroundThemeStyle = this.GetDefaultForegroundThemeStyle();
         }
@@ -229,7 +229,7 @@ namespace Janus.Windows.ExplorerBar
                 return true;
             if (blend != -1)
                 return true;
-            if (this.alpha != -1)
+            if (this.alpha != AlphaEmpty)
                 return true;
             if (this.backgroundThemeStyle != this.GetDefaultBackgroundThemeStyle())
                 return true;
@@ -272,7 +272,7 @@ namespace Janus.Windows.ExplorerBar
                 return false;
             if (this.blend != -1)
                 return false;
-            if (this.alpha != -1)
+            if (this.alpha != AlphaEmpty)
                 return false;
             if (this.backgroundThemeStyle != this.GetDefaultBackgroundThemeStyle())
                 return false;
@@ -341,7 +341,7 @@ namespace Janus.Windows.ExplorerBar
                 return this;
 
             ExplorerBarFormatStyle updatedStyle = new ExplorerBarFormatStyle(this);
-            if (style.alpha != -1)
+            if (style.alpha != AlphaEmpty)
                 updatedStyle.alpha = style.alpha;
 
             if (style.BackgroundGradientMode != BackgroundGradientMode.Empty)
@@ -1034,7 +1034,7 @@ namespace Janus.Windows.ExplorerBar
         {
             if (alphaMode == AlphaMode.UseAlpha)
             {
-                if (baseAlpha == -1)
+                if (baseAlpha == AlphaEmpty)
                     return 255;
                 else
                     return baseAlpha;
@@ -1086,7 +1086,7 @@ namespace Janus.Windows.ExplorerBar
                 case AlphaMode.Transparent:
                     return Color.Transparent;
                 case AlphaMode.UseAlpha:
-                    if (alpha == -1 || alpha > 255)
+                    if (alpha == AlphaEmpty || alpha > 255)
                         alpha = 255;
                     return Color.FromArgb(alpha, r, g, b);
                 default:
