@@ -75,8 +75,8 @@ namespace Janus.Windows.ButtonBar
         {
             // Handlers live in the control's shared Events list under their key rather than in a
             // delegate field, so an event with no subscribers costs no per-instance storage.
-            add { Events.AddHandler(eb, value); }
-            remove { Events.RemoveHandler(eb, value); }
+            add { Events.AddHandler(EventSelectingGroup, value); }
+            remove { Events.RemoveHandler(EventSelectingGroup, value); }
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace Janus.Windows.ButtonBar
         {
             // A handler may set the cancel flag on e; this method does not read it, so the
             // decision stays in e for the code that raised the event.
-            GroupCancelEventHandler handler = Events[eb] as GroupCancelEventHandler;
+            GroupCancelEventHandler handler = Events[EventSelectingGroup] as GroupCancelEventHandler;
             if (handler != null)
                 handler(this, e);
         }
@@ -98,8 +98,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Event fired when a new ButtonBarGroup is selected by either a programmatic modification or user interaction.")]
         public event EventHandler GroupSelected
         {
-            add { Events.AddHandler(ec, value); }
-            remove { Events.RemoveHandler(ec, value); }
+            add { Events.AddHandler(EventGroupSelected, value); }
+            remove { Events.RemoveHandler(EventGroupSelected, value); }
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Janus.Windows.ButtonBar
         /// <param name="e">An <see cref="EventArgs"/> object that contains the event data.</param>
         protected virtual void OnGroupSelected(EventArgs e)
         {
-            EventHandler handler = Events[ec] as EventHandler;
+            EventHandler handler = Events[EventGroupSelected] as EventHandler;
             if (handler != null)
                 handler(this, e);
         }
@@ -119,8 +119,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Event fired when a new ButtonBarItem is about to be selected by either a programmatic modification or user interaction.")]
         public event ItemCancelEventHandler SelectingItem
         {
-            add { Events.AddHandler(ed, value); }
-            remove { Events.RemoveHandler(ed, value); }
+            add { Events.AddHandler(EventSelectingItem, value); }
+            remove { Events.RemoveHandler(EventSelectingItem, value); }
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Janus.Windows.ButtonBar
         protected virtual void OnSelectingItem(ItemCancelEventArgs e)
         {
             // As with groups, any cancellation is recorded only in e and is not acted on here.
-            ItemCancelEventHandler handler = Events[ed] as ItemCancelEventHandler;
+            ItemCancelEventHandler handler = Events[EventSelectingItem] as ItemCancelEventHandler;
             if (handler != null)
                 handler(this, e);
         }
@@ -141,8 +141,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Event fired when a new ButtonBarItem is selected by either a programmatic modification or user interaction.")]
         public event EventHandler ItemSelected
         {
-            add { Events.AddHandler(ee, value); }
-            remove { Events.RemoveHandler(ee, value); }
+            add { Events.AddHandler(EventItemSelected, value); }
+            remove { Events.RemoveHandler(EventItemSelected, value); }
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Janus.Windows.ButtonBar
         /// <param name="e">An <see cref="EventArgs"/> object that contains the event data.</param>
         protected virtual void OnItemSelected(EventArgs e)
         {
-            EventHandler handler = Events[ee] as EventHandler;
+            EventHandler handler = Events[EventItemSelected] as EventHandler;
             if (handler != null)
                 handler(this, e);
         }
@@ -162,8 +162,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Event fired when the user clicks on a ButtonBarItem.")]
         public event ItemEventHandler ItemClick
         {
-            add { Events.AddHandler(ef, value); }
-            remove { Events.RemoveHandler(ef, value); }
+            add { Events.AddHandler(EventItemClick, value); }
+            remove { Events.RemoveHandler(EventItemClick, value); }
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace Janus.Windows.ButtonBar
         /// <param name="e">An <see cref="ItemEventArgs"/> with the event data.</param>
         protected virtual void OnItemClick(ItemEventArgs e)
         {
-            ItemEventHandler handler = Events[ef] as ItemEventHandler;
+            ItemEventHandler handler = Events[EventItemClick] as ItemEventHandler;
             if (handler != null)
                 handler(this, e);
         }
@@ -183,8 +183,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Event fired when the user clicks on a ButtonBarGroup.")]
         public event GroupEventHandler GroupClick
         {
-            add { Events.AddHandler(eg, value); }
-            remove { Events.RemoveHandler(eg, value); }
+            add { Events.AddHandler(EventGroupClick, value); }
+            remove { Events.RemoveHandler(EventGroupClick, value); }
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace Janus.Windows.ButtonBar
         /// <param name="e">An <see cref="GroupEventArgs"/> with the event data.</param>
         protected virtual void OnGroupClick(GroupEventArgs e)
         {
-            GroupEventHandler handler = Events[eg] as GroupEventHandler;
+            GroupEventHandler handler = Events[EventGroupClick] as GroupEventHandler;
             if (handler != null)
                 handler(this, e);
         }
@@ -204,8 +204,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Event fired when the user renamed a ButtonBarGroup.")]
         public event GroupEventHandler GroupRenamed
         {
-            add { Events.AddHandler(eh, value); }
-            remove { Events.RemoveHandler(eh, value); }
+            add { Events.AddHandler(EventGroupRenamed, value); }
+            remove { Events.RemoveHandler(EventGroupRenamed, value); }
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace Janus.Windows.ButtonBar
         /// <param name="e">An <see cref="GroupEventArgs"/> with the event data.</param>
         protected virtual void OnGroupRenamed(GroupEventArgs e)
         {
-            GroupEventHandler handler = Events[eh] as GroupEventHandler;
+            GroupEventHandler handler = Events[EventGroupRenamed] as GroupEventHandler;
             if (handler != null)
                 handler(this, e);
         }
@@ -225,8 +225,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Event fired when the user renamed a ButtonBarItem.")]
         public event ItemEventHandler ItemRenamed
         {
-            add { Events.AddHandler(ei, value); }
-            remove { Events.RemoveHandler(ei, value); }
+            add { Events.AddHandler(EventItemRenamed, value); }
+            remove { Events.RemoveHandler(EventItemRenamed, value); }
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace Janus.Windows.ButtonBar
         /// <param name="e">An <see cref="ItemEventArgs"/> with the event data.</param>
         protected virtual void OnItemRenamed(ItemEventArgs e)
         {
-            ItemEventHandler handler = Events[ei] as ItemEventHandler;
+            ItemEventHandler handler = Events[EventItemRenamed] as ItemEventHandler;
             if (handler != null)
                 handler(this, e);
         }
@@ -245,8 +245,8 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         public event DrawButtonBarAreaEventHandler DrawButtonBarArea
         {
-            add { Events.AddHandler(ej, value); }
-            remove { Events.RemoveHandler(ej, value); }
+            add { Events.AddHandler(EventDrawButtonBarArea, value); }
+            remove { Events.RemoveHandler(EventDrawButtonBarArea, value); }
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace Janus.Windows.ButtonBar
         {
             // A handler signals that it painted the area by setting Handled on e; the drawing
             // methods in this class read that flag to skip their own painting.
-            DrawButtonBarAreaEventHandler handler = Events[ej] as DrawButtonBarAreaEventHandler;
+            DrawButtonBarAreaEventHandler handler = Events[EventDrawButtonBarArea] as DrawButtonBarAreaEventHandler;
             if (handler != null)
             {
                 handler(this, e);
@@ -270,8 +270,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Occurs after a layout is loaded.")]
         public event EventHandler LayoutLoad
         {
-            add { Events.AddHandler(ek, value); }
-            remove { Events.RemoveHandler(ek, value); }
+            add { Events.AddHandler(EventLayoutLoad, value); }
+            remove { Events.RemoveHandler(EventLayoutLoad, value); }
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace Janus.Windows.ButtonBar
         {
             // The handler is read from Events at call time, so subscribers added or removed during
             // a layout load are honoured on the next raise.
-            EventHandler handler = Events[ek] as EventHandler;
+            EventHandler handler = Events[EventLayoutLoad] as EventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -294,8 +294,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Occurs after the CurrentLayout property has changed.")]
         public event EventHandler CurrentLayoutChanged
         {
-            add { Events.AddHandler(el, value); }
-            remove { Events.RemoveHandler(el, value); }
+            add { Events.AddHandler(EventCurrentLayoutChanged, value); }
+            remove { Events.RemoveHandler(EventCurrentLayoutChanged, value); }
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace Janus.Windows.ButtonBar
         /// <param name="e">An <see cref="EventArgs"/> object that contains the event data.</param>
         protected virtual void OnCurrentLayoutChanged(EventArgs e)
         {
-            EventHandler handler = Events[el] as EventHandler;
+            EventHandler handler = Events[EventCurrentLayoutChanged] as EventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -316,8 +316,8 @@ namespace Janus.Windows.ButtonBar
         [Description("Occurs before the CurrentLayout property changes")]
         public event CancelEventHandler CurrentLayoutChanging
         {
-            add { Events.AddHandler(em, value); }
-            remove { Events.RemoveHandler(em, value); }
+            add { Events.AddHandler(EventCurrentLayoutChanging, value); }
+            remove { Events.RemoveHandler(EventCurrentLayoutChanging, value); }
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace Janus.Windows.ButtonBar
         {
             // Handlers can set Cancel on e; the flag is returned to the caller through e and is
             // not examined here.
-            CancelEventHandler handler = Events[em] as CancelEventHandler;
+            CancelEventHandler handler = Events[EventCurrentLayoutChanging] as CancelEventHandler;
 
             if (handler != null)
                 handler(this, e);

@@ -81,18 +81,16 @@ namespace Janus.Windows.ButtonBar
 		private SkinShadows skinShadows = new SkinShadows();
 		private ButtonBarPainter painter;
 		private bool ea;
-		private static readonly object eb = new object();
-		private static readonly object ec = new object();
-		private static readonly object ed = new object();
-		private static readonly object ee = new object();
-		private static readonly object ef = new object();
-		private static readonly object eg = new object();
-		private static readonly object eh = new object();
-		private static readonly object ei = new object();
-		private static readonly object ej = new object();
-		private static readonly object ek = new object();
-		private static readonly object el = new object();
-		private static readonly object em = new object();
+		private static readonly object EventSelectingGroup = new object();
+		private static readonly object EventGroupSelected = new object();
+		private static readonly object EventSelectingItem = new object();
+		private static readonly object EventItemSelected = new object();
+		private static readonly object EventGroupRenamed = new object();
+		private static readonly object EventItemRenamed = new object();
+		private static readonly object EventDrawButtonBarArea = new object();
+		private static readonly object EventLayoutLoad = new object();
+		private static readonly object EventCurrentLayoutChanged = new object();
+		private static readonly object EventCurrentLayoutChanging = new object();
 		private bool en;
 		private Point ey;
 
