@@ -957,17 +957,17 @@ namespace Janus.Windows.ButtonBar
             bn = clientArea;
             if (drawItems)
             {
-                // dc and db gate one-time resource painting: once set to true here, the matching
+                // groupsMeasured and itemsMeasured gate one-time resource painting: once set to true here, the matching
                 // call is skipped on later paints.
-                if (!dc)
+                if (!groupsMeasured)
                 {
                     PaintButtonBarGraphicResources(g);
-                    dc = true;
+                    groupsMeasured = true;
                 }
-                if (!db)
+                if (!itemsMeasured)
                 {
                     PaintSelectedGroupGraphicResources(g, selectedGroup);
-                    db = true;
+                    itemsMeasured = true;
                 }
 
                 // Items are drawn only for a selected group that is not a Container. They are

@@ -70,8 +70,8 @@ namespace Janus.Windows.ButtonBar
 		private Bitmap cx;
 		private Rectangle cy;
 		private bool cz;
-		private bool db;
-		private bool dc;
+		private bool itemsMeasured;
+		private bool groupsMeasured;
 		private ButtonBarItem anchorItem;
 		private ButtonBarItem focusedItem;
 		private ItemTextPopup itemTextPopup;

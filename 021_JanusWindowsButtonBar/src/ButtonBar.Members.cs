@@ -213,8 +213,8 @@ namespace Janus.Windows.ButtonBar
 		private void ResetScrollAnchor()
 		{
 			this.anchorItem = null;
-			this.dc = false;
-			this.db = false;
+			this.groupsMeasured = false;
+			this.itemsMeasured = false;
 		}
 
 		private void DrawGroupItemsInIconsView(Graphics g, ButtonBarGroup group)
@@ -493,10 +493,10 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		internal void PrepareDrawing(Graphics g)
 		{
-			if (!this.dc)
+			if (!this.groupsMeasured)
 			{
 				this.MeasureGroups(g);
-				this.dc = true;
+				this.groupsMeasured = true;
 			}
 		}
 

@@ -889,8 +889,8 @@ namespace Janus.Windows.ButtonBar
             // captured bounds and the first bitmap still reflect the layout before the switch.
             ButtonBarGroup previousGroup = this.selectedGroup;
             this.SelectedGroup = group;
-            this.dc = true;
-            this.db = true;
+            this.groupsMeasured = true;
+            this.itemsMeasured = true;
             bool animating = true;
             Rectangle clipBounds = Rectangle.Empty;
             // When dn is false the selection change is all that happens and no animation runs. The
@@ -1244,12 +1244,12 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Clears db and invalidates the control, leaving dc untouched, unlike ResetLayout(bool), which
+        /// Clears itemsMeasured and invalidates the control, leaving groupsMeasured untouched, unlike ResetLayout(bool), which
         /// clears both.
         /// </summary>
         internal void RelayoutItems()
         {
-            this.db = false;
+            this.itemsMeasured = false;
             base.Invalidate();
         }
 
@@ -1294,7 +1294,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Full visual reset. It clears the hovered item, clears anchorItem only when resetItem is true,
-        /// resets the dc and db flags, and invalidates this control together with its child
+        /// resets the groupsMeasured and itemsMeasured flags, and invalidates this control together with its child
         /// controls.
         /// </summary>
         internal void ResetLayout(bool resetItem)
@@ -1304,8 +1304,8 @@ namespace Janus.Windows.ButtonBar
             {
                 this.anchorItem = null;
             }
-            this.dc = false;
-            this.db = false;
+            this.groupsMeasured = false;
+            this.itemsMeasured = false;
             this.Invalidate(true);
         }
 

@@ -91,8 +91,8 @@ namespace Janus.Windows.ButtonBar
             }
 
             // Cleared before the popup is built; EnsureVisible re-measures the items of the
-            // selected group whenever db is false.
-            db = false;
+            // selected group whenever itemsMeasured is false.
+            itemsMeasured = false;
             // A popup is needed only when the measured text width exceeds the item box. For
             // example, fullWidth 140 in a 100-pixel-wide item opens a 140 by Bounds.Height popup,
             // while fullWidth 90 just repaints the item.
@@ -290,9 +290,9 @@ namespace Janus.Windows.ButtonBar
                 || !item.Group.Visible)
                 return;
             Graphics g;
-            // Groups are measured on demand when dc is false, so layout rectangles exist before
+            // Groups are measured on demand when groupsMeasured is false, so layout rectangles exist before
             // any scrolling.
-            if (!dc)
+            if (!groupsMeasured)
             {
                 g = CreateGraphics();
                 MeasureGroups(g);
@@ -313,9 +313,9 @@ namespace Janus.Windows.ButtonBar
                 SelectedGroup = item.Group;
                 Update();
             }
-            // Items are re-measured when db is false, because the scroll loops below compare the
+            // Items are re-measured when itemsMeasured is false, because the scroll loops below compare the
             // item's current Bounds with scrollArea.
-            if (!db)
+            if (!itemsMeasured)
             {
                 g = CreateGraphics();
                 MeasureItems(g, SelectedGroup);
