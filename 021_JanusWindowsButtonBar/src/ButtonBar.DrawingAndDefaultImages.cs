@@ -1187,15 +1187,15 @@ namespace Janus.Windows.ButtonBar
 		[DefaultValue(-1)]
 		public int DefaultGroupImageIndex
 		{
-			get { return br; }
+			get { return defaultGroupImageIndex; }
 			set
 			{
 				// Index and key are mutually exclusive: setting an index clears the key, and a
 				// layout pass without the flag refreshes the images.
-				if (br != value)
+				if (defaultGroupImageIndex != value)
 				{
-					br = value;
-					bs = "";
+					defaultGroupImageIndex = value;
+					defaultGroupImageKey = "";
 					RecalcLayout(false);
 				}
 			}
@@ -1210,17 +1210,17 @@ namespace Janus.Windows.ButtonBar
 		[Category("Appearance")]
 		public string DefaultGroupImageKey
 		{
-			get { return bs; }
+			get { return defaultGroupImageKey; }
 			set
 			{
 				// A null key is stored as an empty string, and setting a key resets the index to
 				// -1.
 				if (value == null)
 					value = "";
-				if (bs != value)
+				if (defaultGroupImageKey != value)
 				{
-					bs = value;
-					br = -1;
+					defaultGroupImageKey = value;
+					defaultGroupImageIndex = -1;
 					RecalcLayout(false);
 				}
 			}
@@ -1237,14 +1237,14 @@ namespace Janus.Windows.ButtonBar
 		[DefaultValue(-1)]
 		public int DefaultItemSmallImageIndex
 		{
-			get { return bt; }
+			get { return defaultItemSmallImageIndex; }
 			set
 			{
-				// Same exclusivity for small item images: a new index clears bu.
-				if (bt != value)
+				// Same exclusivity for small item images: a new index clears defaultItemSmallImageKey.
+				if (defaultItemSmallImageIndex != value)
 				{
-					bt = value;
-					bu = "";
+					defaultItemSmallImageIndex = value;
+					defaultItemSmallImageKey = "";
 					RecalcLayout(false);
 				}
 			}
@@ -1256,16 +1256,16 @@ namespace Janus.Windows.ButtonBar
 		[Category("Appearance")]
 		public string DefaultItemSmallImageKey
 		{
-			get { return bu; }
+			get { return defaultItemSmallImageKey; }
 			set
 			{
-				// A null key becomes an empty string, and a changed key resets bt to -1.
+				// A null key becomes an empty string, and a changed key resets defaultItemSmallImageIndex to -1.
 				if (value == null)
 					value = "";
-				if (bu != value)
+				if (defaultItemSmallImageKey != value)
 				{
-					bu = value;
-					bt = -1;
+					defaultItemSmallImageKey = value;
+					defaultItemSmallImageIndex = -1;
 					RecalcLayout(false);
 				}
 			}
@@ -1282,14 +1282,14 @@ namespace Janus.Windows.ButtonBar
 		[Description("Specifies the default image list index value of the image displayed by the items when thy are in large icons view.")]
 		public int DefaultItemLargeImageIndex
 		{
-			get { return bv; }
+			get { return defaultItemLargeImageIndex; }
 			set
 			{
-				// A new large-image index clears bw, the same way as the other index properties.
-				if (bv != value)
+				// A new large-image index clears defaultItemLargeImageKey, the same way as the other index properties.
+				if (defaultItemLargeImageIndex != value)
 				{
-					bv = value;
-					bw = "";
+					defaultItemLargeImageIndex = value;
+					defaultItemLargeImageKey = "";
 					RecalcLayout(false);
 				}
 			}

@@ -40,7 +40,7 @@ namespace Janus.Windows.ButtonBar
 		{
 			get
 			{
-				return this.bw;
+				return this.defaultItemLargeImageKey;
 			}
 			set
 			{
@@ -48,13 +48,13 @@ namespace Janus.Windows.ButtonBar
 				// check.
 				if (value == null)
 					value = "";
-				if (this.bw != value)
+				if (this.defaultItemLargeImageKey != value)
 				{
-					this.bw = value;
-					// Setting bv to -1 makes the last large-icon fallback in GetImageIndex_Small
+					this.defaultItemLargeImageKey = value;
+					// Setting defaultItemLargeImageIndex to -1 makes the last large-icon fallback in GetImageIndex_Small
 					// fail its range test, so the default key now decides the default image; the
 					// layout is then rebuilt.
-					this.bv = -1;
+					this.defaultItemLargeImageIndex = -1;
 					this.RefreshLayout(false);
 				}
 			}
@@ -67,7 +67,7 @@ namespace Janus.Windows.ButtonBar
 		/// <summary>
 		/// Index-based lookup for a header, always in smallImageList. Order: the disabled index when the header
 		/// or control is disabled, the focus index when focused, then the header's own ImageIndex,
-		/// the default key bs, then the default index br. Each index must lie in 0..Count-1; for
+		/// the default key defaultGroupImageKey, then the default index defaultGroupImageIndex. Each index must lie in 0..Count-1; for
 		/// example, with 4 images an ImageIndex of 4 is skipped and the defaults are tried. A
 		/// header with its own Image or Icon, a missing list, or any exception gives -1.
 		/// </summary>
@@ -97,11 +97,11 @@ namespace Janus.Windows.ButtonBar
 
 						// The default key is checked before the default index, so a key wins when
 						// both are set.
-						if (bs.Length > 0 && smallImageList.Images.ContainsKey(bs))
-							return smallImageList.Images.IndexOfKey(bs);
+						if (defaultGroupImageKey.Length > 0 && smallImageList.Images.ContainsKey(defaultGroupImageKey))
+							return smallImageList.Images.IndexOfKey(defaultGroupImageKey);
 
-						if (br >= 0 && br < smallImageList.Images.Count)
-							return br;
+						if (defaultGroupImageIndex >= 0 && defaultGroupImageIndex < smallImageList.Images.Count)
+							return defaultGroupImageIndex;
 					}
 				}
 				catch
@@ -209,9 +209,9 @@ namespace Janus.Windows.ButtonBar
 		}
 		/// <summary>
 		/// Index-based counterpart for items, and the only place the control-wide item defaults
-		/// apply. After the state-specific index and the item's own index, large view tries bw and
-		/// then bv in largeImageList, and small view tries bu and then bt in smallImageList. For example, in large view
-		/// with LargeImageIndex -1 and bw naming an image at position 3, the result is 3.
+		/// apply. After the state-specific index and the item's own index, large view tries defaultItemLargeImageKey and
+		/// then defaultItemLargeImageIndex in largeImageList, and small view tries defaultItemSmallImageKey and then defaultItemSmallImageIndex in smallImageList. For example, in large view
+		/// with LargeImageIndex -1 and defaultItemLargeImageKey naming an image at position 3, the result is 3.
 		/// </summary>
 		private int GetImageIndex_Small(ButtonBarItem item)
 		{
@@ -253,12 +253,12 @@ namespace Janus.Windows.ButtonBar
 								return item.LargeImageIndex;
 
 							// The default key takes priority over the default index; the
-							// DefaultItemLargeImageKey setter also clears bv to -1.
-							if (bw.Length > 0 && largeImageList.Images.ContainsKey(bw))
-								return largeImageList.Images.IndexOfKey(bw);
+							// DefaultItemLargeImageKey setter also clears defaultItemLargeImageIndex to -1.
+							if (defaultItemLargeImageKey.Length > 0 && largeImageList.Images.ContainsKey(defaultItemLargeImageKey))
+								return largeImageList.Images.IndexOfKey(defaultItemLargeImageKey);
 
-							if (bv >= 0 && bv < largeImageList.Images.Count)
-								return bv;
+							if (defaultItemLargeImageIndex >= 0 && defaultItemLargeImageIndex < largeImageList.Images.Count)
+								return defaultItemLargeImageIndex;
 						}
 					}
 					else
@@ -268,11 +268,11 @@ namespace Janus.Windows.ButtonBar
 							if (item.SmallImageIndex >= 0 && item.SmallImageIndex < smallImageList.Images.Count)
 								return item.SmallImageIndex;
 
-							if (bu.Length > 0 && smallImageList.Images.ContainsKey(bu))
-								return smallImageList.Images.IndexOfKey(bu);
+							if (defaultItemSmallImageKey.Length > 0 && smallImageList.Images.ContainsKey(defaultItemSmallImageKey))
+								return smallImageList.Images.IndexOfKey(defaultItemSmallImageKey);
 
-							if (bt >= 0 && bt < smallImageList.Images.Count)
-								return bt;
+							if (defaultItemSmallImageIndex >= 0 && defaultItemSmallImageIndex < smallImageList.Images.Count)
+								return defaultItemSmallImageIndex;
 						}
 					}
 				}

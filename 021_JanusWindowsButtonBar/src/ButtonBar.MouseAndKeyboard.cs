@@ -155,8 +155,8 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Hides and releases both kinds of tooltip, then resets cp (index of the item whose tip is
-        /// showing) and cq (index of the group whose tip is showing) to -1. OnMouseMove uses those
+        /// Hides and releases both kinds of tooltip, then resets tipItemIndex (index of the item whose tip is
+        /// showing) and tipGroupIndex (index of the group whose tip is showing) to -1. OnMouseMove uses those
         /// -1 values to decide that no tip is currently shown.
         /// </summary>
         private void y()
@@ -171,8 +171,8 @@ namespace Janus.Windows.ButtonBar
                 this.toolTip.Dispose();
                 this.toolTip = null;
             }
-            this.cp = -1;
-            this.cq = -1;
+            this.tipItemIndex = -1;
+            this.tipGroupIndex = -1;
         }
 
         /// <summary>
@@ -367,19 +367,19 @@ namespace Janus.Windows.ButtonBar
                 if (buttonBarItem != null && (e.Button != MouseButtons.Left || buttonBarItem == this.itemHit) && buttonBarItem.Enabled && this.selectedGroup.Enabled)
                 {
                     this.a(buttonBarItem.Cursor);
-                    // Item and group tips are tracked in separate fields, cp for the item _index and cq for the group index,
+                    // Item and group tips are tracked in separate fields, tipItemIndex for the item _index and tipGroupIndex for the group index,
                     // so an item and a group with the same index never hide each other's tip. A
                     // tip is replaced only when the pointer reaches a different item.
-                    if (buttonBarItem.ToolTipText != string.Empty && this.cp != buttonBarItem._index)
+                    if (buttonBarItem.ToolTipText != string.Empty && this.tipItemIndex != buttonBarItem._index)
                     {
-                        if (this.cp != -1 || this.cq != -1)
+                        if (this.tipItemIndex != -1 || this.tipGroupIndex != -1)
                         {
                             this.y();
                         }
-                        this.cp = buttonBarItem._index;
+                        this.tipItemIndex = buttonBarItem._index;
                         this.a(buttonBarItem.ToolTipText);
                     }
-                    else if (this.cp != buttonBarItem._index)
+                    else if (this.tipItemIndex != buttonBarItem._index)
                     {
                         this.y();
                     }
@@ -402,16 +402,16 @@ namespace Janus.Windows.ButtonBar
                 if (buttonBarGroup != null && (e.Button != MouseButtons.Left || buttonBarGroup == this.dragGroup) && buttonBarGroup.Enabled)
                 {
                     this.a(buttonBarGroup.Cursor);
-                    if (buttonBarGroup.ToolTipText != string.Empty && this.cq != buttonBarGroup.index)
+                    if (buttonBarGroup.ToolTipText != string.Empty && this.tipGroupIndex != buttonBarGroup.index)
                     {
-                        if (this.cp != -1 || this.cq != -1)
+                        if (this.tipItemIndex != -1 || this.tipGroupIndex != -1)
                         {
                             this.y();
                         }
-                        this.cq = buttonBarGroup.index;
+                        this.tipGroupIndex = buttonBarGroup.index;
                         this.a(buttonBarGroup.ToolTipText);
                     }
-                    else if (this.cq != buttonBarGroup.index)
+                    else if (this.tipGroupIndex != buttonBarGroup.index)
                     {
                         this.y();
                     }
@@ -866,8 +866,8 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Switches to group with a sliding animation that runs synchronously on the UI thread. cz
-        /// blocks reentry while it runs. Two bitmaps are drawn, cw showing the current layout and
-        /// cx showing the layout with group selected, and the loop below blends them frame by frame
+        /// blocks reentry while it runs. Two bitmaps are drawn, currentLayoutBitmap showing the current layout and
+        /// newLayoutBitmap showing the layout with group selected, and the loop below blends them frame by frame
         /// until the new content is in place.
         /// </summary>
         private void e(ButtonBarGroup group)
@@ -989,8 +989,8 @@ namespace Janus.Windows.ButtonBar
                     this.ResetLayout(true);
                     return;
                 }
-                this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
-                Graphics bitmapGraphics = Graphics.FromImage(this.cw);
+                this.currentLayoutBitmap = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                Graphics bitmapGraphics = Graphics.FromImage(this.currentLayoutBitmap);
                 Graphics imageGraphics = bitmapGraphics;
                 bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;
@@ -1002,8 +1002,8 @@ namespace Janus.Windows.ButtonBar
                 {
                     extent = this.scrollArea.Width;
                 }
-                // Captures the old state into cw. ResetScrollAnchor() and selectedGroup = group then switch the layout, and
-                // the new state is drawn into cx.
+                // Captures the old state into currentLayoutBitmap. ResetScrollAnchor() and selectedGroup = group then switch the layout, and
+                // the new state is drawn into newLayoutBitmap.
                 this.DrawBackground(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
                 this.ResetScrollAnchor();
@@ -1019,18 +1019,18 @@ namespace Janus.Windows.ButtonBar
                     bufferedGraphics.Dispose();
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
-                    this.cw.Dispose();
+                    this.currentLayoutBitmap.Dispose();
                     this.scrollDownPane.Visible = true;
                     this.scrollUpPane.Visible = true;
                     this.cz = false;
                     return;
                 }
-                this.cx = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                this.newLayoutBitmap = new Bitmap(this.cy.Width, this.cy.Height, graphics);
                 imageGraphics.Dispose();
                 bufferedGraphics.Dispose();
                 bitmapGraphics.Dispose();
                 this.backBrush = new SolidBrush(this.GetEffectiveBackColor());
-                bitmapGraphics = Graphics.FromImage(this.cx);
+                bitmapGraphics = Graphics.FromImage(this.newLayoutBitmap);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;
                 this.DrawBackground(imageGraphics, clipBounds, true);
@@ -1059,11 +1059,11 @@ namespace Janus.Windows.ButtonBar
                                 this.cy.Y = this.scrollArea.Bottom - group.Bounds.Height;
                                 animating = false;
                             }
-                            // cw is drawn shifted down by cy, while the strip of cx above it,
+                            // currentLayoutBitmap is drawn shifted down by cy, while the strip of newLayoutBitmap above it,
                             // growing by the same step, reveals the new content behind the moving
                             // old image.
-                            graphics.DrawImage(this.cw, this.cy, this.cy.Left, revealed.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
-                            graphics.DrawImage(this.cx, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.currentLayoutBitmap, this.cy, this.cy.Left, revealed.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.newLayoutBitmap, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
                             this.cy.Y += step;
                             revealed.Height += step;
                             step += 10;
@@ -1084,8 +1084,8 @@ namespace Janus.Windows.ButtonBar
                                 this.cy.X = this.scrollArea.Right - group.Bounds.Width;
                                 animating = false;
                             }
-                            graphics.DrawImage(this.cw, this.cy, revealed.Left, this.cy.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
-                            graphics.DrawImage(this.cx, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.currentLayoutBitmap, this.cy, revealed.Left, this.cy.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.newLayoutBitmap, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
                             this.cy.X += step;
                             revealed.Width += step;
                             step += 10;
@@ -1111,8 +1111,8 @@ namespace Janus.Windows.ButtonBar
                 int right = this.scrollArea.Right;
                 int sourceBottom = this.selectedGroup.Bounds.Bottom;
                 int sourceRight = this.selectedGroup.Bounds.Right;
-                this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
-                Graphics bitmapGraphics = Graphics.FromImage(this.cw);
+                this.currentLayoutBitmap = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                Graphics bitmapGraphics = Graphics.FromImage(this.currentLayoutBitmap);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 Graphics imageGraphics = bufferedGraphics.Graphics;
                 this.DrawBackground(imageGraphics, clipBounds, true);
@@ -1130,17 +1130,17 @@ namespace Janus.Windows.ButtonBar
                     bufferedGraphics.Dispose();
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
-                    this.cw.Dispose();
+                    this.currentLayoutBitmap.Dispose();
                     this.scrollDownPane.Visible = true;
                     this.scrollUpPane.Visible = true;
                     this.cz = false;
                     return;
                 }
-                this.cx = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                this.newLayoutBitmap = new Bitmap(this.cy.Width, this.cy.Height, graphics);
                 imageGraphics.Dispose();
                 bufferedGraphics.Dispose();
                 bitmapGraphics.Dispose();
-                bitmapGraphics = Graphics.FromImage(this.cx);
+                bitmapGraphics = Graphics.FromImage(this.newLayoutBitmap);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, this.cy.Width, this.cy.Height));
                 imageGraphics = bufferedGraphics.Graphics;
                 this.DrawBackground(imageGraphics, this.bn, true);
@@ -1174,8 +1174,8 @@ namespace Janus.Windows.ButtonBar
                                 animating = false;
                                 target.Y = this.scrollArea.Top;
                             }
-                            graphics.DrawImage(this.cw, this.cy);
-                            graphics.DrawImage(this.cx, target, target.Left, sourceBottom, target.Width, target.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.currentLayoutBitmap, this.cy);
+                            graphics.DrawImage(this.newLayoutBitmap, target, target.Left, sourceBottom, target.Width, target.Height, GraphicsUnit.Pixel);
                             this.cy.Y -= step;
                             target.Y -= step;
                             step += 10;
@@ -1195,8 +1195,8 @@ namespace Janus.Windows.ButtonBar
                                 animating = false;
                                 target.X = this.scrollArea.Left;
                             }
-                            graphics.DrawImage(this.cw, this.cy);
-                            graphics.DrawImage(this.cx, target, sourceRight, target.Top, target.Width, target.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.currentLayoutBitmap, this.cy);
+                            graphics.DrawImage(this.newLayoutBitmap, target, sourceRight, target.Top, target.Width, target.Height, GraphicsUnit.Pixel);
                             this.cy.X -= step;
                             target.X -= step;
                             step += 10;
@@ -1210,8 +1210,8 @@ namespace Janus.Windows.ButtonBar
             this.scrollDownPane.Visible = true;
             this.scrollUpPane.Visible = true;
             this.ResetScrollAnchor();
-            this.cw.Dispose();
-            this.cx.Dispose();
+            this.currentLayoutBitmap.Dispose();
+            this.newLayoutBitmap.Dispose();
             graphics.Dispose();
             bufferedGraphics.Dispose();
             this.cz = false;
