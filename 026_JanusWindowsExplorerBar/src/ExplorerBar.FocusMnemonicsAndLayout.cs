@@ -6,7 +6,7 @@
  * stack captions, item rows and container heights in steps of Spacing, then turn the total height
  * into 8-pixel scroll lines for UpdateScrolBars. Showing or hiding scrollBar changes the usable width, so
  * the passes call AdjustSize again after such a change. The inLayout flag blocks reentry while a pass is
- * running, and ll and contentHeight record that a layout has run and the content height it produced.
+ * running, and layoutDone and contentHeight record that a layout has run and the content height it produced.
  */
 using System;
 using System.ComponentModel;
@@ -289,9 +289,9 @@ namespace Janus.Windows.ExplorerBar
 		    this.me = false;
 
 			int[] columnHeigts = new int[columns];
-			// Every column starts at the same top, shifted up by ml * 8. The same shift is added
-			// back at the end, so contentHeight does not depend on ml.
-			int h = this.layoutArea.Top + GetTopMargin() - ml * 8;
+			// Every column starts at the same top, shifted up by scrollLine * 8. The same shift is added
+			// back at the end, so contentHeight does not depend on scrollLine.
+			int h = this.layoutArea.Top + GetTopMargin() - scrollLine * 8;
 			for (int ww = 0; ww < columns; ww++)
 				columnHeigts.SetValue(h, ww);
 			int maxH = h;
@@ -517,11 +517,11 @@ namespace Janus.Windows.ExplorerBar
 			h = maxH;
 			standarGstyle.Dispose();
 			itemsGstyle.Dispose();
-			ll = true;
+			layoutDone = true;
 
-			// Removes the Spacing added after the last group and undoes the ml * 8 shift.
+			// Removes the Spacing added after the last group and undoes the scrollLine * 8 shift.
 			h = h - Spacing;
-			h = h + ml * 8;
+			h = h + scrollLine * 8;
 			contentHeight = h;
 			if (h < this.layoutArea.Bottom) h = this.layoutArea.Bottom;
 			// Heights are counted in 8-pixel lines. Example: a viewport 400 high with top 0 and
@@ -533,7 +533,7 @@ namespace Janus.Windows.ExplorerBar
 			// Example: bottom 400 and content 408 gives 51 - 1 = 50 lines, which equals the 50
 			// visible lines. The extra line lets the last 8 pixels scroll into view.
 			if (totalYLines == visibleYLines && h > this.layoutArea.Bottom) totalYLines++;				
-			this.UpdateScrolBars(0, totalYLines, visibleYLines, ml);
+			this.UpdateScrolBars(0, totalYLines, visibleYLines, scrollLine);
 			if (visibleYLines >= totalYLines)
 				scrollBar.Enabled = false;
 			else
@@ -555,15 +555,15 @@ namespace Janus.Windows.ExplorerBar
 			}
 
 			// Under Automatic, scrollBar is hidden when nothing can scroll and shown otherwise. A change
-			// in its visibility changes the usable width, so AdjustSize is called again when mp is
+			// in its visibility changes the usable width, so AdjustSize is called again when animationRunning is
 			// not set.
 			if (! scrollBar.Enabled && this.VerticalScrollBar == VerticalScrollBar.Automatic)
 			{
-				ml = 0;
+				scrollLine = 0;
 					if (scrollBar.Visible)
 					{
 						scrollBar.Visible = false;
-						if (!mp && (!scrollBar.Visible)) 
+						if (!animationRunning && (!scrollBar.Visible)) 
 						{ 
 							if (ln) lm = 30 + scrollBar.Width + 1;							
 							AdjustSize(g);
@@ -579,7 +579,7 @@ namespace Janus.Windows.ExplorerBar
 			else if (scrollBar.Visible == false) 
 			{
 				scrollBar.Visible = true;
-				if (!mp && (scrollBar.Visible)) 
+				if (!animationRunning && (scrollBar.Visible)) 
 				{ 
 					if (ln) lm = 30;							
 					AdjustSize(g);
@@ -603,7 +603,7 @@ namespace Janus.Windows.ExplorerBar
 			{
 				if (this.DesignMode) return 0;
 
-				if (!this.ll)
+				if (!this.layoutDone)
 				{
 					using(Graphics Grp = this.CreateGraphics())
 						AdjustSize(Grp);
@@ -647,7 +647,7 @@ namespace Janus.Windows.ExplorerBar
                 scrollBar.SetBounds(this.layoutArea.Right - scrollBarWidth, this.layoutArea.Top, scrollBarWidth, this.layoutArea.Height);
             else
                 scrollBar.SetBounds(this.layoutArea.Left, this.layoutArea.Top, scrollBarWidth, this.layoutArea.Height);
-            int h = this.layoutArea.Top + GetTopMargin() - ml * 8;
+            int h = this.layoutArea.Top + GetTopMargin() - scrollLine * 8;
             int colY = this.layoutArea.Left + GetLeftMargin();
             int width = 0;
             
@@ -852,23 +852,23 @@ namespace Janus.Windows.ExplorerBar
 			}
 
 			// The same 8-pixel line arithmetic as the column layout follows. Here the extra line
-			// is added whenever the total is within ml of the visible count and the content runs
+			// is added whenever the total is within scrollLine of the visible count and the content runs
 			// past the bottom.
 			lm = 30;
 			standarGstyle.Dispose();
 			itemsGstyle.Dispose();
-			ll = true;
+			layoutDone = true;
 			h = h - Spacing;
-			h = h + ml * 8;
+			h = h + scrollLine * 8;
             contentHeight = h;
 			if (h < this.layoutArea.Bottom) h = this.layoutArea.Bottom;
 			int visibleYLines = this.layoutArea.Height/8;
 			int totalYLines = h/8-1;
 			inLayout = false; 
             
-            if (totalYLines <= visibleYLines + ml && h > this.layoutArea.Bottom) totalYLines++;
+            if (totalYLines <= visibleYLines + scrollLine && h > this.layoutArea.Bottom) totalYLines++;
 
-		    this.UpdateScrolBars(0, totalYLines, visibleYLines, ml);
+		    this.UpdateScrolBars(0, totalYLines, visibleYLines, scrollLine);
 		    if (visibleYLines >= totalYLines)
 		        scrollBar.Enabled = false;
 		    else
@@ -887,9 +887,9 @@ namespace Janus.Windows.ExplorerBar
 			}
 			else if (scrollBar.Enabled == false && this.VerticalScrollBar == VerticalScrollBar.Automatic)
 			{
-                    // Under Automatic with nothing to scroll, ml is reset to 0 before scrollBar is
+                    // Under Automatic with nothing to scroll, scrollLine is reset to 0 before scrollBar is
                     // hidden.
-                    ml = 0;
+                    scrollLine = 0;
 					if (scrollBar.Visible)
 					{
 						scrollBar.Visible = false;
@@ -951,13 +951,13 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		/// <summary>
-		/// Values outside the enum throw InvalidEnumArgumentException. Switching to Never resets ml
+		/// Values outside the enum throw InvalidEnumArgumentException. Switching to Never resets scrollLine
 		/// to 0 before the relayout.
 		/// </summary>
 		[DefaultValue(VerticalScrollBar.Automatic)]
 		[Category("Behavior")]
 		[Description("Specifies when the vertical scroll bar will be visible.")]
 		public VerticalScrollBar VerticalScrollBar {get {return verticalScrollBar;} set { if (!Enum.IsDefined(typeof(VerticalScrollBar), value)) throw new InvalidEnumArgumentException();
-			if (verticalScrollBar != value) { verticalScrollBar = value; if (value == VerticalScrollBar.Never) ml = 0; this.AdjustSize();} } }
+			if (verticalScrollBar != value) { verticalScrollBar = value; if (value == VerticalScrollBar.Never) scrollLine = 0; this.AdjustSize();} } }
 	}
 }

@@ -161,12 +161,12 @@ namespace Janus.Windows.ExplorerBar
             ApplyThemeColors(itemSubItemStateStyles.DisabledFormatStyle);
         }
         /// <summary>
-        /// When ll is false, a(graphics) runs before any group, so whatever it draws lies
+        /// When layoutDone is false, a(graphics) runs before any group, so whatever it draws lies
         /// underneath the headers and items.
         /// </summary>
         private void PaintControl(Graphics graphics, Rectangle clipRectangle)
         {
-            if (!ll)
+            if (!layoutDone)
             {
                 AdjustSize(graphics);
             }

@@ -1053,15 +1053,15 @@ namespace Janus.Windows.ExplorerBar
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
         {
-            // nb blocks re-entry while a paint is already running, and an empty clip rectangle
+            // inPaint blocks re-entry while a paint is already running, and an empty clip rectangle
             // skips all custom drawing. In both cases only the base paint runs.
-            if (e.ClipRectangle == System.Drawing.Rectangle.Empty || nb)
+            if (e.ClipRectangle == System.Drawing.Rectangle.Empty || inPaint)
             {
                 base.OnPaint(e);
                 return;
             }
 
-            nb = true;
+            inPaint = true;
 
             // The description-colour flag is refreshed first because the background and item
             // drawing read useDescriptionColor.
@@ -1111,7 +1111,7 @@ namespace Janus.Windows.ExplorerBar
             }
 
             base.OnPaint(e);
-            nb = false;
+            inPaint = false;
         }
 
         /// <summary>
@@ -1218,17 +1218,17 @@ namespace Janus.Windows.ExplorerBar
                 if (group.Items.Count > 0)
                 {
                     mc = true;
-                    this.mq = this.animationSpeed;
+                    this.frameInterval = this.animationSpeed;
                     this.AnimateGroup(group);
                     mc = false;
                 }
             }
             else
             {
-                // Without the effect, lm is reset to 30, ll is cleared, the hovered item is
+                // Without the effect, lm is reset to 30, layoutDone is cleared, the hovered item is
                 // dropped and the whole control repaints.
                 lm = 30;
-                ll = false;
+                layoutDone = false;
                 this.SetHotItem((ExplorerBarItem)null);
                 this.Invalidate();
             }
@@ -1295,10 +1295,10 @@ namespace Janus.Windows.ExplorerBar
             {
                 GetHotHeaderGroup().CloseButtonDown = false;
 
-                // nc records that the press started on the close button. The group is hidden only
+                // closeButtonPressed records that the press started on the close button. The group is hidden only
                 // when the release is still inside that button, and the Closing handler can cancel
                 // it.
-                if (nc)
+                if (closeButtonPressed)
                 {
                     // The close button of the group was pressed.
                     if (hotHeaderGroup.GetCloseButtonBounds().Contains(e.X, e.Y))
@@ -1353,7 +1353,7 @@ namespace Janus.Windows.ExplorerBar
 
             // The pressed state is always cleared, whatever branch ran, so the next press starts
             // fresh.
-            nc = false;
+            closeButtonPressed = false;
             this.SetPressedGroup((ExplorerBarGroup)null);
             this.SetPressedItem((ExplorerBarItem)null);
         }
@@ -1382,9 +1382,9 @@ namespace Janus.Windows.ExplorerBar
                 // Pressing the close button sets the group's pressed flag without changing the
                 // hover state. Pressing elsewhere on the header marks it SelectedFocus and makes
                 // it the hovered header.
-                nc = group.GetCloseButtonBounds().Contains(e.X, e.Y);
+                closeButtonPressed = group.GetCloseButtonBounds().Contains(e.X, e.Y);
 
-                if (nc)
+                if (closeButtonPressed)
                 {
                     group.CloseButtonDown = true;
                 }
@@ -1451,7 +1451,7 @@ namespace Janus.Windows.ExplorerBar
             }
             else if (hotHeaderGroup != null && hotHeaderGroup.State != ItemState.SelectedFocus)
             {
-                if (group.ExpandButtonDown || nc)
+                if (group.ExpandButtonDown || closeButtonPressed)
                 {
                     hotHeaderGroup.State = ItemState.Normal;
                     return;

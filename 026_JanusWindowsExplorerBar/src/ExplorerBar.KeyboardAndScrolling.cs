@@ -256,11 +256,11 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		/// <summary>
-		/// The layout starts from the scroll bar's first visible line (ml, in 8-pixel lines).
+		/// The layout starts from the scroll bar's first visible line (scrollLine, in 8-pixel lines).
 		/// </summary>
 		private void SetVerticalOffSets()
 		{
-			this.ml = this.scrollBar.WindowValue;
+			this.scrollLine = this.scrollBar.WindowValue;
 		}
 
 		/// <summary>
@@ -268,7 +268,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private void ScrollBar_ValueChanged(object sender, EventArgs e)
 		{
-			if (this.ml != this.scrollBar.WindowValue)
+			if (this.scrollLine != this.scrollBar.WindowValue)
 			{
 				this.Relayout();
 			}
@@ -347,7 +347,7 @@ namespace Janus.Windows.ExplorerBar
 		/// The wait between animation frames, in milliseconds: AnimateGroup starts it from animationSpeed and
 		/// IsFrameDue shortens it by 5 after each frame.
 		/// </summary>
-		private int mq;
+		private int frameInterval;
 
 		/// <summary>
 		/// Set by the first container control that paints, which lays the groups out with its graphics first.
@@ -367,7 +367,7 @@ namespace Janus.Windows.ExplorerBar
 			ExplorerBarGroup group = this.FindGroupHeaderAt(e.X, e.Y);
 			if (group != null)
 			{
-				if (e.Button == MouseButtons.Left && this.nc)
+				if (e.Button == MouseButtons.Left && this.closeButtonPressed)
 				{
 					group.CloseButtonDown = group.GetCloseButtonBounds().Contains(e.X, e.Y);
 				}

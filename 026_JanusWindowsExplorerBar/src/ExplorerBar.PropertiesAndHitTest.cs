@@ -73,10 +73,10 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private ExplorerBarGroup hotHeaderGroup;
 		private bool useDescriptionColor;
-		private int ml;
-		private bool ll;
-		private bool nc;
-		private bool mp;
+		private int scrollLine;
+		private bool layoutDone;
+		private bool closeButtonPressed;
+		private bool animationRunning;
 		private ExplorerBarItem lu;
 		private ExplorerBarItem pressedItem;
 
@@ -127,7 +127,7 @@ namespace Janus.Windows.ExplorerBar
 		}
 		private bool lv;
 		private bool nd;
-		private bool nb;
+		private bool inPaint;
 		private bool kx;
 		private bool kt;
 		private bool mc;
@@ -599,14 +599,14 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// A full relayout followed by a repaint. The layout measures with a Graphics of the control, so before
 		/// its window exists (the collections call this while the constructor runs) it is left to the first
-		/// paint, which lays out while ll is false.
+		/// paint, which lays out while layoutDone is false.
 		/// </summary>
 		internal void Relayout()
 		{
 			if (this.IsHandleCreated)
 				this.AdjustSize();
 			else
-				this.ll = false;
+				this.layoutDone = false;
 			this.Invalidate();
 		}
 

@@ -4,7 +4,7 @@
  * the themed background with text, buttons and image on top, through DrawThemedBackground and
  * DrawThemedText; both resolve a per-area visual style through GetAreaVisualStyle. AnimateGroup
  * renders the area below a group once into an off-screen bitmap and slides it 15 pixels per frame,
- * paced by IsFrameDue, whose shared interval mq shrinks with every frame. GetItemImage picks an
+ * paced by IsFrameDue, whose shared interval frameInterval shrinks with every frame. GetItemImage picks an
  * item's image by its state, trying keys through GetItemImageKeyIndex before indexes through
  * GetItemImageIndex, with control-level defaults that the Default* properties keep mutually
  * exclusive.
@@ -372,9 +372,9 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         private void AnimateGroup(Janus.Windows.ExplorerBar.ExplorerBarGroup group)
         {
-            // mp stays true while the frames run and is set back to false just before the final
+            // animationRunning stays true while the frames run and is set back to false just before the final
             // repaint in both branches.
-            this.mp = true;
+            this.animationRunning = true;
             long lastTicks = 0L;
             System.Drawing.Bitmap contentBitmap = null;
             System.Drawing.Bitmap frameBitmap = null;
@@ -452,7 +452,7 @@ namespace Janus.Windows.ExplorerBar
                 if (this.layoutArea.Width <= 0 || this.layoutArea.Height <= 0)
                 {
                     group.expanded = false;
-                    this.mp = false;
+                    this.animationRunning = false;
                     screenGraphics.Dispose();
                     headerStyle.Dispose();
                     groupStyle.Dispose();
@@ -545,7 +545,7 @@ namespace Janus.Windows.ExplorerBar
                     // last frame.
                     this.layoutArea.Height -= group.GetItemsAreaBounds().Height;
                     group.expanded = false;
-                    this.mp = false;
+                    this.animationRunning = false;
                     this.AdjustSize(screenGraphics);
                     Invalidate(true);
                     Update();
@@ -554,7 +554,7 @@ namespace Janus.Windows.ExplorerBar
             else
             {
                 // Expand: this.a(screenGraphics) may change scrollBar.Visible. If scrollBar became visible it is
-                // hidden for the duration of the animation, ll is set and a relayout is requested;
+                // hidden for the duration of the animation, layoutDone is set and a relayout is requested;
                 // its visibility is restored after the last frame.
                 wasVisible = this.scrollBar.Visible;
                 this.AdjustSize(screenGraphics);
@@ -564,7 +564,7 @@ namespace Janus.Windows.ExplorerBar
                     if (isVisible)
                     {
                         this.scrollBar.Visible = false;
-                        this.ll = true;
+                        this.layoutDone = true;
                         relayout = true;
                     }
                 }
@@ -575,7 +575,7 @@ namespace Janus.Windows.ExplorerBar
                 }
                 if (this.layoutArea.Width <= 0 || this.layoutArea.Height <= 0)
                 {
-                    this.mp = false;
+                    this.animationRunning = false;
                     screenGraphics.Dispose();
                     headerStyle.Dispose();
                     groupStyle.Dispose();
@@ -645,7 +645,7 @@ namespace Janus.Windows.ExplorerBar
                             screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
                         }
                     }
-                    this.mp = false;
+                    this.animationRunning = false;
                     this.scrollBar.Visible = isVisible;
                     this.layoutArea.Height -= group.GetItemsAreaBounds().Height;
                     // When scrollBar's visibility changed, Relayout() runs a full relayout instead of a plain
@@ -703,17 +703,17 @@ namespace Janus.Windows.ExplorerBar
             groupStyle.Dispose();
         }
         /// <summary>
-        /// True once mq milliseconds (10,000 ticks each) have passed since startTicks; each true
-        /// result shortens mq by 5, so later frames come faster. Example: mq at 30 gives waits of
-        /// 30, 25, then 20 ms; once mq reaches zero or below every call returns true. This method
-        /// never resets mq.
+        /// True once frameInterval milliseconds (10,000 ticks each) have passed since startTicks; each true
+        /// result shortens frameInterval by 5, so later frames come faster. Example: frameInterval at 30 gives waits of
+        /// 30, 25, then 20 ms; once frameInterval reaches zero or below every call returns true. This method
+        /// never resets frameInterval.
         /// </summary>
         internal bool IsFrameDue(long startTicks)
         {
             long elapsed = System.DateTime.Now.Ticks - startTicks;
-            if (elapsed >= mq * 10000L)
+            if (elapsed >= frameInterval * 10000L)
             {
-                mq = mq - 5;
+                frameInterval = frameInterval - 5;
                 return true;
             }
             return false;
