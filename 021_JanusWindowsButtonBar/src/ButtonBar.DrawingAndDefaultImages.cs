@@ -1140,7 +1140,7 @@ namespace Janus.Windows.ButtonBar
 						oldContainer.Items.Remove(itemHit);
 						selectedGroup.Items.Add(itemHit);
 					}
-					if (cd != -1)
+					if (highlightedGroupIndex != -1)
 						LayoutGroup(null, null);
 				}
 			}

@@ -495,52 +495,52 @@ namespace Janus.Windows.ButtonBar
 					}
 				}
 			}
-			else if (this.bz != -1)
+			else if (this.dropLinePosition != -1)
 			{
 				if (!largeIconsHorizontal)
 				{
-					// Erase the old line by repainting a 20-pixel band starting 8 before bz,
+					// Erase the old line by repainting a 20-pixel band starting 8 before dropLinePosition,
 					// clamped so it does not begin before the area. For example, with scrollArea.Top 40
-					// and bz 45, bz becomes 48 and rows 40 to 60 are repainted.
-					if (this.bz - 8 < this.scrollArea.Top)
-						this.bz = this.scrollArea.Top + 8;
-					Invalidate(new Rectangle(this.scrollArea.Left, this.bz - 8, this.scrollArea.Width, 20));
+					// and dropLinePosition 45, dropLinePosition becomes 48 and rows 40 to 60 are repainted.
+					if (this.dropLinePosition - 8 < this.scrollArea.Top)
+						this.dropLinePosition = this.scrollArea.Top + 8;
+					Invalidate(new Rectangle(this.scrollArea.Left, this.dropLinePosition - 8, this.scrollArea.Width, 20));
 				}
 				else
 				{
-					if (this.bz - 8 < this.scrollArea.Left)
-						this.bz = this.scrollArea.Left + 8;
-					Invalidate(new Rectangle(this.bz - 8, this.scrollArea.Top, 20, this.scrollArea.Height));
+					if (this.dropLinePosition - 8 < this.scrollArea.Left)
+						this.dropLinePosition = this.scrollArea.Left + 8;
+					Invalidate(new Rectangle(this.dropLinePosition - 8, this.scrollArea.Top, 20, this.scrollArea.Height));
 				}
-				this.bz = -1;
+				this.dropLinePosition = -1;
 				return;
 			}
 
-			if ((this.bz != dropIndicatorBottomPositionY) || (ca != previousIndicatorLeft))
+			if ((this.dropLinePosition != dropIndicatorBottomPositionY) || (ca != previousIndicatorLeft))
 			{
-				if (this.bz != -1)
+				if (this.dropLinePosition != -1)
 				{
 					if (!largeIconsHorizontal)
 					{
-						if (this.bz - 8 < this.scrollArea.Top)
-							this.bz = this.scrollArea.Top + 8;
-						Invalidate(new Rectangle(this.scrollArea.Left, this.bz - 8, this.scrollArea.Width, 20));
+						if (this.dropLinePosition - 8 < this.scrollArea.Top)
+							this.dropLinePosition = this.scrollArea.Top + 8;
+						Invalidate(new Rectangle(this.scrollArea.Left, this.dropLinePosition - 8, this.scrollArea.Width, 20));
 					}
 					else
 					{
-						if (this.bz - 8 < this.scrollArea.Left)
-							this.bz = this.scrollArea.Left + 8;
-						Invalidate(new Rectangle(this.bz - 8, this.scrollArea.Top, 20, this.scrollArea.Height));
+						if (this.dropLinePosition - 8 < this.scrollArea.Left)
+							this.dropLinePosition = this.scrollArea.Left + 8;
+						Invalidate(new Rectangle(this.dropLinePosition - 8, this.scrollArea.Top, 20, this.scrollArea.Height));
 					}
-					this.bz = -1;
+					this.dropLinePosition = -1;
 					return;
 				}
 
-				// A position of 0 means no target was found, so nothing is drawn and bz stays -1.
+				// A position of 0 means no target was found, so nothing is drawn and dropLinePosition stays -1.
 				if (dropIndicatorBottomPositionY != 0)
 				{
-					this.bz = dropIndicatorBottomPositionY;
-					this.DrawInsertIndicator_SmallIcons(graphics, this.bz, false);
+					this.dropLinePosition = dropIndicatorBottomPositionY;
+					this.DrawInsertIndicator_SmallIcons(graphics, this.dropLinePosition, false);
 				}
 			}
 		}
@@ -550,10 +550,10 @@ namespace Janus.Windows.ButtonBar
 		#region Group Insert Indicator
 
 		/// <summary>
-		/// Moves the header highlight. The highlight at index cd is removed first: when items are
+		/// Moves the header highlight. The highlight at index highlightedGroupIndex is removed first: when items are
 		/// not themed, the reversible fill is drawn again, and when themed the area is repainted
-		/// and updated at once. Then dropInsertionPoint is highlighted and its index stored in cd,
-		/// or cd is cleared when it is null. A null graphics gets a temporary one that is disposed
+		/// and updated at once. Then dropInsertionPoint is highlighted and its index stored in highlightedGroupIndex,
+		/// or highlightedGroupIndex is cleared when it is null. A null graphics gets a temporary one that is disposed
 		/// at the end.
 		/// </summary>
 		private void GroupInsertIndicator(Graphics graphics, ButtonBarGroup dropInsertionPoint)
@@ -565,9 +565,9 @@ namespace Janus.Windows.ButtonBar
 				disposeGraphics = true;
 			}
 
-			if (this.cd != -1)
+			if (this.highlightedGroupIndex != -1)
 			{
-				Rectangle rectangle = this.groups[this.cd].Bounds;
+				Rectangle rectangle = this.groups[this.highlightedGroupIndex].Bounds;
 				// FillReversibleRectangle inverts screen pixels, so drawing the same rectangle
 				// twice restores it; the translucent themed fill can only be removed by
 				// repainting.
@@ -581,11 +581,11 @@ namespace Janus.Windows.ButtonBar
 			}
 			if (dropInsertionPoint == null)
 			{
-				cd = -1;
+				highlightedGroupIndex = -1;
 			}
 			else
 			{
-				cd = dropInsertionPoint.similarGroupIndex;
+				highlightedGroupIndex = dropInsertionPoint.similarGroupIndex;
 				UpdateDropTarget(graphics, dropInsertionPoint.Bounds);
 			}
 			if (disposeGraphics == true)
@@ -601,16 +601,16 @@ namespace Janus.Windows.ButtonBar
 
 		/// <summary>
 		/// Same toggle scheme as GroupInsertIndicator, for the inverted-rectangle drag style. The
-		/// highlight at item cc is removed, then insertPoint is highlighted and cc updated, or cc
+		/// highlight at item highlightedItemIndex is removed, then insertPoint is highlighted and highlightedItemIndex updated, or highlightedItemIndex
 		/// is cleared when insertPoint is null.
 		/// </summary>
 		private void ItemInsertIndicator(Graphics graphics, ButtonBarItem insertPoint)
 		{
 			Rectangle itemBounds;
 
-			if (cc != -1)
+			if (highlightedItemIndex != -1)
 			{
-				itemBounds = this.selectedGroup.Items[cc].GetDropLineRectangle();
+				itemBounds = this.selectedGroup.Items[highlightedItemIndex].GetDropLineRectangle();
 				if (!this.IsAreaThemed(ThemedArea.Items))
 				{
 					// Clipped to scrollArea's right edge on both the draw and erase calls so the two
@@ -622,7 +622,7 @@ namespace Janus.Windows.ButtonBar
 				}
 				else
 				{
-					cc = -1;
+					highlightedItemIndex = -1;
 					this.Invalidate(itemBounds);
 					this.Update();
 				}
@@ -630,10 +630,10 @@ namespace Janus.Windows.ButtonBar
 			}
 			if (insertPoint == null)
 			{
-				cc = -1;
+				highlightedItemIndex = -1;
 				return;
 			}
-			cc = insertPoint.similarItemIndex;
+			highlightedItemIndex = insertPoint.similarItemIndex;
 			itemBounds = insertPoint.GetDropLineRectangle();
 			if (itemBounds.Right > scrollArea.Right)
 				itemBounds.Width = scrollArea.Right - itemBounds.Left;
@@ -646,7 +646,7 @@ namespace Janus.Windows.ButtonBar
 		/// <summary>
 		/// Draws a vertical drop line between two filled triangles near the top and bottom of bn,
 		/// at X = positionY; horizontal large-icons layouts use it. With removeIndicator set, it
-		/// repaints a 15-pixel strip around bz instead. At the start of the area the triangles
+		/// repaints a 15-pixel strip around dropLinePosition instead. At the start of the area the triangles
 		/// point right from scrollArea.Left + 5. After the last item (cg set and positionY at that item's
 		/// right edge) they point left. Elsewhere they are centred arrows 10 pixels wide.
 		/// </summary>
@@ -674,15 +674,15 @@ namespace Janus.Windows.ButtonBar
 
 			if (removeIndicator == true)
 			{
-				if (this.bz - 8 < this.scrollArea.Left)
-					this.bz = this.scrollArea.Left + 8;
-				Invalidate(new Rectangle(this.bz - 8, this.scrollArea.Top, 15, this.scrollArea.Height));
-				this.bz = -1;
+				if (this.dropLinePosition - 8 < this.scrollArea.Left)
+					this.dropLinePosition = this.scrollArea.Left + 8;
+				Invalidate(new Rectangle(this.dropLinePosition - 8, this.scrollArea.Top, 15, this.scrollArea.Height));
+				this.dropLinePosition = -1;
 				return;
 			}
 
 			arrowBrush = new SolidBrush(dropLineColor);
-			bz = positionY;
+			dropLinePosition = positionY;
 
 			int buttonRightPos = 0;
 			// The last item's right edge is needed to recognise the after-last position.
@@ -808,15 +808,15 @@ namespace Janus.Windows.ButtonBar
 
 				if (removeIndicator == true)
 				{
-					if (this.bz - 8 < this.scrollArea.Top)
-						this.bz = this.scrollArea.Top + 8;
-					Invalidate(new Rectangle(this.scrollArea.Left, this.bz - 8, this.scrollArea.Width, 15));
-					this.bz = -1;
+					if (this.dropLinePosition - 8 < this.scrollArea.Top)
+						this.dropLinePosition = this.scrollArea.Top + 8;
+					Invalidate(new Rectangle(this.scrollArea.Left, this.dropLinePosition - 8, this.scrollArea.Width, 15));
+					this.dropLinePosition = -1;
 					return;
 				}
 
 				arrowBrush = new SolidBrush(dropLineColor);
-				bz = positionX;
+				dropLinePosition = positionX;
 
 				currentGroupHeight = 0;
 
@@ -835,7 +835,7 @@ namespace Janus.Windows.ButtonBar
 					if (positionX == 0)
 					{
 						positionX = currentGroupHeight;
-						bz = positionX;
+						dropLinePosition = positionX;
 						this.cg = true;
 					}
 				}
@@ -956,8 +956,8 @@ namespace Janus.Windows.ButtonBar
 			}
 
 			cg = false;
-			cd = -1;
-			bz = -1;
+			highlightedGroupIndex = -1;
+			dropLinePosition = -1;
 			cf = true;
 
 			dragGroup = null;
@@ -1022,30 +1022,30 @@ namespace Janus.Windows.ButtonBar
 			// Uses the same orientation test as DrawInsertIndicator_SmallIcons, so the strip
 			// repainted matches the line that was drawn: a vertical strip for horizontal large
 			// icons, a horizontal strip otherwise.
-			if (this.bz != -1)
+			if (this.dropLinePosition != -1)
 			{
 				/// Small or Large icons is a different calculation
 				if ((orientation == ButtonBarOrientation.Horizontal) && ((this.selectedGroup.View == ButtonBarView.LargeIcons) || (LastParentBarItem(this.selectedGroup) == null)))
 				{
-					if (this.bz - 8 < this.scrollArea.Left)
-						this.bz = this.scrollArea.Left + 8;
-					Invalidate(new Rectangle(this.bz - 8, this.scrollArea.Top, 15, this.scrollArea.Height));
+					if (this.dropLinePosition - 8 < this.scrollArea.Left)
+						this.dropLinePosition = this.scrollArea.Left + 8;
+					Invalidate(new Rectangle(this.dropLinePosition - 8, this.scrollArea.Top, 15, this.scrollArea.Height));
 				}
 				else
 				{
-					if (this.bz - 8 < this.scrollArea.Top)
-						this.bz = this.scrollArea.Top + 8;
-					Invalidate(new Rectangle(this.scrollArea.Left, this.bz - 8, this.scrollArea.Width, 15));
+					if (this.dropLinePosition - 8 < this.scrollArea.Top)
+						this.dropLinePosition = this.scrollArea.Top + 8;
+					Invalidate(new Rectangle(this.scrollArea.Left, this.dropLinePosition - 8, this.scrollArea.Width, 15));
 				}
 
-				bz = -1;
+				dropLinePosition = -1;
 			}
 
-			if (this.cc != -1)
+			if (this.highlightedItemIndex != -1)
 			{
 				this.ItemInsertIndicator(null, null);
 			}
-			if (this.cd != -1)
+			if (this.highlightedGroupIndex != -1)
 			{
 				this.GroupInsertIndicator(null, null);
 			}
@@ -1059,7 +1059,7 @@ namespace Janus.Windows.ButtonBar
 				bd = false;
 				bf = false;
 				be = false;
-				bi = null;
+				dragHoverGroup = null;
 			}
 		}
 		/// <summary>
@@ -1124,7 +1124,7 @@ namespace Janus.Windows.ButtonBar
 					bd = false;
 					bf = false;
 					be = false;
-					bi = null;
+					dragHoverGroup = null;
 				}
 
 				ButtonBarGroup tempButtonBarGroup = GetGroup(mousePosition.X, mousePosition.Y);
@@ -1133,29 +1133,29 @@ namespace Janus.Windows.ButtonBar
 				this.ItemInsertIndicator(graphics, null);
 				if ((itemHit != null) && (this.dragMode == DragMode.Automatic))
 				{
-					// Headers other than selectedGroup are highlighted and the timer is armed with bi
+					// Headers other than selectedGroup are highlighted and the timer is armed with dragHoverGroup
 					// pointing at them; the highlight is redrawn only when the index changes,
 					// because redrawing an inverted fill would erase it.
 					if (tempButtonBarGroup != this.selectedGroup && tempButtonBarGroup != null)
 					{
-						if (this.cd != tempButtonBarGroup.similarGroupIndex)
+						if (this.highlightedGroupIndex != tempButtonBarGroup.similarGroupIndex)
 						{
 							GroupInsertIndicator(graphics, tempButtonBarGroup);
 						}
 						this.hoverTimer.Interval = 400;
-						bi = tempButtonBarGroup;
+						dragHoverGroup = tempButtonBarGroup;
 						bd = true;
 						this.hoverTimer.Start();
 					}
 				}
 				else if ((dragGroup != null) && (dragGroup != tempButtonBarGroup) && (tempButtonBarGroup != null))
 				{
-					if (tempButtonBarGroup.similarGroupIndex != this.cd)
+					if (tempButtonBarGroup.similarGroupIndex != this.highlightedGroupIndex)
 					{
 						GroupInsertIndicator(graphics, tempButtonBarGroup);
 					}
 				}
-				else if ((dragGroup == tempButtonBarGroup) && (this.cd != -1))
+				else if ((dragGroup == tempButtonBarGroup) && (this.highlightedGroupIndex != -1))
 				{
 					GroupInsertIndicator(graphics, null);
 				}
@@ -1176,7 +1176,7 @@ namespace Janus.Windows.ButtonBar
 					bd = false;
 					bf = false;
 					be = false;
-					bi = null;
+					dragHoverGroup = null;
 				}
 
 				// Edge scrolling starts only while the timer is idle, so repeated drag-over events
@@ -1244,8 +1244,8 @@ namespace Janus.Windows.ButtonBar
 				}
 				graphics = this.CreateGraphics();
 				// The header of selectedGroup stays highlighted while the pointer is over its items, redrawn
-				// only when cd differs.
-				if (this.cd != this.selectedGroup.similarGroupIndex)
+				// only when highlightedGroupIndex differs.
+				if (this.highlightedGroupIndex != this.selectedGroup.similarGroupIndex)
 				{
 					GroupInsertIndicator(graphics, this.selectedGroup);
 				}
@@ -1264,7 +1264,7 @@ namespace Janus.Windows.ButtonBar
 					}
 					if (this.dragStyle == DragStyle.InvertedRect)
 					{
-						if (tempButtonBarItem.similarItemIndex != this.cc)
+						if (tempButtonBarItem.similarItemIndex != this.highlightedItemIndex)
 							ItemInsertIndicator(graphics, tempButtonBarItem);
 					}
 					else
@@ -1332,7 +1332,7 @@ namespace Janus.Windows.ButtonBar
 									cg = true;
 									AreaDropIndicator(graphics, index);
 								}
-								else if (bz != -1)
+								else if (dropLinePosition != -1)
 								{
 									this.AreaDropIndicator(graphics, -1);
 								}
@@ -1358,7 +1358,7 @@ namespace Janus.Windows.ButtonBar
 			}
 			else
 			{
-				if (this.cd != -1)
+				if (this.highlightedGroupIndex != -1)
 				{
 					GroupInsertIndicator(null, null);
 				}

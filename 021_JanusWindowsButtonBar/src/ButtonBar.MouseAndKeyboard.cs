@@ -61,18 +61,18 @@ namespace Janus.Windows.ButtonBar
                 }
                 else if (e.EscapePressed)
                 {
-                    // Escape cancels the drag. First, each of bz, cc and cd that still holds
+                    // Escape cancels the drag. First, each of dropLinePosition, highlightedItemIndex and highlightedGroupIndex that still holds
                     // something other than -1 is cleared through its drawing call with a null or
                     // -1 argument.
-                    if (this.bz != -1)
+                    if (this.dropLinePosition != -1)
                     {
                         this.AreaDropIndicator(null, -1);
                     }
-                    if (this.cc != -1)
+                    if (this.highlightedItemIndex != -1)
                     {
                         this.ItemInsertIndicator(null, null);
                     }
-                    if (this.cd != -1)
+                    if (this.highlightedGroupIndex != -1)
                     {
                         this.GroupInsertIndicator(null, null);
                     }
@@ -176,8 +176,8 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// When the control is disabled, the current scrollDownPane.d() and scrollUpPane.d() values are stored in cl and
-        /// ck, and both scrollDownPane and scrollUpPane are given false. When it is enabled again, each is given its
+        /// When the control is disabled, the current scrollDownPane.d() and scrollUpPane.d() values are stored in scrollDownPaneState and
+        /// scrollUpPaneState, and both scrollDownPane and scrollUpPane are given false. When it is enabled again, each is given its
         /// current d() value. InvalidateWithChildren() runs in both cases.
         /// </summary>
         protected override void OnEnabledChanged(EventArgs e)
@@ -190,8 +190,8 @@ namespace Janus.Windows.ButtonBar
             }
             else
             {
-                this.cl = this.scrollDownPane.d();
-                this.ck = this.scrollUpPane.d();
+                this.scrollDownPaneState = this.scrollDownPane.d();
+                this.scrollUpPaneState = this.scrollUpPane.d();
                 this.scrollDownPane.a(false);
                 this.scrollUpPane.a(false);
             }
@@ -872,7 +872,7 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         private void e(ButtonBarGroup group)
         {
-            this.cc = -1;
+            this.highlightedItemIndex = -1;
             long ticks = DateTime.Now.Ticks;
             // A disabled group, or a call made while an animation is already running, is ignored.
             // In the disabled case SelectedGroup does not change.
@@ -894,14 +894,14 @@ namespace Janus.Windows.ButtonBar
             bool animating = true;
             Rectangle clipBounds = Rectangle.Empty;
             // When dn is false the selection change is all that happens and no animation runs. The
-            // cd state is cleared before returning.
+            // highlightedGroupIndex state is cleared before returning.
             if (!this.dn)
             {
                 this.cz = false;
-                if (this.cd != -1)
+                if (this.highlightedGroupIndex != -1)
                 {
                     this.GroupInsertIndicator(null, null);
-                    this.cd = -1;
+                    this.highlightedGroupIndex = -1;
                 }
                 return;
             }
