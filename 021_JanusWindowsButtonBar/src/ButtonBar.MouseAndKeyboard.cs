@@ -176,24 +176,24 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// When the control is disabled, the current scrollDownPane.d() and scrollUpPane.d() values are stored in scrollDownPaneState and
+        /// When the control is disabled, the current scrollDownPane.IsScrollable() and scrollUpPane.IsScrollable() values are stored in scrollDownPaneState and
         /// scrollUpPaneState, and both scrollDownPane and scrollUpPane are given false. When it is enabled again, each is given its
-        /// current d() value. InvalidateWithChildren() runs in both cases.
+        /// current IsScrollable() value. InvalidateWithChildren() runs in both cases.
         /// </summary>
         protected override void OnEnabledChanged(EventArgs e)
         {
             base.OnEnabledChanged(e);
             if (base.Enabled)
             {
-                this.scrollDownPane.a(this.scrollDownPane.d());
-                this.scrollUpPane.a(this.scrollUpPane.d());
+                this.scrollDownPane.SetScrollButtonVisibility(this.scrollDownPane.IsScrollable());
+                this.scrollUpPane.SetScrollButtonVisibility(this.scrollUpPane.IsScrollable());
             }
             else
             {
-                this.scrollDownPaneState = this.scrollDownPane.d();
-                this.scrollUpPaneState = this.scrollUpPane.d();
-                this.scrollDownPane.a(false);
-                this.scrollUpPane.a(false);
+                this.scrollDownPaneState = this.scrollDownPane.IsScrollable();
+                this.scrollUpPaneState = this.scrollUpPane.IsScrollable();
+                this.scrollDownPane.SetScrollButtonVisibility(false);
+                this.scrollUpPane.SetScrollButtonVisibility(false);
             }
             this.InvalidateWithChildren();
         }
@@ -600,7 +600,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Scrolls by one step per wheel event whatever the size of delta. A negative delta calls
-        /// ScrollUp() when scrollDownPane is visible and scrollDownPane.d() is true; a positive delta calls ScrollDown() under the same
+        /// ScrollUp() when scrollDownPane is visible and scrollDownPane.IsScrollable() is true; a positive delta calls ScrollDown() under the same
         /// test on scrollUpPane. Nothing happens before the handle exists or while the client area is empty.
         /// </summary>
         private void a(int delta)
@@ -612,13 +612,13 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (delta < 0)
                     {
-                        if (this.scrollDownPane != null && this.scrollDownPane.Visible && this.scrollDownPane.d())
+                        if (this.scrollDownPane != null && this.scrollDownPane.Visible && this.scrollDownPane.IsScrollable())
                         {
                             this.ScrollUp();
                             return;
                         }
                     }
-                    else if (delta > 0 && this.scrollUpPane != null && this.scrollUpPane.Visible && this.scrollUpPane.d())
+                    else if (delta > 0 && this.scrollUpPane != null && this.scrollUpPane.Visible && this.scrollUpPane.IsScrollable())
                     {
                         this.ScrollDown();
                     }
@@ -1338,15 +1338,15 @@ namespace Janus.Windows.ButtonBar
                     // skinShadows receives the raw value, which may be Empty, while the scroll buttons
                     // receive the resolved FlatBorderColor, so resetting to Empty still gives them
                     // a real color.
-                    this.skinShadows.g(value);
+                    this.skinShadows.SetForeColor(value);
                     if (this.scrollDownPane != null)
                     {
-                        this.scrollDownPane.tp.g(this.FlatBorderColor);
+                        this.scrollDownPane.tp.SetForeColor(this.FlatBorderColor);
                         this.scrollDownPane.Invalidate();
                     }
                     if (this.scrollUpPane != null)
                     {
-                        this.scrollUpPane.tp.g(this.FlatBorderColor);
+                        this.scrollUpPane.tp.SetForeColor(this.FlatBorderColor);
                         this.scrollUpPane.Invalidate();
                     }
                     base.Invalidate(base.ClientRectangle);

@@ -31,7 +31,7 @@ namespace Janus.Windows.ButtonBar
 			this.orientation = orientation;
 			this.groupAppearance = groupAppearance;
 			this.borderStyle = borderStyle;
-			this.tp.g(flatBorderColor);
+			this.tp.SetForeColor(flatBorderColor);
 			this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 			this.SetStyle(ControlStyles.Selectable, false);
 		}
@@ -89,12 +89,7 @@ namespace Janus.Windows.ButtonBar
 			this.IsVisible = value;
 		}
 
-		internal void a(bool value)
-		{
-			this.SetScrollButtonVisibility(value);
-		}
-
-		internal bool d()
+		internal bool IsScrollable()
 		{
 			return this.scrollable;
 		}

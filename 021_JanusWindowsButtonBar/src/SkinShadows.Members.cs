@@ -38,11 +38,6 @@ namespace Janus.Windows.ButtonBar
 			this.BorderColor = color;
 		}
 
-		internal void g(Color color)
-		{
-			this.BorderColor = color;
-		}
-
 		internal void Clear()
 		{
 			this.Dispose();
