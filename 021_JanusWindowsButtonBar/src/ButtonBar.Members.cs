@@ -298,16 +298,6 @@ namespace Janus.Windows.ButtonBar
 			this.UpdateGroupContainer(group);
 		}
 
-		internal void OnClickItem(ButtonBarItem item)
-		{
-			this.e(item);
-		}
-
-		private void AnimateGroupChange(ButtonBarGroup group)
-		{
-			this.e(group);
-		}
-
 		private ButtonBarGroup FindGroupAt(int x, int y)
 		{
 			return this.FindGroup(x, y);
@@ -384,7 +374,7 @@ namespace Janus.Windows.ButtonBar
 				this.Invalidate(item.Bounds);
 		}
 
-		internal void a(ButtonBarGroup group, bool visible)
+		internal void UpdateGroupVisibility(ButtonBarGroup group, bool visible)
 		{
 			this.SetGroupVisibility(group, visible);
 		}
@@ -653,14 +643,9 @@ namespace Janus.Windows.ButtonBar
 			return this.GetButtonBarTextColor(area, item);
 		}
 
-		internal bool IsElementOwnerDrawn(OwnerDrawnArea area)
-		{
-			return this.a(area);
-		}
-
 		private bool HasOwnerDrawnArea(OwnerDrawnArea area)
 		{
-			return this.a(area);
+			return this.IsElementOwnerDrawn(area);
 		}
 
 		private bool IsAreaThemed(ThemedArea area)

@@ -91,7 +91,7 @@ namespace Janus.Windows.ButtonBar
             base.OnMouseLeave(e);
             this.SetHotItem(null);
             this.SetHotGroup(null);
-            this.y();
+            this.ReleaseToolTips();
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Janus.Windows.ButtonBar
         /// toolTipWindow, re-applying colors and font each time, or replaces the standard ToolTip in toolTip with a
         /// new one.
         /// </summary>
-        private void a(string text)
+        private void ShowToolTip(string text)
         {
             if (this.showToolTips)
             {
@@ -124,7 +124,7 @@ namespace Janus.Windows.ButtonBar
                         if (this.toolTipWindow == null)
                         {
                             // toolTipWindow is created lazily on the first tooltip and is released only by
-                            // y().
+                            // ReleaseToolTips().
                             this.toolTipWindow = new ToolTipWindow(this.Font, this.UseCompatibleTextRendering);
                         }
                         if (this.GetVisibleColorScheme() != null)
@@ -159,7 +159,7 @@ namespace Janus.Windows.ButtonBar
         /// showing) and tipGroupIndex (index of the group whose tip is showing) to -1. OnMouseMove uses those
         /// -1 values to decide that no tip is currently shown.
         /// </summary>
-        private void y()
+        private void ReleaseToolTips()
         {
             if (this.toolTipWindow != null)
             {
@@ -295,7 +295,7 @@ namespace Janus.Windows.ButtonBar
         /// restores dragCursor and clears it. Example: Default, then Hand, then IBeam, then null brings
         /// back Default, not Hand.
         /// </summary>
-        private void a(Cursor cursor)
+        private void SetDragCursor(Cursor cursor)
         {
             if (cursor == null)
             {
@@ -366,7 +366,7 @@ namespace Janus.Windows.ButtonBar
                 // items when the selectedGroup group is disabled, get none.
                 if (buttonBarItem != null && (e.Button != MouseButtons.Left || buttonBarItem == this.itemHit) && buttonBarItem.Enabled && this.selectedGroup.Enabled)
                 {
-                    this.a(buttonBarItem.Cursor);
+                    this.SetDragCursor(buttonBarItem.Cursor);
                     // Item and group tips are tracked in separate fields, tipItemIndex for the item _index and tipGroupIndex for the group index,
                     // so an item and a group with the same index never hide each other's tip. A
                     // tip is replaced only when the pointer reaches a different item.
@@ -374,22 +374,22 @@ namespace Janus.Windows.ButtonBar
                     {
                         if (this.tipItemIndex != -1 || this.tipGroupIndex != -1)
                         {
-                            this.y();
+                            this.ReleaseToolTips();
                         }
                         this.tipItemIndex = buttonBarItem._index;
-                        this.a(buttonBarItem.ToolTipText);
+                        this.ShowToolTip(buttonBarItem.ToolTipText);
                     }
                     else if (this.tipItemIndex != buttonBarItem._index)
                     {
-                        this.y();
+                        this.ReleaseToolTips();
                     }
                     this.SetHotItem(buttonBarItem);
                     return;
                 }
                 // Empty space or a non-hoverable item restores the saved cursor, hides tips and
                 // clears the hover item.
-                this.a((Cursor)null);
-                this.y();
+                this.SetDragCursor((Cursor)null);
+                this.ReleaseToolTips();
                 this.SetHotItem(null);
                 return;
             }
@@ -401,26 +401,26 @@ namespace Janus.Windows.ButtonBar
                 // drops its Selected state through g.
                 if (buttonBarGroup != null && (e.Button != MouseButtons.Left || buttonBarGroup == this.dragGroup) && buttonBarGroup.Enabled)
                 {
-                    this.a(buttonBarGroup.Cursor);
+                    this.SetDragCursor(buttonBarGroup.Cursor);
                     if (buttonBarGroup.ToolTipText != string.Empty && this.tipGroupIndex != buttonBarGroup.index)
                     {
                         if (this.tipItemIndex != -1 || this.tipGroupIndex != -1)
                         {
-                            this.y();
+                            this.ReleaseToolTips();
                         }
                         this.tipGroupIndex = buttonBarGroup.index;
-                        this.a(buttonBarGroup.ToolTipText);
+                        this.ShowToolTip(buttonBarGroup.ToolTipText);
                     }
                     else if (this.tipGroupIndex != buttonBarGroup.index)
                     {
-                        this.y();
+                        this.ReleaseToolTips();
                     }
                     this.SetHotGroup(buttonBarGroup);
                 }
                 else
                 {
-                    this.a((Cursor)null);
-                    this.y();
+                    this.SetDragCursor((Cursor)null);
+                    this.ReleaseToolTips();
                     this.SetHotGroup(null);
                 }
                 // Outside scrollArea no item can be hovered, so any item highlight left over from the
@@ -458,7 +458,7 @@ namespace Janus.Windows.ButtonBar
             this.Update();
             if (base.Controls.Contains(this.renameTextBox))
             {
-                this.z();
+                this.CommitRename();
             }
             if (item == null)
             {
@@ -500,7 +500,7 @@ namespace Janus.Windows.ButtonBar
             this.Update();
             if (base.Controls.Contains(this.renameTextBox))
             {
-                this.z();
+                this.CommitRename();
             }
             if (group == null)
             {
@@ -523,7 +523,7 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         protected override void OnLeave(EventArgs e)
         {
-            this.z();
+            this.CommitRename();
             base.OnLeave(e);
         }
 
@@ -533,7 +533,7 @@ namespace Janus.Windows.ButtonBar
         /// Returns true only when the editor was a child control and has been removed.
         /// ProcessDialogKey uses that to consume Return.
         /// </summary>
-        private bool z()
+        private bool CommitRename()
         {
             if (this.renameTextBox.Tag != null)
             {
@@ -579,14 +579,14 @@ namespace Janus.Windows.ButtonBar
             // Otherwise it goes on to base processing.
             if (key == Keys.Return)
             {
-                if (this.z())
+                if (this.CommitRename())
                 {
                     return true;
                 }
             }
             else if (key == Keys.Escape)
             {
-                // Escape clears Tag before removing the editor, so a later z() (for example from
+                // Escape clears Tag before removing the editor, so a later CommitRename() (for example from
                 // OnLeave or the next mouse down) finds no target and discards the typed text.
                 this.renameTextBox.Tag = null;
                 if (base.Controls.Contains(this.renameTextBox))
@@ -603,7 +603,7 @@ namespace Janus.Windows.ButtonBar
         /// ScrollUp() when scrollDownPane is visible and scrollDownPane.IsScrollable() is true; a positive delta calls ScrollDown() under the same
         /// test on scrollUpPane. Nothing happens before the handle exists or while the client area is empty.
         /// </summary>
-        private void a(int delta)
+        private void ScrollByWheel(int delta)
         {
             if (base.Created)
             {
@@ -629,7 +629,7 @@ namespace Janus.Windows.ButtonBar
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
-            this.a(e.Delta);
+            this.ScrollByWheel(e.Delta);
         }
 
         protected override void OnFontChanged(EventArgs e)
@@ -647,7 +647,7 @@ namespace Janus.Windows.ButtonBar
         {
             base.OnMouseDown(e);
             HelperFunctions.ControlFocus(this);
-            this.z();
+            this.CommitRename();
             this.mouseDownLocation = Control.MousePosition;
             if (e.Button == MouseButtons.Left)
             {
@@ -687,7 +687,7 @@ namespace Janus.Windows.ButtonBar
         /// Flag test. With ownerDrawnArea = Header | Item, asking for Item gives a nonzero AND and returns
         /// true; asking for an area not set gives None and returns false.
         /// </summary>
-        internal bool a(OwnerDrawnArea area)
+        internal bool IsElementOwnerDrawn(OwnerDrawnArea area)
         {
             return (this.ownerDrawnArea & area) != OwnerDrawnArea.None;
         }
@@ -762,7 +762,7 @@ namespace Janus.Windows.ButtonBar
         /// is 15 milliseconds. The method returns true once at least that long has passed since
         /// lastTicks.
         /// </summary>
-        internal bool a(long lastTicks)
+        internal bool IsFrameDue(long lastTicks)
         {
             DateTime dateTime = DateTime.Now;
             long elapsed = dateTime.Ticks - lastTicks;
@@ -798,7 +798,7 @@ namespace Janus.Windows.ButtonBar
                         // directly.
                         if (!this.bq && this.scrollArea.Height > 0 && this.scrollArea.Width > 0 && this.inAndOutEffect == UnfoldEffect.None)
                         {
-                            this.e(buttonBarGroup);
+                            this.AnimateGroupChange(buttonBarGroup);
                         }
                         else
                         {
@@ -858,7 +858,7 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// Raises ItemClick for item through OnItemClick.
         /// </summary>
-        internal void e(ButtonBarItem item)
+        internal void OnClickItem(ButtonBarItem item)
         {
             ItemEventArgs e = new ItemEventArgs(item);
             this.OnItemClick(e);
@@ -870,7 +870,7 @@ namespace Janus.Windows.ButtonBar
         /// newLayoutBitmap showing the layout with group selected, and the loop below blends them frame by frame
         /// until the new content is in place.
         /// </summary>
-        private void e(ButtonBarGroup group)
+        private void AnimateGroupChange(ButtonBarGroup group)
         {
             this.highlightedItemIndex = -1;
             long ticks = DateTime.Now.Ticks;
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.ButtonBar
                     // minus the header height, and the eighth frame ends the loop.
                     while (animating)
                     {
-                        if (this.a(ticks))
+                        if (this.IsFrameDue(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
                             if (this.cy.Y > extent)
@@ -1076,7 +1076,7 @@ namespace Janus.Windows.ButtonBar
                     Rectangle revealed = new Rectangle(group.Bounds.Right, this.cy.Top, 0, this.cy.Height);
                     while (animating)
                     {
-                        if (this.a(ticks))
+                        if (this.IsFrameDue(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
                             if (this.cy.X > extent)
@@ -1166,7 +1166,7 @@ namespace Janus.Windows.ButtonBar
                     // clamped to 100 and a ninth frame draws the content in its final position.
                     while (animating)
                     {
-                        if (this.a(ticks))
+                        if (this.IsFrameDue(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
                             if (target.Y < this.scrollArea.Top)
@@ -1187,7 +1187,7 @@ namespace Janus.Windows.ButtonBar
                     Rectangle target = new Rectangle(right, this.cy.Top, this.cy.Width, this.cy.Height);
                     while (animating)
                     {
-                        if (this.a(ticks))
+                        if (this.IsFrameDue(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
                             if (target.X < this.scrollArea.Left)

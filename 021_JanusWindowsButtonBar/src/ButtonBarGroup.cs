@@ -540,7 +540,7 @@ namespace Janus.Windows.ButtonBar
 					this.visible = value;
 					if (collection != null)
 					{
-						collection.getBar().a(this, value);
+						collection.getBar().UpdateGroupVisibility(this, value);
 					}
 				}
 			}
