@@ -226,7 +226,7 @@ namespace Janus.Windows.ExplorerBar
         /// which the single-area repaint uses. The style passed in is changed in place (theme
         /// fallbacks, cn, ForeColor), and Dispose() is called on it at the end.
         /// </summary>
-        private void a(System.Drawing.Graphics graphics, ExplorerBarItem item, System.Drawing.Rectangle bounds, ExplorerBarFormatStyle formatStyle, bool drawText)
+        private void DrawItem(System.Drawing.Graphics graphics, ExplorerBarItem item, System.Drawing.Rectangle bounds, ExplorerBarFormatStyle formatStyle, bool drawText)
         {
             JNSN textFormat = new JNSN(UseCompatibleTextRendering == false);
             textFormat.c(useMnemonic);
@@ -987,7 +987,7 @@ namespace Janus.Windows.ExplorerBar
                 ExplorerBarStateStyles stateStyles = new ExplorerBarStateStyles(itemStateStyles);
                 stateStyles = stateStyles.GetUpdatedStyles(item.Group.ItemsStateStyles);
                 ExplorerBarFormatStyle itemStyle = this.GetItemFormatStyle(item, stateStyles);
-                this.a(graphics, item, item.Bounds, itemStyle, false);
+                this.DrawItem(graphics, item, item.Bounds, itemStyle, false);
                 itemStyle.Dispose();
             }
 
@@ -1037,7 +1037,7 @@ namespace Janus.Windows.ExplorerBar
 
                         if (!handled)
                         {
-                            this.a(graphics, item, item.Bounds, itemStyle, true);
+                            this.DrawItem(graphics, item, item.Bounds, itemStyle, true);
                         }
 
                         itemStyle.Dispose();
