@@ -28,10 +28,10 @@ namespace Janus.Windows.ExplorerBar
             }
             this.officeColorScheme = officeColorScheme;
             this.officeCustomColor = officeCustomColor;
-            this.a();
+            this.SetSchemeColors();
         }
 		
-		private void a() {
+		private void SetSchemeColors() {
             this.SelectionBackgroundColorGradient = Color.FromArgb(255, 231, 162);
             this.SelectionBackgroundColor = Color.FromArgb(255, 189, 105);
             switch (this.officeColorScheme) {
@@ -69,23 +69,23 @@ namespace Janus.Windows.ExplorerBar
                     this.SelectionBorderColor = Color.FromArgb(0xc7, 0xcb, 0xd1);
                     break;
                 case Office2007ColorScheme.Custom:
-                    this.a(this.officeCustomColor);
+                    this.SetCustomColors(this.officeCustomColor);
                     break;
             }
         }
 
-        private void a(Color c) {
+        private void SetCustomColors(Color c) {
             float brightness = c.GetBrightness();
             if (brightness <= 0.25) {
-                this.b(c);
+                this.SetDarkCustomColors(c);
             } else if (brightness >= 0.75) {
-                this.c(c);
+                this.SetLightCustomColors(c);
             } else {
-                this.d(c);
+                this.SetGrayCustomColors(c);
             }
         }
 
-        private void b(Color c) {
+        private void SetDarkCustomColors(Color c) {
             Color baseColor = c;
             Color color2 = HelperFunctions.BlendColors(c, Color.White, 40);
             Color color3 = color2;
@@ -100,7 +100,7 @@ namespace Janus.Windows.ExplorerBar
             this.SelectionBorderColor = HelperFunctions.BlendColors(color2, Color.White, 0x23);
         }
 
-        private void c(Color c) {
+        private void SetLightCustomColors(Color c) {
             Color color = c;
             if (c.GetBrightness() > 0.95) {
                 c = HelperFunctions.BlendColors(c, Color.Black, 30);
@@ -118,7 +118,7 @@ namespace Janus.Windows.ExplorerBar
             this.SelectionBorderColor = HelperFunctions.BlendColors(c, Color.White, 0x23);
         }
 
-        private void d(Color c) {
+        private void SetGrayCustomColors(Color c) {
             Color color = HelperFunctions.BlendColors(c, Color.White, 0x19);
             Color color2 = color;
             this.buttonBorderColor = c;

@@ -1093,8 +1093,8 @@ namespace Janus.Windows.ExplorerBar
                 DrawLeftRightArrow(graphics, bounds.Height, bounds, direction, ControlTextPen);
         }
 
-        // The scroll bar's button painter reads the border pen under this short name.
-        internal Pen a()
+        // The scroll bar's button painter reads the border pen through this method.
+        internal Pen GetControlDarkPen()
         {
             return ControlDarkPen;
         }

@@ -125,10 +125,10 @@ namespace Janus.Windows.ExplorerBar
             // RefreshVisualStyle runs last and replaces visualStyleColors with a new VisualStyleColors, so visualStyleColors's update here
             // applies to the object that is about to be replaced.
             base.OnSystemColorsChanged(e);
-            jt.a(this.GetManagerColorScheme());
-            jv.a(this.GetManagerColorScheme());
-            ju.a(this.GetManagerColorScheme());
-            visualStyleColors.a(this.GetManagerColorScheme());
+            jt.UpdateColors(this.GetManagerColorScheme());
+            jv.UpdateColors(this.GetManagerColorScheme());
+            ju.UpdateColors(this.GetManagerColorScheme());
+            visualStyleColors.UpdateColors(this.GetManagerColorScheme());
             this.RefreshVisualStyle();
         }
         /// <summary>

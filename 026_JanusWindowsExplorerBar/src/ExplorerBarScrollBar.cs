@@ -851,8 +851,8 @@ namespace Janus.Windows.ExplorerBar
 		private void DrawButton( System.Drawing.Graphics g,int index )
 		{
 			ScrollAreaInfo region = this.areas[index];
-			this.style.a();
-			System.Drawing.Pen pen = this.style.a();
+			this.style.GetControlDarkPen();
+			System.Drawing.Pen pen = this.style.GetControlDarkPen();
 			bool disposePen = false;
 			if ( !region.Visible )
 			{

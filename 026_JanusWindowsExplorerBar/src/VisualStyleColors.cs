@@ -32,7 +32,7 @@ namespace Janus.Windows.ExplorerBar
 		public BackgroundGradientMode sm;
 		
 		// ExplorerBarFormatStyle.SetThemeColors reads these colours under the names below; the pairs follow the
-		// assignments of a(JanusColorScheme): e/f control, h/i/j group header, k/l/g items, c/d/b special header,
+		// assignments of UpdateColors(JanusColorScheme): e/f control, h/i/j group header, k/l/g items, c/d/b special header,
 		// m/n/o the hot, checked and pressed buttons, p disabled text.
 		internal Color ControlBackColor { get { return this.e; } }
 		internal Color ControlBackColorGradient { get { return this.f; } }
@@ -72,10 +72,10 @@ namespace Janus.Windows.ExplorerBar
 			this.visualStyle = visualStyle;
 			this.officeColorScheme = officeColorScheme;
 			this.officeCustomColor = officeCustomColor;
-			this.a((JanusColorScheme) null);
+			this.UpdateColors((JanusColorScheme) null);
 		}
 		
-		public void a(JanusColorScheme janusColorScheme)
+		public void UpdateColors(JanusColorScheme janusColorScheme)
 		{
 			Color controlColor;
 			Color controlDarkColor;
