@@ -816,8 +816,8 @@ namespace Janus.Windows.ButtonBar
                     {
                         if (this.itemTextPopup != null)
                         {
-                            this.itemTextPopup.vg();
-                            this.itemTextPopup.b();
+                            this.itemTextPopup.HidePopup();
+                            this.itemTextPopup.ClosePopup();
                             this.itemTextPopup = null;
                         }
                         // The selection is changed before InvokeOnClick, so click handlers already

@@ -43,12 +43,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			this.Hide();
 		}
 
-		internal void vg()
-		{
-			this.HidePopup();
-		}
-
-		internal void b()
+		internal void ClosePopup()
 		{
 			this.Close();
 		}
