@@ -61,18 +61,18 @@ namespace Janus.Windows.ButtonBar
                 }
                 else if (e.EscapePressed)
                 {
-                    // Escape cancels the drag. First, each of bz, cc and cd that still holds
+                    // Escape cancels the drag. First, each of dropLinePosition, highlightedItemIndex and highlightedGroupIndex that still holds
                     // something other than -1 is cleared through its drawing call with a null or
                     // -1 argument.
-                    if (this.bz != -1)
+                    if (this.dropLinePosition != -1)
                     {
                         this.AreaDropIndicator(null, -1);
                     }
-                    if (this.cc != -1)
+                    if (this.highlightedItemIndex != -1)
                     {
                         this.ItemInsertIndicator(null, null);
                     }
-                    if (this.cd != -1)
+                    if (this.highlightedGroupIndex != -1)
                     {
                         this.GroupInsertIndicator(null, null);
                     }
@@ -91,7 +91,7 @@ namespace Janus.Windows.ButtonBar
             base.OnMouseLeave(e);
             this.SetHotItem(null);
             this.SetHotGroup(null);
-            this.y();
+            this.ReleaseToolTips();
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Janus.Windows.ButtonBar
         /// toolTipWindow, re-applying colors and font each time, or replaces the standard ToolTip in toolTip with a
         /// new one.
         /// </summary>
-        private void a(string text)
+        private void ShowToolTip(string text)
         {
             if (this.showToolTips)
             {
@@ -124,7 +124,7 @@ namespace Janus.Windows.ButtonBar
                         if (this.toolTipWindow == null)
                         {
                             // toolTipWindow is created lazily on the first tooltip and is released only by
-                            // y().
+                            // ReleaseToolTips().
                             this.toolTipWindow = new ToolTipWindow(this.Font, this.UseCompatibleTextRendering);
                         }
                         if (this.GetVisibleColorScheme() != null)
@@ -155,11 +155,11 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Hides and releases both kinds of tooltip, then resets cp (index of the item whose tip is
-        /// showing) and cq (index of the group whose tip is showing) to -1. OnMouseMove uses those
+        /// Hides and releases both kinds of tooltip, then resets tipItemIndex (index of the item whose tip is
+        /// showing) and tipGroupIndex (index of the group whose tip is showing) to -1. OnMouseMove uses those
         /// -1 values to decide that no tip is currently shown.
         /// </summary>
-        private void y()
+        private void ReleaseToolTips()
         {
             if (this.toolTipWindow != null)
             {
@@ -171,29 +171,29 @@ namespace Janus.Windows.ButtonBar
                 this.toolTip.Dispose();
                 this.toolTip = null;
             }
-            this.cp = -1;
-            this.cq = -1;
+            this.tipItemIndex = -1;
+            this.tipGroupIndex = -1;
         }
 
         /// <summary>
-        /// When the control is disabled, the current scrollDownPane.d() and scrollUpPane.d() values are stored in cl and
-        /// ck, and both scrollDownPane and scrollUpPane are given false. When it is enabled again, each is given its
-        /// current d() value. InvalidateWithChildren() runs in both cases.
+        /// When the control is disabled, the current scrollDownPane.IsScrollable() and scrollUpPane.IsScrollable() values are stored in scrollDownPaneState and
+        /// scrollUpPaneState, and both scrollDownPane and scrollUpPane are given false. When it is enabled again, each is given its
+        /// current IsScrollable() value. InvalidateWithChildren() runs in both cases.
         /// </summary>
         protected override void OnEnabledChanged(EventArgs e)
         {
             base.OnEnabledChanged(e);
             if (base.Enabled)
             {
-                this.scrollDownPane.a(this.scrollDownPane.d());
-                this.scrollUpPane.a(this.scrollUpPane.d());
+                this.scrollDownPane.SetScrollButtonVisibility(this.scrollDownPane.IsScrollable());
+                this.scrollUpPane.SetScrollButtonVisibility(this.scrollUpPane.IsScrollable());
             }
             else
             {
-                this.cl = this.scrollDownPane.d();
-                this.ck = this.scrollUpPane.d();
-                this.scrollDownPane.a(false);
-                this.scrollUpPane.a(false);
+                this.scrollDownPaneState = this.scrollDownPane.IsScrollable();
+                this.scrollUpPaneState = this.scrollUpPane.IsScrollable();
+                this.scrollDownPane.SetScrollButtonVisibility(false);
+                this.scrollUpPane.SetScrollButtonVisibility(false);
             }
             this.InvalidateWithChildren();
         }
@@ -295,7 +295,7 @@ namespace Janus.Windows.ButtonBar
         /// restores dragCursor and clears it. Example: Default, then Hand, then IBeam, then null brings
         /// back Default, not Hand.
         /// </summary>
-        private void a(Cursor cursor)
+        private void SetDragCursor(Cursor cursor)
         {
             if (cursor == null)
             {
@@ -366,30 +366,30 @@ namespace Janus.Windows.ButtonBar
                 // items when the selectedGroup group is disabled, get none.
                 if (buttonBarItem != null && (e.Button != MouseButtons.Left || buttonBarItem == this.itemHit) && buttonBarItem.Enabled && this.selectedGroup.Enabled)
                 {
-                    this.a(buttonBarItem.Cursor);
-                    // Item and group tips are tracked in separate fields, cp for the item _index and cq for the group index,
+                    this.SetDragCursor(buttonBarItem.Cursor);
+                    // Item and group tips are tracked in separate fields, tipItemIndex for the item _index and tipGroupIndex for the group index,
                     // so an item and a group with the same index never hide each other's tip. A
                     // tip is replaced only when the pointer reaches a different item.
-                    if (buttonBarItem.ToolTipText != string.Empty && this.cp != buttonBarItem._index)
+                    if (buttonBarItem.ToolTipText != string.Empty && this.tipItemIndex != buttonBarItem._index)
                     {
-                        if (this.cp != -1 || this.cq != -1)
+                        if (this.tipItemIndex != -1 || this.tipGroupIndex != -1)
                         {
-                            this.y();
+                            this.ReleaseToolTips();
                         }
-                        this.cp = buttonBarItem._index;
-                        this.a(buttonBarItem.ToolTipText);
+                        this.tipItemIndex = buttonBarItem._index;
+                        this.ShowToolTip(buttonBarItem.ToolTipText);
                     }
-                    else if (this.cp != buttonBarItem._index)
+                    else if (this.tipItemIndex != buttonBarItem._index)
                     {
-                        this.y();
+                        this.ReleaseToolTips();
                     }
                     this.SetHotItem(buttonBarItem);
                     return;
                 }
                 // Empty space or a non-hoverable item restores the saved cursor, hides tips and
                 // clears the hover item.
-                this.a((Cursor)null);
-                this.y();
+                this.SetDragCursor((Cursor)null);
+                this.ReleaseToolTips();
                 this.SetHotItem(null);
                 return;
             }
@@ -401,26 +401,26 @@ namespace Janus.Windows.ButtonBar
                 // drops its Selected state through g.
                 if (buttonBarGroup != null && (e.Button != MouseButtons.Left || buttonBarGroup == this.dragGroup) && buttonBarGroup.Enabled)
                 {
-                    this.a(buttonBarGroup.Cursor);
-                    if (buttonBarGroup.ToolTipText != string.Empty && this.cq != buttonBarGroup.index)
+                    this.SetDragCursor(buttonBarGroup.Cursor);
+                    if (buttonBarGroup.ToolTipText != string.Empty && this.tipGroupIndex != buttonBarGroup.index)
                     {
-                        if (this.cp != -1 || this.cq != -1)
+                        if (this.tipItemIndex != -1 || this.tipGroupIndex != -1)
                         {
-                            this.y();
+                            this.ReleaseToolTips();
                         }
-                        this.cq = buttonBarGroup.index;
-                        this.a(buttonBarGroup.ToolTipText);
+                        this.tipGroupIndex = buttonBarGroup.index;
+                        this.ShowToolTip(buttonBarGroup.ToolTipText);
                     }
-                    else if (this.cq != buttonBarGroup.index)
+                    else if (this.tipGroupIndex != buttonBarGroup.index)
                     {
-                        this.y();
+                        this.ReleaseToolTips();
                     }
                     this.SetHotGroup(buttonBarGroup);
                 }
                 else
                 {
-                    this.a((Cursor)null);
-                    this.y();
+                    this.SetDragCursor((Cursor)null);
+                    this.ReleaseToolTips();
                     this.SetHotGroup(null);
                 }
                 // Outside scrollArea no item can be hovered, so any item highlight left over from the
@@ -458,7 +458,7 @@ namespace Janus.Windows.ButtonBar
             this.Update();
             if (base.Controls.Contains(this.renameTextBox))
             {
-                this.z();
+                this.CommitRename();
             }
             if (item == null)
             {
@@ -500,7 +500,7 @@ namespace Janus.Windows.ButtonBar
             this.Update();
             if (base.Controls.Contains(this.renameTextBox))
             {
-                this.z();
+                this.CommitRename();
             }
             if (group == null)
             {
@@ -523,7 +523,7 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         protected override void OnLeave(EventArgs e)
         {
-            this.z();
+            this.CommitRename();
             base.OnLeave(e);
         }
 
@@ -533,7 +533,7 @@ namespace Janus.Windows.ButtonBar
         /// Returns true only when the editor was a child control and has been removed.
         /// ProcessDialogKey uses that to consume Return.
         /// </summary>
-        private bool z()
+        private bool CommitRename()
         {
             if (this.renameTextBox.Tag != null)
             {
@@ -579,14 +579,14 @@ namespace Janus.Windows.ButtonBar
             // Otherwise it goes on to base processing.
             if (key == Keys.Return)
             {
-                if (this.z())
+                if (this.CommitRename())
                 {
                     return true;
                 }
             }
             else if (key == Keys.Escape)
             {
-                // Escape clears Tag before removing the editor, so a later z() (for example from
+                // Escape clears Tag before removing the editor, so a later CommitRename() (for example from
                 // OnLeave or the next mouse down) finds no target and discards the typed text.
                 this.renameTextBox.Tag = null;
                 if (base.Controls.Contains(this.renameTextBox))
@@ -600,10 +600,10 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Scrolls by one step per wheel event whatever the size of delta. A negative delta calls
-        /// ScrollUp() when scrollDownPane is visible and scrollDownPane.d() is true; a positive delta calls ScrollDown() under the same
+        /// ScrollUp() when scrollDownPane is visible and scrollDownPane.IsScrollable() is true; a positive delta calls ScrollDown() under the same
         /// test on scrollUpPane. Nothing happens before the handle exists or while the client area is empty.
         /// </summary>
-        private void a(int delta)
+        private void ScrollByWheel(int delta)
         {
             if (base.Created)
             {
@@ -612,13 +612,13 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (delta < 0)
                     {
-                        if (this.scrollDownPane != null && this.scrollDownPane.Visible && this.scrollDownPane.d())
+                        if (this.scrollDownPane != null && this.scrollDownPane.Visible && this.scrollDownPane.IsScrollable())
                         {
                             this.ScrollUp();
                             return;
                         }
                     }
-                    else if (delta > 0 && this.scrollUpPane != null && this.scrollUpPane.Visible && this.scrollUpPane.d())
+                    else if (delta > 0 && this.scrollUpPane != null && this.scrollUpPane.Visible && this.scrollUpPane.IsScrollable())
                     {
                         this.ScrollDown();
                     }
@@ -629,7 +629,7 @@ namespace Janus.Windows.ButtonBar
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
-            this.a(e.Delta);
+            this.ScrollByWheel(e.Delta);
         }
 
         protected override void OnFontChanged(EventArgs e)
@@ -647,7 +647,7 @@ namespace Janus.Windows.ButtonBar
         {
             base.OnMouseDown(e);
             HelperFunctions.ControlFocus(this);
-            this.z();
+            this.CommitRename();
             this.mouseDownLocation = Control.MousePosition;
             if (e.Button == MouseButtons.Left)
             {
@@ -687,7 +687,7 @@ namespace Janus.Windows.ButtonBar
         /// Flag test. With ownerDrawnArea = Header | Item, asking for Item gives a nonzero AND and returns
         /// true; asking for an area not set gives None and returns false.
         /// </summary>
-        internal bool a(OwnerDrawnArea area)
+        internal bool IsElementOwnerDrawn(OwnerDrawnArea area)
         {
             return (this.ownerDrawnArea & area) != OwnerDrawnArea.None;
         }
@@ -762,7 +762,7 @@ namespace Janus.Windows.ButtonBar
         /// is 15 milliseconds. The method returns true once at least that long has passed since
         /// lastTicks.
         /// </summary>
-        internal bool a(long lastTicks)
+        internal bool IsFrameDue(long lastTicks)
         {
             DateTime dateTime = DateTime.Now;
             long elapsed = dateTime.Ticks - lastTicks;
@@ -798,7 +798,7 @@ namespace Janus.Windows.ButtonBar
                         // directly.
                         if (!this.bq && this.scrollArea.Height > 0 && this.scrollArea.Width > 0 && this.inAndOutEffect == UnfoldEffect.None)
                         {
-                            this.e(buttonBarGroup);
+                            this.AnimateGroupChange(buttonBarGroup);
                         }
                         else
                         {
@@ -816,8 +816,8 @@ namespace Janus.Windows.ButtonBar
                     {
                         if (this.itemTextPopup != null)
                         {
-                            this.itemTextPopup.vg();
-                            this.itemTextPopup.b();
+                            this.itemTextPopup.HidePopup();
+                            this.itemTextPopup.ClosePopup();
                             this.itemTextPopup = null;
                         }
                         // The selection is changed before InvokeOnClick, so click handlers already
@@ -858,7 +858,7 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// Raises ItemClick for item through OnItemClick.
         /// </summary>
-        internal void e(ButtonBarItem item)
+        internal void OnClickItem(ButtonBarItem item)
         {
             ItemEventArgs e = new ItemEventArgs(item);
             this.OnItemClick(e);
@@ -866,13 +866,13 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Switches to group with a sliding animation that runs synchronously on the UI thread. cz
-        /// blocks reentry while it runs. Two bitmaps are drawn, cw showing the current layout and
-        /// cx showing the layout with group selected, and the loop below blends them frame by frame
+        /// blocks reentry while it runs. Two bitmaps are drawn, currentLayoutBitmap showing the current layout and
+        /// newLayoutBitmap showing the layout with group selected, and the loop below blends them frame by frame
         /// until the new content is in place.
         /// </summary>
-        private void e(ButtonBarGroup group)
+        private void AnimateGroupChange(ButtonBarGroup group)
         {
-            this.cc = -1;
+            this.highlightedItemIndex = -1;
             long ticks = DateTime.Now.Ticks;
             // A disabled group, or a call made while an animation is already running, is ignored.
             // In the disabled case SelectedGroup does not change.
@@ -889,19 +889,19 @@ namespace Janus.Windows.ButtonBar
             // captured bounds and the first bitmap still reflect the layout before the switch.
             ButtonBarGroup previousGroup = this.selectedGroup;
             this.SelectedGroup = group;
-            this.dc = true;
-            this.db = true;
+            this.groupsMeasured = true;
+            this.itemsMeasured = true;
             bool animating = true;
             Rectangle clipBounds = Rectangle.Empty;
             // When dn is false the selection change is all that happens and no animation runs. The
-            // cd state is cleared before returning.
+            // highlightedGroupIndex state is cleared before returning.
             if (!this.dn)
             {
                 this.cz = false;
-                if (this.cd != -1)
+                if (this.highlightedGroupIndex != -1)
                 {
                     this.GroupInsertIndicator(null, null);
-                    this.cd = -1;
+                    this.highlightedGroupIndex = -1;
                 }
                 return;
             }
@@ -989,8 +989,8 @@ namespace Janus.Windows.ButtonBar
                     this.ResetLayout(true);
                     return;
                 }
-                this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
-                Graphics bitmapGraphics = Graphics.FromImage(this.cw);
+                this.currentLayoutBitmap = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                Graphics bitmapGraphics = Graphics.FromImage(this.currentLayoutBitmap);
                 Graphics imageGraphics = bitmapGraphics;
                 bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;
@@ -1002,8 +1002,8 @@ namespace Janus.Windows.ButtonBar
                 {
                     extent = this.scrollArea.Width;
                 }
-                // Captures the old state into cw. ResetScrollAnchor() and selectedGroup = group then switch the layout, and
-                // the new state is drawn into cx.
+                // Captures the old state into currentLayoutBitmap. ResetScrollAnchor() and selectedGroup = group then switch the layout, and
+                // the new state is drawn into newLayoutBitmap.
                 this.DrawBackground(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
                 this.ResetScrollAnchor();
@@ -1019,18 +1019,18 @@ namespace Janus.Windows.ButtonBar
                     bufferedGraphics.Dispose();
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
-                    this.cw.Dispose();
+                    this.currentLayoutBitmap.Dispose();
                     this.scrollDownPane.Visible = true;
                     this.scrollUpPane.Visible = true;
                     this.cz = false;
                     return;
                 }
-                this.cx = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                this.newLayoutBitmap = new Bitmap(this.cy.Width, this.cy.Height, graphics);
                 imageGraphics.Dispose();
                 bufferedGraphics.Dispose();
                 bitmapGraphics.Dispose();
                 this.backBrush = new SolidBrush(this.GetEffectiveBackColor());
-                bitmapGraphics = Graphics.FromImage(this.cx);
+                bitmapGraphics = Graphics.FromImage(this.newLayoutBitmap);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;
                 this.DrawBackground(imageGraphics, clipBounds, true);
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.ButtonBar
                     // minus the header height, and the eighth frame ends the loop.
                     while (animating)
                     {
-                        if (this.a(ticks))
+                        if (this.IsFrameDue(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
                             if (this.cy.Y > extent)
@@ -1059,11 +1059,11 @@ namespace Janus.Windows.ButtonBar
                                 this.cy.Y = this.scrollArea.Bottom - group.Bounds.Height;
                                 animating = false;
                             }
-                            // cw is drawn shifted down by cy, while the strip of cx above it,
+                            // currentLayoutBitmap is drawn shifted down by cy, while the strip of newLayoutBitmap above it,
                             // growing by the same step, reveals the new content behind the moving
                             // old image.
-                            graphics.DrawImage(this.cw, this.cy, this.cy.Left, revealed.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
-                            graphics.DrawImage(this.cx, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.currentLayoutBitmap, this.cy, this.cy.Left, revealed.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.newLayoutBitmap, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
                             this.cy.Y += step;
                             revealed.Height += step;
                             step += 10;
@@ -1076,7 +1076,7 @@ namespace Janus.Windows.ButtonBar
                     Rectangle revealed = new Rectangle(group.Bounds.Right, this.cy.Top, 0, this.cy.Height);
                     while (animating)
                     {
-                        if (this.a(ticks))
+                        if (this.IsFrameDue(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
                             if (this.cy.X > extent)
@@ -1084,8 +1084,8 @@ namespace Janus.Windows.ButtonBar
                                 this.cy.X = this.scrollArea.Right - group.Bounds.Width;
                                 animating = false;
                             }
-                            graphics.DrawImage(this.cw, this.cy, revealed.Left, this.cy.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
-                            graphics.DrawImage(this.cx, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.currentLayoutBitmap, this.cy, revealed.Left, this.cy.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.newLayoutBitmap, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
                             this.cy.X += step;
                             revealed.Width += step;
                             step += 10;
@@ -1111,8 +1111,8 @@ namespace Janus.Windows.ButtonBar
                 int right = this.scrollArea.Right;
                 int sourceBottom = this.selectedGroup.Bounds.Bottom;
                 int sourceRight = this.selectedGroup.Bounds.Right;
-                this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
-                Graphics bitmapGraphics = Graphics.FromImage(this.cw);
+                this.currentLayoutBitmap = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                Graphics bitmapGraphics = Graphics.FromImage(this.currentLayoutBitmap);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 Graphics imageGraphics = bufferedGraphics.Graphics;
                 this.DrawBackground(imageGraphics, clipBounds, true);
@@ -1130,17 +1130,17 @@ namespace Janus.Windows.ButtonBar
                     bufferedGraphics.Dispose();
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
-                    this.cw.Dispose();
+                    this.currentLayoutBitmap.Dispose();
                     this.scrollDownPane.Visible = true;
                     this.scrollUpPane.Visible = true;
                     this.cz = false;
                     return;
                 }
-                this.cx = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                this.newLayoutBitmap = new Bitmap(this.cy.Width, this.cy.Height, graphics);
                 imageGraphics.Dispose();
                 bufferedGraphics.Dispose();
                 bitmapGraphics.Dispose();
-                bitmapGraphics = Graphics.FromImage(this.cx);
+                bitmapGraphics = Graphics.FromImage(this.newLayoutBitmap);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, this.cy.Width, this.cy.Height));
                 imageGraphics = bufferedGraphics.Graphics;
                 this.DrawBackground(imageGraphics, this.bn, true);
@@ -1166,7 +1166,7 @@ namespace Janus.Windows.ButtonBar
                     // clamped to 100 and a ninth frame draws the content in its final position.
                     while (animating)
                     {
-                        if (this.a(ticks))
+                        if (this.IsFrameDue(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
                             if (target.Y < this.scrollArea.Top)
@@ -1174,8 +1174,8 @@ namespace Janus.Windows.ButtonBar
                                 animating = false;
                                 target.Y = this.scrollArea.Top;
                             }
-                            graphics.DrawImage(this.cw, this.cy);
-                            graphics.DrawImage(this.cx, target, target.Left, sourceBottom, target.Width, target.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.currentLayoutBitmap, this.cy);
+                            graphics.DrawImage(this.newLayoutBitmap, target, target.Left, sourceBottom, target.Width, target.Height, GraphicsUnit.Pixel);
                             this.cy.Y -= step;
                             target.Y -= step;
                             step += 10;
@@ -1187,7 +1187,7 @@ namespace Janus.Windows.ButtonBar
                     Rectangle target = new Rectangle(right, this.cy.Top, this.cy.Width, this.cy.Height);
                     while (animating)
                     {
-                        if (this.a(ticks))
+                        if (this.IsFrameDue(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
                             if (target.X < this.scrollArea.Left)
@@ -1195,8 +1195,8 @@ namespace Janus.Windows.ButtonBar
                                 animating = false;
                                 target.X = this.scrollArea.Left;
                             }
-                            graphics.DrawImage(this.cw, this.cy);
-                            graphics.DrawImage(this.cx, target, sourceRight, target.Top, target.Width, target.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.currentLayoutBitmap, this.cy);
+                            graphics.DrawImage(this.newLayoutBitmap, target, sourceRight, target.Top, target.Width, target.Height, GraphicsUnit.Pixel);
                             this.cy.X -= step;
                             target.X -= step;
                             step += 10;
@@ -1210,8 +1210,8 @@ namespace Janus.Windows.ButtonBar
             this.scrollDownPane.Visible = true;
             this.scrollUpPane.Visible = true;
             this.ResetScrollAnchor();
-            this.cw.Dispose();
-            this.cx.Dispose();
+            this.currentLayoutBitmap.Dispose();
+            this.newLayoutBitmap.Dispose();
             graphics.Dispose();
             bufferedGraphics.Dispose();
             this.cz = false;
@@ -1244,12 +1244,12 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Clears db and invalidates the control, leaving dc untouched, unlike ResetLayout(bool), which
+        /// Clears itemsMeasured and invalidates the control, leaving groupsMeasured untouched, unlike ResetLayout(bool), which
         /// clears both.
         /// </summary>
         internal void RelayoutItems()
         {
-            this.db = false;
+            this.itemsMeasured = false;
             base.Invalidate();
         }
 
@@ -1294,7 +1294,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Full visual reset. It clears the hovered item, clears anchorItem only when resetItem is true,
-        /// resets the dc and db flags, and invalidates this control together with its child
+        /// resets the groupsMeasured and itemsMeasured flags, and invalidates this control together with its child
         /// controls.
         /// </summary>
         internal void ResetLayout(bool resetItem)
@@ -1304,8 +1304,8 @@ namespace Janus.Windows.ButtonBar
             {
                 this.anchorItem = null;
             }
-            this.dc = false;
-            this.db = false;
+            this.groupsMeasured = false;
+            this.itemsMeasured = false;
             this.Invalidate(true);
         }
 
@@ -1338,15 +1338,15 @@ namespace Janus.Windows.ButtonBar
                     // skinShadows receives the raw value, which may be Empty, while the scroll buttons
                     // receive the resolved FlatBorderColor, so resetting to Empty still gives them
                     // a real color.
-                    this.skinShadows.g(value);
+                    this.skinShadows.SetForeColor(value);
                     if (this.scrollDownPane != null)
                     {
-                        this.scrollDownPane.tp.g(this.FlatBorderColor);
+                        this.scrollDownPane.tp.SetForeColor(this.FlatBorderColor);
                         this.scrollDownPane.Invalidate();
                     }
                     if (this.scrollUpPane != null)
                     {
-                        this.scrollUpPane.tp.g(this.FlatBorderColor);
+                        this.scrollUpPane.tp.SetForeColor(this.FlatBorderColor);
                         this.scrollUpPane.Invalidate();
                     }
                     base.Invalidate(base.ClientRectangle);

@@ -153,11 +153,11 @@ namespace Janus.Windows.ExplorerBar
 
                 if (activeItem != null)
                 {
-                    // Container items and an already focused control skip the HelperFunctions.a(this) call,
+                    // Container items and an already focused control skip the HelperFunctions.FocusControl(this) call,
                     // which is the same call OnMouseDown makes when kx is set.
                     if (!ActiveItem.Container && !this.Focused)
                     {
-                        HelperFunctions.a(this);
+                        HelperFunctions.FocusControl(this);
                     }
 
                     // Setting an item clears the explicit group, so ActiveGroup falls back to the
@@ -226,7 +226,7 @@ namespace Janus.Windows.ExplorerBar
         /// which the single-area repaint uses. The style passed in is changed in place (theme
         /// fallbacks, cn, ForeColor), and Dispose() is called on it at the end.
         /// </summary>
-        private void a(System.Drawing.Graphics graphics, ExplorerBarItem item, System.Drawing.Rectangle bounds, ExplorerBarFormatStyle formatStyle, bool drawText)
+        private void DrawItem(System.Drawing.Graphics graphics, ExplorerBarItem item, System.Drawing.Rectangle bounds, ExplorerBarFormatStyle formatStyle, bool drawText)
         {
             JNSN textFormat = new JNSN(UseCompatibleTextRendering == false);
             textFormat.c(useMnemonic);
@@ -409,7 +409,7 @@ namespace Janus.Windows.ExplorerBar
 
                         using (System.Drawing.Pen highlightPen = new Pen(highlightColor))
                         {
-                            HelperFunctions.a(graphics, highlightPen, bounds);
+                            HelperFunctions.DrawBorder(graphics, highlightPen, bounds);
                         }
                     }
                 }
@@ -445,7 +445,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 // An icon wins over an image, but only for ordinary items. Other item types fall
                 // through to the image branch.
-                HelperFunctions.a(graphics, item.Icon, imageBounds, enabled, formatStyle.BackColor);
+                HelperFunctions.DrawIcon(graphics, item.Icon, imageBounds, enabled, formatStyle.BackColor);
             }
             else
             {
@@ -603,7 +603,7 @@ namespace Janus.Windows.ExplorerBar
                                 // so it stays clear of the neighbouring rows.
                                 focusBounds.Inflate(-1, -1);
                                 focusPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
-                                HelperFunctions.a(graphics, focusPen, focusBounds);
+                                HelperFunctions.DrawBorder(graphics, focusPen, focusBounds);
                                 focusPen.Dispose();
                                 focusPen = null;
                             }
@@ -987,7 +987,7 @@ namespace Janus.Windows.ExplorerBar
                 ExplorerBarStateStyles stateStyles = new ExplorerBarStateStyles(itemStateStyles);
                 stateStyles = stateStyles.GetUpdatedStyles(item.Group.ItemsStateStyles);
                 ExplorerBarFormatStyle itemStyle = this.GetItemFormatStyle(item, stateStyles);
-                this.a(graphics, item, item.Bounds, itemStyle, false);
+                this.DrawItem(graphics, item, item.Bounds, itemStyle, false);
                 itemStyle.Dispose();
             }
 
@@ -1037,7 +1037,7 @@ namespace Janus.Windows.ExplorerBar
 
                         if (!handled)
                         {
-                            this.a(graphics, item, item.Bounds, itemStyle, true);
+                            this.DrawItem(graphics, item, item.Bounds, itemStyle, true);
                         }
 
                         itemStyle.Dispose();
@@ -1053,15 +1053,15 @@ namespace Janus.Windows.ExplorerBar
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
         {
-            // nb blocks re-entry while a paint is already running, and an empty clip rectangle
+            // inPaint blocks re-entry while a paint is already running, and an empty clip rectangle
             // skips all custom drawing. In both cases only the base paint runs.
-            if (e.ClipRectangle == System.Drawing.Rectangle.Empty || nb)
+            if (e.ClipRectangle == System.Drawing.Rectangle.Empty || inPaint)
             {
                 base.OnPaint(e);
                 return;
             }
 
-            nb = true;
+            inPaint = true;
 
             // The description-colour flag is refreshed first because the background and item
             // drawing read useDescriptionColor.
@@ -1111,7 +1111,7 @@ namespace Janus.Windows.ExplorerBar
             }
 
             base.OnPaint(e);
-            nb = false;
+            inPaint = false;
         }
 
         /// <summary>
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.ExplorerBar
                 // FlatBorderColor and the configured style.
                 ExplorerBarFormatStyle backgroundStyle = CreateControlFormatStyle();
                 backgroundStyle = backgroundStyle.GetUpdatedStyle(backgroundItemStyle);
-                layoutArea = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, GetBorderStyle());
+                layoutArea = HelperFunctions.DrawBorder(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, GetBorderStyle());
                 return;
             }
 
@@ -1159,20 +1159,20 @@ namespace Janus.Windows.ExplorerBar
             {
                 using (System.Drawing.Pen borderPen = new System.Drawing.Pen(normalColors.g))
                 {
-                    layoutArea = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
+                    layoutArea = HelperFunctions.DrawBorder(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else if (borderStyle == VS.VS2005)
             {
                 using (System.Drawing.Pen borderPen = new System.Drawing.Pen(normalColors.n))
                 {
-                    layoutArea = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
+                    layoutArea = HelperFunctions.DrawBorder(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else
             {
-                layoutArea = HelperFunctions.a(graphics, normalColors.ComboBorderBrush, this.ClientRectangle);
-                layoutArea = HelperFunctions.a(graphics, System.Drawing.SystemPens.ControlLightLight, layoutArea);
+                layoutArea = HelperFunctions.DrawBorder(graphics, normalColors.ComboBorderBrush, this.ClientRectangle);
+                layoutArea = HelperFunctions.DrawBorder(graphics, System.Drawing.SystemPens.ControlLightLight, layoutArea);
             }
         }
 
@@ -1218,17 +1218,17 @@ namespace Janus.Windows.ExplorerBar
                 if (group.Items.Count > 0)
                 {
                     mc = true;
-                    this.mq = this.animationSpeed;
+                    this.frameInterval = this.animationSpeed;
                     this.AnimateGroup(group);
                     mc = false;
                 }
             }
             else
             {
-                // Without the effect, lm is reset to 30, ll is cleared, the hovered item is
+                // Without the effect, lm is reset to 30, layoutDone is cleared, the hovered item is
                 // dropped and the whole control repaints.
                 lm = 30;
-                ll = false;
+                layoutDone = false;
                 this.SetHotItem((ExplorerBarItem)null);
                 this.Invalidate();
             }
@@ -1295,10 +1295,10 @@ namespace Janus.Windows.ExplorerBar
             {
                 GetHotHeaderGroup().CloseButtonDown = false;
 
-                // nc records that the press started on the close button. The group is hidden only
+                // closeButtonPressed records that the press started on the close button. The group is hidden only
                 // when the release is still inside that button, and the Closing handler can cancel
                 // it.
-                if (nc)
+                if (closeButtonPressed)
                 {
                     // The close button of the group was pressed.
                     if (hotHeaderGroup.GetCloseButtonBounds().Contains(e.X, e.Y))
@@ -1353,7 +1353,7 @@ namespace Janus.Windows.ExplorerBar
 
             // The pressed state is always cleared, whatever branch ran, so the next press starts
             // fresh.
-            nc = false;
+            closeButtonPressed = false;
             this.SetPressedGroup((ExplorerBarGroup)null);
             this.SetPressedItem((ExplorerBarItem)null);
         }
@@ -1371,7 +1371,7 @@ namespace Janus.Windows.ExplorerBar
 
             if (kx)
             {
-                HelperFunctions.a(this);
+                HelperFunctions.FocusControl(this);
             }
 
             // Headers are tested before items, so a point on a header never presses an item.
@@ -1382,9 +1382,9 @@ namespace Janus.Windows.ExplorerBar
                 // Pressing the close button sets the group's pressed flag without changing the
                 // hover state. Pressing elsewhere on the header marks it SelectedFocus and makes
                 // it the hovered header.
-                nc = group.GetCloseButtonBounds().Contains(e.X, e.Y);
+                closeButtonPressed = group.GetCloseButtonBounds().Contains(e.X, e.Y);
 
-                if (nc)
+                if (closeButtonPressed)
                 {
                     group.CloseButtonDown = true;
                 }
@@ -1451,7 +1451,7 @@ namespace Janus.Windows.ExplorerBar
             }
             else if (hotHeaderGroup != null && hotHeaderGroup.State != ItemState.SelectedFocus)
             {
-                if (group.ExpandButtonDown || nc)
+                if (group.ExpandButtonDown || closeButtonPressed)
                 {
                     hotHeaderGroup.State = ItemState.Normal;
                     return;

@@ -710,7 +710,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			ScrollAreaInfo region2;
 			bool disabled = !this.Enabled;
-			Janus.Windows.Common.Office2007ScrollBarRenderer o2007ScrollBarRenderer = Janus.Windows.Common.Office2007SchemeInformation.GetScrollbarRenderer( HelperFunctions.a( this.ColorScheme ),this.TabGroupColor );
+			Janus.Windows.Common.Office2007ScrollBarRenderer o2007ScrollBarRenderer = Janus.Windows.Common.Office2007SchemeInformation.GetScrollbarRenderer( HelperFunctions.ConvertColorScheme( this.ColorScheme ),this.TabGroupColor );
 			o2007ScrollBarRenderer.DrawScrollBackground( g,this.ClientRectangle, this.scrollBarType == ScrollBarType.Vertical );
 			if ( this.scrollBarType == ScrollBarType.Vertical )
 			{
@@ -851,8 +851,8 @@ namespace Janus.Windows.ExplorerBar
 		private void DrawButton( System.Drawing.Graphics g,int index )
 		{
 			ScrollAreaInfo region = this.areas[index];
-			this.style.a();
-			System.Drawing.Pen pen = this.style.a();
+			this.style.GetControlDarkPen();
+			System.Drawing.Pen pen = this.style.GetControlDarkPen();
 			bool disposePen = false;
 			if ( !region.Visible )
 			{
