@@ -1191,7 +1191,7 @@ namespace Janus.Windows.GridEX
 
                     case 0:
                     case 1:
-                        JNSSetVScrolling(base.VerticalScrollBar.Value);
+                        SetVerticalScrolling(base.VerticalScrollBar.Value);
                         break;
                 }
             }

@@ -3,7 +3,7 @@
  * card with CreateRowDrawing. It stacks the cards top to bottom and starts a new column when the
  * next card would pass the client bottom. PerformCalcRowSize instead lays out only the row at firstRowIndex,
  * as one card as wide as the client area. Both passes collect drawings in cardLayouts, store the tallest
- * card height in maxCardHeight and set scroll ranges from it, and JNSSetVScrolling later clamps offsets
+ * card height in maxCardHeight and set scroll ranges from it, and SetVerticalScrolling later clamps offsets
  * against that same maxCardHeight. CreatePrintRowDrawing reuses the measuring code with a width taken from
  * the page's card columns.
  */
@@ -46,7 +46,7 @@ namespace Janus.Windows.GridEX
 			int spacing = 0;
             if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && cardBorders)
                 spacing = 5;
-            JNSAdjustVirtualVerticalScroll(CardWidth + spacing);
+            AdjustVirtualVerticalScroll(CardWidth + spacing);
 
 		    // This check comes after cardLayouts is cleared and the separator array is rebuilt, so a grid
 		    // with no root table still ends with an empty layout.
@@ -153,17 +153,17 @@ namespace Janus.Windows.GridEX
 				}
 			}
 
-			// The range passed is maxCardHeight + 2 * cardSpacingValue, the same bound JNSSetVScrolling clamps to. When the
-			// tallest card fits, vq is reset so no stale offset remains.
+			// The range passed is maxCardHeight + 2 * cardSpacingValue, the same bound SetVerticalScrolling clamps to. When the
+			// tallest card fits, verticalDisplacement is reset so no stale offset remains.
 			if (maxCardHeight + cardSpacingValue > ClientRectangle.Height)
 			{
 				base.ShowVerticalScrollBar(true);
-				SetVerticalScrollRange(0, maxCardHeight + cardSpacingValue * 2, ClientRectangle.Height, vq);
+				SetVerticalScrollRange(0, maxCardHeight + cardSpacingValue * 2, ClientRectangle.Height, verticalDisplacement);
 				base.VerticalScrollBar.SmallChange = 4;
 			}
 			else
 			{
-				vq = 0;
+				verticalDisplacement = 0;
 				base.ShowVerticalScrollBar(false);
 			}
 
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
 			if (maxCardHeight + cardSpacingValue + spacing > ClientRectangle.Height)
 			{
 				base.ShowVerticalScrollBar(true);
-				base.SetVerticalScrollRange(0, maxCardHeight + cardSpacingValue * 2 + spacing, ClientRectangle.Height, vq);
+				base.SetVerticalScrollRange(0, maxCardHeight + cardSpacingValue * 2 + spacing, ClientRectangle.Height, verticalDisplacement);
 				base.VerticalScrollBar.SmallChange = 4;
 			}
 			else
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX
 					if (maxCardHeight + this.CardSpacing * 2 < ClientRectangle.Height && centerSingleCard)
 						last.location = new Point(cardSpacingValue, (ClientRectangle.Height - last.c()) / 2);
 				}
-				vq = 0;
+				verticalDisplacement = 0;
 				base.ShowVerticalScrollBar(false);
 			}
 
@@ -300,14 +300,14 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Returns vq, the vertical offset set by JNSSetVScrolling and reset to 0 when the layout
+		/// Returns verticalDisplacement, the vertical offset set by SetVerticalScrolling and reset to 0 when the layout
 		/// fits.
 		/// </summary>
-		private int JNSVdisplacement
+		private int VerticalDisplacement
 		{
 			get
 			{
-				return vq;
+				return verticalDisplacement;
 			}
 		}
 
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
 		/// Example: maxCardHeight 600, cardSpacingValue 10 and height 400 turn a request of 300 into 220, and any negative
 		/// result becomes 0.
 		/// </summary>
-		private void JNSSetVScrolling(int offset)
+		private void SetVerticalScrolling(int offset)
 		{
 			// layoutCurrent is set by both layout passes; while it is false, t() is called first, before maxCardHeight is
 			// used as the limit.
@@ -332,11 +332,11 @@ namespace Janus.Windows.GridEX
 			// An unchanged offset does nothing: no repaint and no Scroll event.
 			// As when the top row moves in table view, an open cell editor is ended first, and placed
 			// again over its cell afterwards when it stays open.
-			if (offset != vq)
+			if (offset != verticalDisplacement)
 			{
 				tryEndEdit(false);
-				vq = offset;
-				base.VerticalScrollBar.Value = vq;
+				verticalDisplacement = offset;
+				base.VerticalScrollBar.Value = verticalDisplacement;
 				Invalidate();
 				updateEditControl(true);
 				OnScroll(EventArgs.Empty);
@@ -347,7 +347,7 @@ namespace Janus.Windows.GridEX
         /// Rebuilds cardSeparatorLines with one slot per whole card step that fits in the client width. It fills
         /// the slots with 2-pixel-wide rectangles only when allowCardSizing is set.
         /// </summary>
-        private void JNSAdjustVirtualVerticalScroll(int width)
+        private void AdjustVirtualVerticalScroll(int width)
         {
             int count;
             Rectangle clientRect = ClientRectangle;

@@ -476,7 +476,7 @@ namespace Janus.Windows.GridEX
          // The grid's table list (the root table and its child tables, av()) is rebuilt with the layout.
          av();
          horizontalScrollOffset = 0;
-         vq = 0;
+         verticalDisplacement = 0;
          if (fieldChooser != null)
          {
             if (viewMode == View.TableView)
@@ -1165,7 +1165,7 @@ namespace Janus.Windows.GridEX
 
                viewMode = value;
                horizontalScrollOffset = 0;
-               vq = 0;
+               verticalDisplacement = 0;
 
                // The root table's layout, with its auto-size widths, is built again for the new view, and
                // scroll offsets restart at 0.
@@ -1234,13 +1234,13 @@ namespace Janus.Windows.GridEX
             // offset in pixels.
             if (View == View.TableView)
                return FirstRow;
-            else return JNSVdisplacement;
+            else return VerticalDisplacement;
          }
          set
          {
             if (View == View.TableView)
                FirstRow = value;
-            else JNSSetVScrolling(value);
+            else SetVerticalScrolling(value);
          }
       }
 
@@ -1326,7 +1326,7 @@ namespace Janus.Windows.GridEX
 
       /// <summary>
       /// Converts layout coordinates to client coordinates. Left to right, table view shifts left
-      /// by horizontalScrollOffset, and other views shift to the client's left edge and up by vq, but
+      /// by horizontalScrollOffset, and other views shift to the client's left edge and up by verticalDisplacement, but
       /// only when moveScroll is true.
       /// </summary>
       private Rectangle AdjustCalcRectangle(Rectangle parm1, bool moveScroll)
@@ -1345,7 +1345,7 @@ namespace Janus.Windows.GridEX
                if (moveScroll)
                {
                   Rectangle cr = ClientRectangle;
-                  parm1.Offset(cr.Left, -vq);
+                  parm1.Offset(cr.Left, -verticalDisplacement);
                }
             }
             return parm1;
@@ -1360,7 +1360,7 @@ namespace Janus.Windows.GridEX
          }
          else if (moveScroll)
          {
-            parm1.Offset(-ClientRectangle.Left, -vq);
+            parm1.Offset(-ClientRectangle.Left, -verticalDisplacement);
          }
          // Right to left, X is mirrored. For example, client right 500, X 20 and width 100 give X
          // 380.
@@ -1383,7 +1383,7 @@ namespace Janus.Windows.GridEX
          }
          else
          {
-            parm1.Offset(ClientRectangle.Left, -vq);
+            parm1.Offset(ClientRectangle.Left, -verticalDisplacement);
          }
          return parm1;
       }

@@ -104,7 +104,7 @@ namespace Janus.Windows.GridEX
 		private AlphaMode defaultBackColorAlphaMode;
 		private AlphaMode defaultForeColorAlphaMode;
 		private InvalidValueAction invalidValueAction = InvalidValueAction.DiscardChanges;
-		private int vq;
+		private int verticalDisplacement;
 		private Color gridLineColorValue = System.Drawing.SystemColors.ControlDark;
 		private GridEXFormatStyle focusCellFormatStyle;
 		private int cardWidthValue = 250;

@@ -873,7 +873,7 @@ namespace Janus.Windows.GridEX
                                 if (viewMode == View.TableView)
                                     ScrollHorizontallyTo(0);
                                 else
-                                    JNSSetVScrolling(0);
+                                    SetVerticalScrolling(0);
                             }
                         }
                         else if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.NewRecord && DataChanged)
@@ -1509,8 +1509,8 @@ namespace Janus.Windows.GridEX
             {
                 // When the column is the one e(currentGridEXRow) returns and u() is not 0, f(0) is called before
                 // the card cell is searched.
-                if (column == GetFirstSelectableColumn(currentGridEXRow) && JNSVdisplacement != 0)
-                    JNSSetVScrolling(0);
+                if (column == GetFirstSelectableColumn(currentGridEXRow) && VerticalDisplacement != 0)
+                    SetVerticalScrolling(0);
 
                 if (column.Table.GridEX != this)
                     return;
@@ -1537,14 +1537,14 @@ namespace Janus.Windows.GridEX
 
                                     bounds = cell.GetBounds();
 
-                                    if (bounds.Top - JNSVdisplacement < 0)
+                                    if (bounds.Top - VerticalDisplacement < 0)
                                     {
-                                        JNSSetVScrolling(bounds.Top - 4);
+                                        SetVerticalScrolling(bounds.Top - 4);
                                         break;
                                     }
 
                                     if (bounds.Bottom > ClientRectangle.Bottom)
-                                        JNSSetVScrolling(bounds.Bottom + 4 - ClientRectangle.Bottom);
+                                        SetVerticalScrolling(bounds.Bottom + 4 - ClientRectangle.Bottom);
 
                                     break;
                                 }

@@ -759,7 +759,7 @@ namespace Janus.Windows.GridEX
 				cardWidth = (ClientRectangle.Right - x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
 			else
 				cardWidth = (x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
-			this.JNSAdjustVirtualVerticalScroll(cardWidth);
+			this.AdjustVirtualVerticalScroll(cardWidth);
 			resizeState.d = x;
 			foreach (Rectangle line in cardSeparatorLines)
 			{
@@ -912,7 +912,7 @@ namespace Janus.Windows.GridEX
 			{
 				// On cancel, the separator lines are laid out again for cardWidthValue, replacing the width
 				// applied live while tracking.
-				this.JNSAdjustVirtualVerticalScroll(cardWidthValue);
+				this.AdjustVirtualVerticalScroll(cardWidthValue);
 			}
 			// resizeState.a is reset to -1 and wg cleared, so no card resize stays active after this call.
 			resizeState.a = -1;
