@@ -1449,14 +1449,14 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Marks every table in xv with akz and relays out, only in TableView with auto resize on;
+        /// Marks every table in tablesValue with needsLayout and relays out, only in TableView with auto resize on;
         /// in card views nothing happens.
         /// </summary>
         void aQ()
         {
             if (viewMode == View.TableView && columnAutoResize)
             {
-                foreach (GridEXTable t in xv)
+                foreach (GridEXTable t in tablesValue)
                 {
                     t.needsLayout = true;
                 }

@@ -409,7 +409,7 @@ namespace Janus.Windows.GridEX
          rowMap = new GridEXRowMap(this);
          dataSourceManager = new Janus.Windows.GridEX.Data.GridEXDataSourceManager(this);
          // The grid's tables: none until a root table is set.
-         xv = CreateTableCollection((GridEXTable)null);
+         tablesValue = CreateTableCollection((GridEXTable)null);
          builtInTextList = new GridEXBuiltInTextList(this);
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);
@@ -473,8 +473,8 @@ namespace Janus.Windows.GridEX
       internal void resetRootTable(bool fireCalculateDimensions)
       {
          UpdateRecords();
-         // The grid's table list (the root table and its child tables, av()) is rebuilt with the layout.
-         av();
+         // The grid's table list (the root table and its child tables, ResetTables()) is rebuilt with the layout.
+         ResetTables();
          horizontalScrollOffset = 0;
          verticalDisplacement = 0;
          if (fieldChooser != null)
@@ -1122,8 +1122,8 @@ namespace Janus.Windows.GridEX
       protected override void OnClientResize()
       {
          // With ColumnAutoResize on, the columns are fitted again to the new client width.
-         if (columnAutoResize && xv != null)
-            foreach (GridEXTable table in xv)
+         if (columnAutoResize && tablesValue != null)
+            foreach (GridEXTable table in tablesValue)
                table.needsLayout = true;
          t();
          RepaintControl();

@@ -96,7 +96,7 @@ namespace Janus.Windows.GridEX
 		private bool showErrors = true;
 		private int horizontalScrollOffset;
 		private GridEXFormatStyle linkFormatStyle;
-		private GridEXTableCollection xv;
+		private GridEXTableCollection tablesValue;
 		private int dragSelectionStartRow = -1; // the row where a drag selection in the row-select area began; -1 for none
 		private bool yg;
 		private bool suppressCurrentCellEvents;

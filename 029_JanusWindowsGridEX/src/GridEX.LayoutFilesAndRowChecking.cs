@@ -815,7 +815,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Frozen column count actually in effect. It is 0 when vf is nonzero, or when xm is set
-        /// and xv holds more than one entry, and FrozenColumns otherwise.
+        /// and tablesValue holds more than one entry, and FrozenColumns otherwise.
         /// </summary>
         private int GetFrozenColumnCount()
         {
@@ -823,7 +823,7 @@ namespace Janus.Windows.GridEX
             {
                 return 0;
             }
-            if (this.xm && this.xv.Count > 1)
+            if (this.xm && this.tablesValue.Count > 1)
             {
                 return 0;
             }

@@ -111,7 +111,7 @@ namespace Janus.Windows.GridEX
             bodyRowsBottom = clientBounds.Bottom;
             if (columnAutoResize)
             {
-                foreach (GridEXTable childTable in xv)
+                foreach (GridEXTable childTable in tablesValue)
                 {
                     if (childTable.needsLayout)
                     {

@@ -838,7 +838,7 @@ namespace Janus.Windows.GridEX
 					OnSizingColumn(columnArgs);
 					if (!columnArgs.Cancel)
 					{
-						// With columnAutoResize set and plain columns, the width goes through table.ResizeColumn and akz is
+						// With columnAutoResize set and plain columns, the width goes through table.ResizeColumn and needsLayout is
 						// set before Relayout(); otherwise Width is assigned directly.
 						if (columnAutoResize && resizingHeader.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 						{

@@ -576,10 +576,10 @@ namespace Janus.Windows.GridEX
 				bool control = (Control.ModifierKeys & Keys.Control) != 0;
 				bool handled = false;
 
-				// A column grouped in any table in xv flips that group's order if OnGroupsChanging
+				// A column grouped in any table in tablesValue flips that group's order if OnGroupsChanging
 				// does not cancel. It counts as handled even when cancelled, so no new sort key is
 				// added afterwards.
-				foreach (GridEXTable table in xv)
+				foreach (GridEXTable table in tablesValue)
 				{
 					GridEXGroup group = table.GetGroupByColumn(column);
 					if (group != null)

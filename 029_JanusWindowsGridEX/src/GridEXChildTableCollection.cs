@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
 				// A pending row edit is committed before the tables change and the data is fetched again.
 				objGrid.UpdateData();
 				// The grid's list of all its tables takes the child tables as they now are.
-				objGrid.av();
+				objGrid.ResetTables();
                 objGrid.Refetch();
 			}
 		}

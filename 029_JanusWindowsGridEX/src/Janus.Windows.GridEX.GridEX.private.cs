@@ -537,10 +537,10 @@ namespace Janus.Windows.GridEX
 			return gridEXTableCollection;
 		}
 
-		internal void av()
+		internal void ResetTables()
 		{
 			// Tables is replaced, not modified: it holds RootTable and its child tables (or nothing) afterward.
-			xv = CreateTableCollection(RootTable);
+			tablesValue = CreateTableCollection(RootTable);
 			this.Relayout();
 		}
 
@@ -550,11 +550,11 @@ namespace Janus.Windows.GridEX
 		[Browsable(false)]
 		public GridEXTableCollection Tables
 		{
-			// Returns the collection av() last built. A reference taken earlier still points to
+			// Returns the collection ResetTables() last built. A reference taken earlier still points to
 			// the previous collection.
 			get
 			{
-				return xv;
+				return tablesValue;
 			}
 		}
 		

@@ -156,8 +156,8 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Unlike most settings here, Default is stored as given and ShowsRowHeaders later treats
-        /// it as false. An unchanged value does nothing; on a change each table in xv gets akz set,
-        /// but only when columnAutoResize is true and xv exists, and Relayout() then runs.
+        /// it as false. An unchanged value does nothing; on a change each table in tablesValue gets needsLayout set,
+        /// but only when columnAutoResize is true and tablesValue exists, and Relayout() then runs.
         /// </summary>
         [DefaultValue(InheritableBoolean.False)]
         [Description("Determines whether row headers are shown.")]
@@ -179,9 +179,9 @@ namespace Janus.Windows.GridEX
                     if (this.rowHeaders != value)
                     {
                         this.rowHeaders = value;
-                        if (this.columnAutoResize && this.xv != null)
+                        if (this.columnAutoResize && this.tablesValue != null)
                         {
-                            foreach (GridEXTable table in this.xv)
+                            foreach (GridEXTable table in this.tablesValue)
                             {
                                 table.needsLayout = true;
                             }
@@ -402,7 +402,7 @@ namespace Janus.Windows.GridEX
             return true;
         }
         /// <summary>
-        /// No Default mapping here. On a change every table in xv has ColumnSets.d() called; an
+        /// No Default mapping here. On a change every table in tablesValue has ColumnSets.NumberNavigation() called; an
         /// unchanged value skips the loop.
         /// </summary>
         [DefaultValue(Janus.Windows.GridEX.ColumnSetNavigation.Row)]
@@ -425,7 +425,7 @@ namespace Janus.Windows.GridEX
                     if (value != this.columnSetNavigation)
                     {
                         this.columnSetNavigation = value;
-                        foreach (GridEXTable xtable in this.xv)
+                        foreach (GridEXTable xtable in this.tablesValue)
                         {
                             xtable.ColumnSets.NumberNavigation();
                         }
