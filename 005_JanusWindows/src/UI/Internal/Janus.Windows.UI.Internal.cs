@@ -81,7 +81,7 @@ namespace Janus.Windows.UI.Internal
 	/// <summary>
 	/// Class for storing data for the Tool Bar Layout
 	/// </summary>
-	internal class JNSCE : IJanusXmlLayoutsSupport
+	internal class ToolbarLayoutData : IJanusXmlLayoutsSupport
 	{
 		#region FIELDS
 		UICommandBar iCommandBar = null;
@@ -90,7 +90,7 @@ namespace Janus.Windows.UI.Internal
 		/// <summary>
 		/// Initializes a new instance 
 		/// </summary>
-		public JNSCE(UICommandBar commandBar)
+		public ToolbarLayoutData(UICommandBar commandBar)
 		{
 			this.iCommandBar = commandBar;
 		}
@@ -187,7 +187,7 @@ namespace Janus.Windows.UI.Internal
 				UICommandBar bar = this.iCommandManager.CommandBars.GetCommandBarByKey(pv.Name);
 				if (bar != null)
 				{
-					JNSCE layoutData = new JNSCE(bar);
+					ToolbarLayoutData layoutData = new ToolbarLayoutData(bar);
 					pv.DeserializeObject(layoutData);
 				}
 			}
@@ -202,7 +202,7 @@ namespace Janus.Windows.UI.Internal
 			// must be unique for a round trip to restore every bar.
 			foreach (UICommandBar uic in this._tbList)
 			{
-				JNSCE layoutData = new JNSCE(uic);
+				ToolbarLayoutData layoutData = new ToolbarLayoutData(uic);
 				info.AddValue(uic.Key, layoutData);
 			}
 		}
