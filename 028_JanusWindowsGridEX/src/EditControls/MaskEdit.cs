@@ -32,7 +32,7 @@ System.Windows.Forms.TextBox
     /// </summary>
     public MaskEdit()
     {
-      if(!(this is CellButtonPainter))
+      if(!(this is JNSAV))
       {
             this.ValidateLicense();
       }

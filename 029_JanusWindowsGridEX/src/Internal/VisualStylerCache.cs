@@ -456,7 +456,7 @@ namespace Janus.Windows.GridEX.Internal
         {
             if (this.stylers[14] == null)
             {
-                CellButtonPainter styler = new CellButtonPainter(this.controlStyle, this.EditControls);
+                JNSAV styler = new JNSAV(this.controlStyle, this.EditControls);
                 if (this.buttonControlStyle != null)
                 {
                     styler.aje = this.buttonControlStyle;

@@ -11,17 +11,17 @@ namespace Janus.Windows.GridEX.Internal
     /// <summary>
     /// Paints the buttons shown in grid cells.
     /// </summary>
-    internal class CellButtonPainter : Painter
+    internal class JNSAV : Painter
     {
         internal bool a;
         internal ControlStyle aje;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="CellButtonPainter"/> class.
+        /// Initializes a new instance of the <see cref="JNSAV"/> class.
         /// </summary>
         /// <param name="owner">The owner.</param>
         /// <param name="drawingStyle">The drawing style.</param>
-        internal CellButtonPainter(IRenderContext owner, DrawingStyle drawingStyle)
+        internal JNSAV(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
             this.a = false;
