@@ -3,7 +3,7 @@ namespace Janus.Windows.GridEX.Internal
     using System.Drawing;
     using Janus.Windows.Common;
 
-    internal class UpDownBoxPainter : CellUpDownPainter
+    internal class UpDownBoxPainter : CellButtonPainterBase
     {
         internal UpDownBoxPainter(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)

@@ -6,14 +6,14 @@ namespace Janus.Windows.GridEX.Internal
     using Janus.Windows.Common;
     using Janus.Data;
 
-    internal class CellUpDownPainter : Painter
+    internal class CellButtonPainterBase : Painter
     {
         internal bool _isThemedScrollBar;
         internal ControlStyle _UpDownPainter;
         internal bool _shrinkUp;
         internal bool _shrinkDown;
 
-        internal CellUpDownPainter(IRenderContext owner, DrawingStyle drawingStyle)
+        internal CellButtonPainterBase(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
             _isThemedScrollBar = false;
