@@ -122,9 +122,9 @@ namespace Janus.Windows.GridEX
                                 GridEXFormatStyle formatting = rowCellStyle.Merge(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].FormatStyle);
                                 GridEXFormatStyle hotFormatStyle;
 
-                                // normalFormatStyle is layered on top only when HasRowError(rowElement.awg) returns true.
+                                // rowWithErrorsFormatStyle is layered on top only when HasRowError(rowElement.awg) returns true.
                                 if (HasRowError(rowElement.gridEXRowValue))
-                                    hotFormatStyle = formatting.Merge(normalFormatStyle);
+                                    hotFormatStyle = formatting.Merge(rowWithErrorsFormatStyle);
                                 else
                                     hotFormatStyle = formatting;
                                 DrawRow(g, item, hotFormatStyle, ClientRectangle);

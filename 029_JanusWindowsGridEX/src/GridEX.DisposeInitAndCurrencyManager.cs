@@ -114,10 +114,10 @@ namespace Janus.Windows.GridEX
 				groupByBoxInfoFormatStyle.Owner = null;
 				groupByBoxInfoFormatStyle = null;
 			}
-			if (cardFieldValueFormatStyle != null)
+			if (groupRowFormatStyle != null)
 			{
-				cardFieldValueFormatStyle.Owner = null;
-				cardFieldValueFormatStyle = null;
+				groupRowFormatStyle.Owner = null;
+				groupRowFormatStyle = null;
 			}
 			if (groupTotalRowFormatStyle != null)
 			{
@@ -134,10 +134,10 @@ namespace Janus.Windows.GridEX
 				previewRowFormatStyle.Owner = null;
 				previewRowFormatStyle = null;
 			}
-			if (rowSubtotalBarLineFormatStyle != null)
+			if (filterRowFormatStyle != null)
 			{
-				rowSubtotalBarLineFormatStyle.Owner = null;
-				rowSubtotalBarLineFormatStyle = null;
+				filterRowFormatStyle.Owner = null;
+				filterRowFormatStyle = null;
 			}
 			if (cardCaptionFormatStyle != null)
 			{
@@ -164,10 +164,10 @@ namespace Janus.Windows.GridEX
 				linkFormatStyle.Owner = null;
 				linkFormatStyle = null;
 			}
-			if (normalFormatStyle != null)
+			if (rowWithErrorsFormatStyle != null)
 			{
-				normalFormatStyle.Owner = null;
-				normalFormatStyle = null;
+				rowWithErrorsFormatStyle.Owner = null;
+				rowWithErrorsFormatStyle = null;
 			}
 			if (tableHeaderFormatStyle != null)
 			{

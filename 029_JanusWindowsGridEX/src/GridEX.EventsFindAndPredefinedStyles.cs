@@ -690,7 +690,7 @@ namespace Janus.Windows.GridEX
 			this.alternatingRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
 			this.groupByBoxFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
 			this.groupByBoxInfoFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
-			this.cardFieldValueFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
+			this.groupRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
 			this.groupTotalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
 			this.totalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
 			this.newRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
@@ -699,9 +699,9 @@ namespace Janus.Windows.GridEX
 			this.selectedInactiveFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.SelectedInactiveFormatStyle);
 			this.cardCaptionFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.CardCaptionFormatStyle);
 			this.cardColumnHeaderFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.CardColumnHeaderFormatStyle);
-			this.rowSubtotalBarLineFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
+			this.filterRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
 			this.linkFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.LinkFormatStyle);
-			this.normalFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.RowWithErrorsFormatStyle);
+			this.rowWithErrorsFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.RowWithErrorsFormatStyle);
 			this.tableHeaderFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
 			this.focusCellFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
 		}
@@ -868,7 +868,7 @@ namespace Janus.Windows.GridEX
 				// Each style property returns the object made in CreatePredefinedStyles and has no
 				// setter. Content serialization makes the designer write the style's settings
 				// instead of assigning a new object.
-				return this.normalFormatStyle;
+				return this.rowWithErrorsFormatStyle;
 			}
 		}
 
@@ -1008,9 +1008,9 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				// Returns cardFieldValueFormatStyle, the object built for PredefinedStyle.GroupRowFormatStyle. Group
+				// Returns groupRowFormatStyle, the object built for PredefinedStyle.GroupRowFormatStyle. Group
 				// total rows use a separate object, groupTotalRowFormatStyle.
-				return this.cardFieldValueFormatStyle;
+				return this.groupRowFormatStyle;
 			}
 		}
 
@@ -1136,9 +1136,9 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				// Filter-row cells take their settings from rowSubtotalBarLineFormatStyle, which CreatePredefinedStyles
+				// Filter-row cells take their settings from filterRowFormatStyle, which CreatePredefinedStyles
 				// fills with PredefinedStyle.FilterRowFormatStyle.
-				return this.rowSubtotalBarLineFormatStyle;
+				return this.filterRowFormatStyle;
 			}
 		}
 	}

@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX
 		private bool xy;
 		private FilterRowUpdateMode filterRowUpdateMode;
 		private int tableSpacing = 4;
-		private GridEXFormatStyle normalFormatStyle;
+		private GridEXFormatStyle rowWithErrorsFormatStyle;
 		private bool showErrors = true;
 		private int horizontalScrollOffset;
 		private GridEXFormatStyle linkFormatStyle;
@@ -128,12 +128,12 @@ namespace Janus.Windows.GridEX
 		private GridEXFormatStyle alternatingRowFormatStyle;
 		private GridEXFormatStyle groupByBoxFormatStyle;
 		private GridEXFormatStyle groupByBoxInfoFormatStyle;
-		private GridEXFormatStyle cardFieldValueFormatStyle;
+		private GridEXFormatStyle groupRowFormatStyle;
 		private GridEXFormatStyle groupTotalRowFormatStyle;
 		private GridEXFormatStyle totalRowFormatStyle;
 		private GridEXFormatStyle cardCaptionFormatStyle;
 		private GridEXFormatStyle cardColumnHeaderFormatStyle;
-		private GridEXFormatStyle rowSubtotalBarLineFormatStyle;
+		private GridEXFormatStyle filterRowFormatStyle;
 		private GridEXFormatStyle tableHeaderFormatStyle;
 		private int defaultAlphaLevel;
 		private InheritableBoolean allowDelete = InheritableBoolean.False;

@@ -1000,15 +1000,15 @@ namespace Janus.Windows.GridEX
         {
             base.OnVisualStyleAreaChanged();
             this.tableHeaderFormatStyle.ClearCache();
-            this.normalFormatStyle.ClearCache();
+            this.rowWithErrorsFormatStyle.ClearCache();
             this.linkFormatStyle.ClearCache();
             this.alternatingRowFormatStyle.ClearCache();
             this.cardCaptionFormatStyle.ClearCache();
             this.cardColumnHeaderFormatStyle.ClearCache();
-            this.rowSubtotalBarLineFormatStyle.ClearCache();
+            this.filterRowFormatStyle.ClearCache();
             this.groupByBoxFormatStyle.ClearCache();
             this.groupByBoxInfoFormatStyle.ClearCache();
-            this.cardFieldValueFormatStyle.ClearCache();
+            this.groupRowFormatStyle.ClearCache();
             this.groupTotalRowFormatStyle.ClearCache();
             this.headerFormatStyleValue.ClearCache();
             this.rowHeaderFormatStyle.ClearCache();

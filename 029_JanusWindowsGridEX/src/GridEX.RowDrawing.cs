@@ -592,14 +592,14 @@ namespace Janus.Windows.GridEX
                                 cellFormatStyle = rowFormatStyle;
                             }
                             GridEXFormatStyle errorStyle;
-                            // Only rows of type DataRow are checked with HasRowError, and normalFormatStyle is
+                            // Only rows of type DataRow are checked with HasRowError, and rowWithErrorsFormatStyle is
                             // layered over the cell style when it reports an error, so new and
                             // empty rows never get the error layer.
                             if (row.rowType == LayoutRowType.DataRow)
                             {
                                 if (HasRowError(row.gridEXRow))
                                 {
-                                    errorStyle = cellFormatStyle.Merge(normalFormatStyle);
+                                    errorStyle = cellFormatStyle.Merge(rowWithErrorsFormatStyle);
                                 }
                                 else
                                 {

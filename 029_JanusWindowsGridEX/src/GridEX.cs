@@ -36,8 +36,8 @@ namespace Janus.Windows.GridEX
             // state.
             if (!this.tableHeaderFormatStyle.IsEmpty())
                 detailsWriter.AddValue("SelectedFormatStyle", this.tableHeaderFormatStyle);
-            if (!this.normalFormatStyle.IsEmpty())
-                detailsWriter.AddValue("NormalStyle", this.normalFormatStyle);
+            if (!this.rowWithErrorsFormatStyle.IsEmpty())
+                detailsWriter.AddValue("NormalStyle", this.rowWithErrorsFormatStyle);
             if (!this.linkFormatStyle.IsEmpty())
                 detailsWriter.AddValue("HeaderFormatStyle", this.linkFormatStyle);
             if (!this.alternatingRowFormatStyle.IsEmpty())
@@ -46,14 +46,14 @@ namespace Janus.Windows.GridEX
                 detailsWriter.AddValue("RowSubtotalBarFormatStyle", this.cardCaptionFormatStyle);
             if (!this.cardColumnHeaderFormatStyle.IsEmpty())
                 detailsWriter.AddValue("RowSubtotalLineFormatStyle", this.cardColumnHeaderFormatStyle);
-            if (!this.rowSubtotalBarLineFormatStyle.IsEmpty())
-                detailsWriter.AddValue("RowSubtotalBarLineFormatStyle", this.rowSubtotalBarLineFormatStyle);
+            if (!this.filterRowFormatStyle.IsEmpty())
+                detailsWriter.AddValue("RowSubtotalBarLineFormatStyle", this.filterRowFormatStyle);
             if (!this.groupByBoxFormatStyle.IsEmpty())
                 detailsWriter.AddValue("CardCaptionFormatStyle", this.groupByBoxFormatStyle);
             if (!this.groupByBoxInfoFormatStyle.IsEmpty())
                 detailsWriter.AddValue("CardFieldCaptionFormatStyle", this.groupByBoxInfoFormatStyle);
-            if (!this.cardFieldValueFormatStyle.IsEmpty())
-                detailsWriter.AddValue("CardFieldValueFormatStyle", this.cardFieldValueFormatStyle);
+            if (!this.groupRowFormatStyle.IsEmpty())
+                detailsWriter.AddValue("CardFieldValueFormatStyle", this.groupRowFormatStyle);
             if (!this.groupTotalRowFormatStyle.IsEmpty())
                 detailsWriter.AddValue("HeaderFieldsFormatStyle", this.groupTotalRowFormatStyle);
             if (!this.headerFormatStyleValue.IsEmpty())
@@ -172,15 +172,15 @@ namespace Janus.Windows.GridEX
             #region Layout Properties.
 
             DeserializeFiledFormatStyle(detailsReader, "SelectedFormatStyle", this.tableHeaderFormatStyle);
-            DeserializeFiledFormatStyle(detailsReader, "NormalStyle", this.normalFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "NormalStyle", this.rowWithErrorsFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "HeaderFormatStyle", this.linkFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "PreviewRowFormatStyle", this.alternatingRowFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarFormatStyle", this.cardCaptionFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "RowSubtotalLineFormatStyle", this.cardColumnHeaderFormatStyle);
-            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarLineFormatStyle", this.rowSubtotalBarLineFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarLineFormatStyle", this.filterRowFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "CardCaptionFormatStyle", this.groupByBoxFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "CardFieldCaptionFormatStyle", this.groupByBoxInfoFormatStyle);
-            DeserializeFiledFormatStyle(detailsReader, "CardFieldValueFormatStyle", this.cardFieldValueFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "CardFieldValueFormatStyle", this.groupRowFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "HeaderFieldsFormatStyle", this.groupTotalRowFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "AlternatingColorFormatStyle", this.headerFormatStyleValue);
             DeserializeFiledFormatStyle(detailsReader, "TotalRowFormatStyle", this.rowHeaderFormatStyle);

@@ -1143,7 +1143,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Builds a cell's style in layers: the table style for the row (the top new-row style for
 		/// top new records), then RowStyle, row.a(), the column's CellStyle, the cell's a() and
-		/// FormatStyle. After that it applies normalFormatStyle when HasRowError(row) holds, and focusCellFormatStyle or selectedFormatStyleValue when the
+		/// FormatStyle. After that it applies rowWithErrorsFormatStyle when HasRowError(row) holds, and focusCellFormatStyle or selectedFormatStyleValue when the
 		/// control has focus or wc is set. Each intermediate that differs from the next layer is
 		/// released with cjq(), and only the final style goes to the caller.
 		/// </summary>
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle bn7;
 			if (HasRowError(item.LayoutRow.GridEXRow))
 			{
-				bn7 = bn6.Merge(this.normalFormatStyle);
+				bn7 = bn6.Merge(this.rowWithErrorsFormatStyle);
 			}
 			else
 			{
