@@ -916,8 +916,8 @@ namespace Janus.Windows.GridEX
                             // string.
                             if (s == "*")
                                 s = "**";
-                            // Wildcards pick the operator: "*groupByBoxFormatStyle*" gives Contains "groupByBoxFormatStyle", "groupByBoxFormatStyle*"
-                            // gives BeginsWith "groupByBoxFormatStyle", and "*groupByBoxFormatStyle" gives EndsWith "groupByBoxFormatStyle". A string
+                            // Wildcards pick the operator: "*abc*" gives Contains "abc", "abc*"
+                            // gives BeginsWith "abc", and "*abc" gives EndsWith "abc". A string
                             // without wildcards uses the column's FilterRowComparison.
                             if (s.StartsWith("*") && s.EndsWith("*"))
                             {

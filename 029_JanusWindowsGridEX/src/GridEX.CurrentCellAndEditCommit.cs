@@ -537,7 +537,7 @@ namespace Janus.Windows.GridEX
 							// UpdatingCell is raised only for normal rows, with yl holding the
 							// arguments while it runs. A handler that sets Value to something
 							// different drops the earlier failure: for example, a parse error on
-							// "groupByBoxFormatStyle" followed by a Value of 0 writes 0.
+							// "abc" followed by a Value of 0 writes 0.
 							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.Column, ec.GetEditValue(), value);
 							if (this.currentGridEXRow.RowType != RowType.FilterRow)
 							{
