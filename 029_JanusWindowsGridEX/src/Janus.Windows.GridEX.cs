@@ -764,7 +764,7 @@ namespace Janus.Windows.GridEX
                         bool oldState = this.autoEdit;
                         this.autoEdit = false;
                         // For a new-record row, clearing the flag also cancels the edit on currentGridEXRow.GetJanusRow()
-                        // and calls Relayout() with the row position read before the cancel; movingCurrencyManager is true
+                        // and calls SetRowAndSelect() with the row position read before the cancel; movingCurrencyManager is true
                         // only while this runs.
                         if (this.currentGridEXRow.RowType == RowType.NewRecord)
                         {
