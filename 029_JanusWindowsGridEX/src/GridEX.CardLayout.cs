@@ -211,7 +211,7 @@ namespace Janus.Windows.GridEX
 			Janus.Data.JanusRowManager rowManager = this.aR();
 			Point pLocation = new Point(cardSpacingValue, cardSpacingValue);
 
-			// n(FirstRow) is called whenever FirstRow differs from Row, before firstRowIndex is read.
+			// SetRowAndSelect(FirstRow) is called whenever FirstRow differs from Row, before firstRowIndex is read.
 			if (FirstRow != Row)
 				SetRowAndSelect(FirstRow);
 

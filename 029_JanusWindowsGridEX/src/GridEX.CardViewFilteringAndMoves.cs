@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX
         /// Returns false when tryEndEdit() fails, when the filter row declines to filter, when i(tmp)
         /// rejects the row, or when any exception is caught. Returns true after a commit, after a
         /// cancel, or when nothing changed. A filter row is not committed as data; it goes to
-        /// n(false), which returns false in WhenReturnKeyIsPressed mode because that call is not
+        /// ApplyFilterRow(false), which returns false in WhenReturnKeyIsPressed mode because that call is not
         /// forced.
         /// </summary>
         private bool aL()
@@ -61,7 +61,7 @@ namespace Janus.Windows.GridEX
                         GridEXRow tmp = currentGridEXRow;
                         ensureEdit();
                         currentGridEXRow = tmp;
-                        // When AddingRecord or UpdatingRecord refuses the row (canUpdateRow), f(currentGridEXRow) is
+                        // When AddingRecord or UpdatingRecord refuses the row (canUpdateRow), InvalidateRow(currentGridEXRow) is
                         // called and the edit stays open, so the caller sees false and the row is not ended.
                         if (!canUpdateRow(tmp))
                         {
@@ -654,7 +654,7 @@ namespace Janus.Windows.GridEX
                         }
                         int oldRow = Row;
                         currentGridEXRow = null;
-                        // If t(oldRow) fails, the grid calls n(-3) and stops, so currentGridEXRow stays null and
+                        // If IsValidRowPosition(oldRow) fails, the grid calls SetRowAndSelect(-3) and stops, so currentGridEXRow stays null and
                         // the selection is not rebuilt.
                         if (!IsValidRowPosition(oldRow))
                         {
@@ -691,7 +691,7 @@ namespace Janus.Windows.GridEX
                             {
                                 // A data row with RowManagerPosition -1 has no displayed position.
                                 // The loop walks up ParentRow until it finds an ancestor that has
-                                // one, and moves there; with none, it falls back to n(0).
+                                // one, and moves there; with none, it falls back to SetRowAndSelect(0).
                                 if (data.RowManagerPosition != -1)
                                 {
                                     SetRowAndSelect(data.RowManagerPosition);

@@ -323,8 +323,8 @@ namespace Janus.Windows.GridEX
 			if (currentGridEXRow.RowType != RowType.FilterRow)
 				return;
 
-			// WhenValueChanges reapplies the filter at once. Default, when e.a() is true, runs aE
-			// and n(false) and then reopens the editor on the same cell. Other modes do nothing
+			// WhenValueChanges reapplies the filter at once. Default, when e.IsValueSelected() is true, runs tryEndEdit()
+			// and ApplyFilterRow(false) and then reopens the editor on the same cell. Other modes do nothing
 			// here.
 			switch (filterRowUpdateMode)
 			{
@@ -344,14 +344,14 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Does nothing in WhenReturnKeyIsPressed mode. The text box caret and selection length are
-		/// captured before n(false) so they can be put back afterwards.
+		/// captured before ApplyFilterRow(false) so they can be put back afterwards.
 		/// </summary>
 		private void ApplyFilterRowKeepingSelection()
 		{
 			if (filterRowUpdateMode == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed)
 				return;
 
-			// The current column is kept in yf across n(false) and assigned back afterwards; yf is
+			// The current column is kept in yf across ApplyFilterRow(false) and assigned back afterwards; yf is
 			// then cleared.
 			yf = CurrentColumn;
 			int selectionStart = -1;
@@ -420,8 +420,8 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Ends editing with aE and moves Row to -2. It then resets the column's comparison, sets
-		/// the filter cell value to null and calls n(true).
+		/// Ends editing with tryEndEdit() and moves Row to -2. It then resets the column's comparison, sets
+		/// the filter cell value to null and calls ApplyFilterRow(true).
 		/// </summary>
 		private void ClearFilterCell(GridEXColumn column, GridEXRow row)
 		{
@@ -739,7 +739,7 @@ namespace Janus.Windows.GridEX
 
 					// First change to the row. A new-record row on a table whose new row sits at
 					// the bottom gets an extra new row. Filter rows skip FirstChange, but all rows
-					// reach f(currentGridEXRow).
+					// reach InvalidateRow(currentGridEXRow).
 					if (!currentGridEXRow.DataChanged)
 					{
 						if (currentGridEXRow.RowType == RowType.NewRecord &&
@@ -1181,10 +1181,10 @@ namespace Janus.Windows.GridEX
 				if (currentColumn != null)
 				{
 
-					// Columns before d(row)'s position must be visible, in a visible column set
+					// Columns before GetLastSelectableColumn(row)'s position must be visible, in a visible column set
 					// and pass IsSelectableCell. A rejected column recurses with column+1, walking
-					// right until one passes or d(row)'s column is reached. Example: column 2
-					// hidden, column 3 selectable, d(row) at 5 gives column 3.
+					// right until one passes or GetLastSelectableColumn(row)'s column is reached. Example: column 2
+					// hidden, column 3 selectable, GetLastSelectableColumn(row) at 5 gives column 3.
 					if (column < currentColumn.Position)
 					{
 						Janus.Windows.GridEX.GridEXColumn dataColumn = row.Table.Columns.GetColumnInPosition(column);

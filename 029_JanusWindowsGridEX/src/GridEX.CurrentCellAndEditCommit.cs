@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Returns false when the move is refused: the changing event is cancelled, the open edit
         /// cannot end, UpdateData fails, or the filter row guard below applies. A column from a
-        /// different table than the target row is replaced by the column e(row) returns.
+        /// different table than the target row is replaced by the column GetFirstSelectableColumn(row) returns.
         /// </summary>
         private bool moveCurrentCell(int rowIndex, Janus.Windows.GridEX.GridEXColumn column, bool invalidate)
         {
@@ -346,7 +346,7 @@ namespace Janus.Windows.GridEX
 								// For multiple values each entry is looked up in EditValueList,
 								// then ValueList, then DropDown. A null table skips the check.
 								// Every entry that is not found raises NotInList: Cancel keeps
-								// editing, and otherwise ec.v() runs and the loop goes on.
+								// editing, and otherwise ec.AcceptTypedText() runs and the loop goes on.
 								if (ec.Column.MultipleValues)
 								{
 									if (ec.Value is IList)
@@ -826,7 +826,7 @@ namespace Janus.Windows.GridEX
             if (currentGridEXRow != null)
 				switch (currentGridEXRow.RowType)
 				{
-					// The filter row ends its edit and then calls n(true).
+					// The filter row ends its edit and then calls ApplyFilterRow(true).
 					case Janus.Windows.GridEX.RowType.FilterRow:
 						tryEndEdit();
 						this.ApplyFilterRow(true);
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.GridEX
 						}
 
                         // tryEndEdit(false) drops the edit value. The cell's DataChanged flag is
-                        // restored from cellChangedBeforeEdit, and currentGridEXRow.d() runs.
+                        // restored from cellChangedBeforeEdit, and currentGridEXRow.UpdateDataChanged() runs.
                         if (this.tryEndEdit(false))
                         {
                             if (currentGridEXRow != null && currentGridEXColumn != null)
@@ -1026,7 +1026,7 @@ namespace Janus.Windows.GridEX
                             currentGridEXRow.UpdateDataChanged();
 
                             // When currentGridEXRow.DataChanged is false, the row is reset with movingCurrencyManager and suppressCurrentCellEvents set, so
-                            // moveCurrentCell raises no cell events. currentGridEXRow is cleared and n(row)
+                            // moveCurrentCell raises no cell events. currentGridEXRow is cleared and SetRowAndSelect(row)
                             // runs, then the column is restored.
                             if (!currentGridEXRow.DataChanged)
                             {
@@ -1223,7 +1223,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Returns true when there is no row in currentGridEXRow. It ends the cell edit first, and a refusal
         /// returns false. With DataChanged, aL() commits and autoEdit is restored afterwards. A filter
-        /// row applies through n(false). A row edit with no changes is cancelled for a new record
+        /// row applies through ApplyFilterRow(false). A row edit with no changes is cancelled for a new record
         /// and ended otherwise.
         /// </summary>
         public bool UpdateData()

@@ -554,7 +554,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Acts only when HotItem.IsButton is true. Inside the item's rectangle, HotItem.Pressed is set when
 		/// it was false; outside, it is cleared when it was true. For up or down buttons the editor's
-		/// repeater is resumed or suspended alongside, and each change repaints with e(hotItemValue).
+		/// repeater is resumed or suspended alongside, and each change repaints with InvalidateItem(hotItemValue).
 		/// </summary>
 		private void UpdatePressedItem(MouseEventArgs e)
 		{

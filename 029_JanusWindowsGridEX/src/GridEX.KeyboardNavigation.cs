@@ -258,10 +258,10 @@ namespace Janus.Windows.GridEX
                         else
                             gotoNextCell();
                         break;
-                    // Mirrors Right. An expanded group header calls d(0) and ToggleRowExpand. A
-                    // collapsed header moves up one row only when t(Row - 1) accepts that
+                    // Mirrors Right. An expanded group header calls ScrollHorizontallyTo(0) and ToggleRowExpand. A
+                    // collapsed header moves up one row only when IsValidRowPosition(Row - 1) accepts that
                     // position. An expanded expandable record collapses when there is no current
-                    // column, no column from e(currentGridEXRow), or currentGridEXColumn already is that column. Unlike Right, a
+                    // column, no column from GetFirstSelectableColumn(currentGridEXRow), or currentGridEXColumn already is that column. Unlike Right, a
                     // missing current row does nothing in table view.
                     case Keys.Left:
                         if (viewMode == View.TableView)
@@ -296,7 +296,7 @@ namespace Janus.Windows.GridEX
                             gotoPreviousCell();
                         break;
                     case Keys.Home:
-                        // Home calls d(0) and then sets Col to 0. The Col setter moves forward
+                        // Home calls ScrollHorizontallyTo(0) and then sets Col to 0. The Col setter moves forward
                         // past any columns that IsSelectableCell(currentGridEXRow, column) rejects.
                         ScrollHorizontallyTo(0);
                         Col = 0;
@@ -585,8 +585,8 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Characters are handled only while yg is clear, editContainer is null and the base handlers left
-        /// Handled false. On a group header whose table's p() holds, '+' expands and '-' collapses.
-        /// In card views with no current column, either sign calls f(currentGridEXRow.GetJanusRow()).
+        /// Handled false. On a group header whose table's IsExpandable() holds, '+' expands and '-' collapses.
+        /// In card views with no current column, either sign calls ToggleCardExpand(currentGridEXRow.GetJanusRow()).
         /// </summary>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
@@ -613,8 +613,8 @@ namespace Janus.Windows.GridEX
                     }
 
                     // The sign keys are not consumed above, so they fall through to this test. If
-                    // a(e.KeyChar) returns false, a printable character calls a(false, KeyChar,
-                    // false). If editContainer is then set, the same character is sent to editContainer.a and any
+                    // IncrementalSearch(e.KeyChar) returns false, a printable character calls StartCellEdit(false, KeyChar,
+                    // false). If editContainer is then set, the same character is sent to editContainer.InitEdit and any
                     // exception it throws is discarded.
                     if (!this.IncrementalSearch(e.KeyChar))
                         if (!Char.IsControl(e.KeyChar))
@@ -1073,9 +1073,9 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// On a group header this goes to the last column of the row above. Otherwise, when currentGridEXColumn is
-        /// set and is not the column e(currentGridEXRow) returns, positions Col - 1 down to 0 are scanned for the
+        /// set and is not the column GetFirstSelectableColumn(currentGridEXRow) returns, positions Col - 1 down to 0 are scanned for the
         /// first column that IsSelectableCell(currentGridEXRow, column) accepts. The result, or null when none is accepted, is
-        /// passed to d.
+        /// assigned to CurrentColumn.
         /// </summary>
         private void gotoPreviousCell()
         {
@@ -1185,7 +1185,7 @@ namespace Janus.Windows.GridEX
                 return true;
             if (!UpdateData())
                 return false;
-            // A position no row stands at (t) makes nothing current.
+            // A position no row stands at (IsValidRowPosition) makes nothing current.
             if (position != -3 && !IsValidRowPosition(position))
                 return false;
             GridEXRow row = position == -3 ? null : GetRow(position);
@@ -1252,7 +1252,7 @@ namespace Janus.Windows.GridEX
             }
             // Throws for values below -1, and returns at once when the value is already current.
             // -1 sets currentGridEXColumn to null directly, skipping the CurrentColumn setter and its
-            // CurrentCellChanging event. Nothing changes when CurrentTable is null or d(currentGridEXRow)
+            // CurrentCellChanging event. Nothing changes when CurrentTable is null or GetLastSelectableColumn(currentGridEXRow)
             // returns null.
             set
             {
@@ -1269,9 +1269,9 @@ namespace Janus.Windows.GridEX
                 if (CurrentTable == null)
                     return;
 
-                // Values at or past the position of d(currentGridEXRow) select that column. A rejected position
+                // Values at or past the position of GetLastSelectableColumn(currentGridEXRow) select that column. A rejected position
                 // retries the next one through recursion. For example, Col = 2 with positions 2
-                // and 3 rejected and d(currentGridEXRow) at position 5 tries 4 next.
+                // and 3 rejected and GetLastSelectableColumn(currentGridEXRow) at position 5 tries 4 next.
                 GridEXColumn nextLastColumn = GetLastSelectableColumn(currentGridEXRow);
                 if (nextLastColumn != null)
                     if (value < nextLastColumn.Position)
@@ -1325,7 +1325,7 @@ namespace Janus.Windows.GridEX
                     this.currentGridEXColumn = value;
 
                     // After currentGridEXColumn changes, the cell is scrolled into view except on group headers,
-                    // and f(currentGridEXRow) runs. When autoEdit is set and the control has focus, a(false, '\0',
+                    // and InvalidateRow(currentGridEXRow) runs. When autoEdit is set and the control has focus, StartCellEdit(false, '\0',
                     // false) is called. CurrentCellChanged follows, and like the changing event it
                     // is not raised while suppressCurrentCellEvents is set.
                     if (currentGridEXRow != null)

@@ -287,7 +287,7 @@ namespace Janus.Windows.GridEX
 					{
 						if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.NewRecord)
 						{
-							// On a new-record row, Enter in the column returned by d(currentGridEXRow) commits
+							// On a new-record row, Enter in the column returned by GetLastSelectableColumn(currentGridEXRow) commits
 							// with UpdateData and opens a fresh new record. If that leaves the
 							// column unchanged, for example still 3 after starting in column 3,
 							// Col is reset to 0 so entry starts again at the first column. If

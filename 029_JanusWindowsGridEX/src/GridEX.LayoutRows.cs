@@ -751,9 +751,9 @@ namespace Janus.Windows.GridEX
             {
                 if( currentRowReset )
                 {
-                    // When movingCurrencyManager is false, a row still within RowCount goes to m if deleted, or to n
+                    // When movingCurrencyManager is false, a row still within RowCount goes to m if deleted, or to SetRowAndSelect
                     // with suppressSelectionChanged set and xy cleared around the call. A position at or past the end
-                    // moves back one, so position 10 of 10 rows becomes n(9).
+                    // moves back one, so position 10 of 10 rows becomes SetRowAndSelect(9).
                     if( !movingCurrencyManager )
                     {
                         if (row.RowManagerPosition < RowCount)

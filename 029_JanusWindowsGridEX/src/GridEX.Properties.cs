@@ -150,8 +150,8 @@ namespace Janus.Windows.GridEX
 							suspendEnsureVisible = false;
 							return;
 						}
-						// Control toggles the row: v(Row) is called when it was already selected,
-						// u(Row) otherwise, and the row becomes the new anchor.
+						// Control toggles the row: RemoveSelectedRow(Row) is called when it was already selected,
+						// TryAddSelectedRow(Row) otherwise, and the row becomes the new anchor.
 						if (item.LayoutRow.GridEXRow != null && this.a(item, true))
 						{
 							selectionAnchorRow = Row;
@@ -267,7 +267,7 @@ namespace Janus.Windows.GridEX
 			if (cancel)
 				return;
 			// pressedLayoutItem is stored and DrawRolloverCell(null) called for every item that passes the cancel and tryEndEdit()
-			// checks, even when allowDrag is false; wv and a(e.X, e.Y) are set only when dragging
+			// checks, even when allowDrag is false; wv and SetDragStartPoint(e.X, e.Y) are set only when dragging
 			// is allowed.
 			if (!tryEndEdit())
 				return;

@@ -974,7 +974,7 @@ namespace Janus.Windows.GridEX
 			bool outside = false;
 
 			// Above bodyRowsTop, FirstRow moves to firstRowIndex - 1 and the selection extends to firstRowIndex. Below the client
-			// area, FirstRow advances one row unless q(RowCount - 1) is true, and the selection
+			// area, FirstRow advances one row unless IsPositionShown(RowCount - 1) is true, and the selection
 			// extends to the row at the bottom edge, or to the last row.
 			if (y < bodyRowsTop)
 			{

@@ -70,7 +70,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Counterpart of d() that scans from position 0 upward, so it returns the first accepted
+        /// Counterpart of GetLastSelectableColumn() that scans from position 0 upward, so it returns the first accepted
         /// column in display order. It returns null when there is no header row or the row has no
         /// table.
         /// </summary>
@@ -463,7 +463,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Same range test against the card count cardLayouts.b(). Unlike IsPositionShown(), it returns false when cardLayouts is
+		/// Same range test against the card count cardLayouts.GetFullyShownCount(). Unlike IsPositionShown(), it returns false when cardLayouts is
 		/// null.
 		/// </summary>
 		private bool IsCardShown(int position)

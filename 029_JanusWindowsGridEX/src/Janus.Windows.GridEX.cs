@@ -689,7 +689,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Copies rowMap into an array and loops over the copy, so the loop does not rely on rowMap staying
-        /// unchanged while the row calls run. Group footers and total rows get clf() and group
+        /// unchanged while the row calls run. Group footers and total rows get InvalidateTotals() and group
         /// headers get layoutDirty set. For example, a list holding only record rows changes nothing in the
         /// loop, and Relayout() is skipped.
         /// </summary>
@@ -777,7 +777,7 @@ namespace Janus.Windows.GridEX
                         }
                         this.autoEdit = oldState;
                     }
-                    // Both paths end by passing currentGridEXRow to f() and calling RefreshSummaryRows, so
+                    // Both paths end by passing currentGridEXRow to InvalidateRow() and calling RefreshSummaryRows, so
                     // footer, total and group header rows are updated after the flag changes.
                     this.InvalidateRow(this.currentGridEXRow);
                     this.RefreshSummaryRows();
