@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX
             {
                 for (int i = 0; i < cardDrawings.Count; ++i)
                 {
-                    Internal.JNSCI drawing = cardDrawings[i] as Internal.JNSCI;
+                    Internal.ILayoutRow drawing = cardDrawings[i] as Internal.ILayoutRow;
                     for (int j = 0; j < drawing.Items.Count; ++j)
                     {
                         Internal.LayoutItem bf = (Internal.LayoutItem)drawing.Items[j];
