@@ -91,7 +91,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        // Whether themed buttons take the look of Windows Vista and later (drawn by JNSCL): visual styles on, on
+        // Whether themed buttons take the look of Windows Vista and later (drawn by VistaButtonPainter): visual styles on, on
         // Windows 6.0 or later.
         internal static bool cmz()
         {
