@@ -70,7 +70,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Counterpart of d() that scans from position 0 upward, so it returns the first accepted
+        /// Counterpart of GetLastSelectableColumn() that scans from position 0 upward, so it returns the first accepted
         /// column in display order. It returns null when there is no header row or the row has no
         /// table.
         /// </summary>
@@ -463,7 +463,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Same range test against the card count cardLayouts.b(). Unlike IsPositionShown(), it returns false when cardLayouts is
+		/// Same range test against the card count cardLayouts.GetFullyShownCount(). Unlike IsPositionShown(), it returns false when cardLayouts is
 		/// null.
 		/// </summary>
 		private bool IsCardShown(int position)
@@ -1143,7 +1143,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Builds a cell's style in layers: the table style for the row (the top new-row style for
 		/// top new records), then RowStyle, row.a(), the column's CellStyle, the cell's a() and
-		/// FormatStyle. After that it applies normalFormatStyle when HasRowError(row) holds, and focusCellFormatStyle or selectedFormatStyleValue when the
+		/// FormatStyle. After that it applies rowWithErrorsFormatStyle when HasRowError(row) holds, and focusCellFormatStyle or selectedFormatStyleValue when the
 		/// control has focus or wc is set. Each intermediate that differs from the next layer is
 		/// released with cjq(), and only the final style goes to the caller.
 		/// </summary>
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle bn7;
 			if (HasRowError(item.LayoutRow.GridEXRow))
 			{
-				bn7 = bn6.Merge(this.normalFormatStyle);
+				bn7 = bn6.Merge(this.rowWithErrorsFormatStyle);
 			}
 			else
 			{
