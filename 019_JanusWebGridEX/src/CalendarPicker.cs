@@ -575,7 +575,7 @@ namespace Janus.Web.GridEX
             if (num == 7)
                 num = 0;
             dayname = DateTimeFormatInfo.CurrentInfo.GetAbbreviatedDayName((DayOfWeek)num);
-            // Outside the cultures listed in bcw, the heading is the first character of the
+            // Outside the cultures listed in UsesShortestDayNames, the heading is the first character of the
             // abbreviated name. For example, an abbreviated name "Mon" gives "M".
             if (!b)
                 dayname = dayname.Substring(0, 1);

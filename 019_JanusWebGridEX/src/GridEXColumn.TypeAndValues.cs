@@ -668,7 +668,7 @@ namespace Janus.Web.GridEX
         protected override string FormatValue(object value, Janus.Data.FormatMode formatMode,
             string formatString, string nullText)
         {
-            // When jx is present and replaces values, its display text is returned as it is and
+            // When _dropDown is present and replaces values, its display text is returned as it is and
             // character casing is not applied.
             if (_dropDown != null && _dropDown.ReplaceValues)
             {

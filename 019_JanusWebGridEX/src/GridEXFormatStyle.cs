@@ -1736,7 +1736,7 @@ namespace Janus.Web.GridEX
 		
 		internal void AddStyleAttributesToRenderIfDefined()
 		{			
-			// Hands the whole bag to GridEXHelper.a only when it holds at least one key, so an untouched
+			// Hands the whole bag to GridEXHelper.SetBagDirty only when it holds at least one key, so an untouched
 			// style causes no call.
 			if (this.ViewState.Keys.Count > 0)
 			{

@@ -1,8 +1,8 @@
 /*
  * Keeps a table's groupings in order, adds them by column, column key or ready group, and carries
  * them through view state and saved layouts. Inserting a group hides its column when the table has
- * no auto-size mode and passes the column's escaped properties through GridEXHelper.b; removing or
- * clearing passes them through GridEXHelper.a, and clearing also informs the grid. While the list keeps
+ * no auto-size mode and passes the column's escaped properties through GridEXHelper.ToClientName; removing or
+ * clearing passes them through GridEXHelper.SetBagDirty, and clearing also informs the grid. While the list keeps
  * its shape only changed groups are saved by position; inserts at a position, removals and clears
  * switch to a full save, and an emptied list with nothing to save is sent as true so the next
  * request clears too.

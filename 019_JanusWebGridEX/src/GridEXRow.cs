@@ -134,7 +134,7 @@ namespace Janus.Web.GridEX
 		internal JanusRow logicalRow;
 
 		/// <summary>
-		/// Owning grid. It also maps logical rows back to grid rows through GridEX.b, which is how
+		/// Owning grid. It also maps logical rows back to grid rows through GridEX.GetGridRow, which is how
 		/// all navigation results become GridEXRow objects.
 		/// </summary>
 		internal GridEX gridEX;
@@ -947,7 +947,7 @@ namespace Janus.Web.GridEX
 			{
 				// Only record, new-record and group-header rows can be checked. Other rows, and a
 				// row without a logical row, throw InvalidOperationException. After a successful
-				// change the grid is notified with this row through GridEX.k.
+				// change the grid is notified with this row through GridEX.RaiseRowCheckedChanged.
 				if (this.logicalRow != null &&
 					(this.RowType == RowType.Record ||
 					this.RowType == RowType.NewRecord ||
@@ -1626,7 +1626,7 @@ namespace Janus.Web.GridEX
 					// the row.
 					t.DataBind();
 					rc.template = t;
-					// RowControl.axt() runs once, before the first container is added, and only
+					// RowControl.ClearCellTemplateControls() runs once, before the first container is added, and only
 					// when at least one template cell exists.
 					if (!first)
 					{
@@ -1713,7 +1713,7 @@ namespace Janus.Web.GridEX
 		public void Delete()
 		{
 			// Only record rows can be deleted. A selected row is first removed from the grid's
-			// SelectedItems through avg, and only then is the logical row deleted.
+			// SelectedItems through RemoveRow, and only then is the logical row deleted.
 			if (this.RowType != RowType.Record)
 			{
 				throw new InvalidOperationException(global::a.asl("ᒭᓎᓕᓎᓝᓎᒉᓌᓊᓗᒉᓋᓎᒉᓌᓊᓕᓕᓎᓍᒉᓘᓗᓕᓢᒉᓒᓗᒉᒻᓘᓠᒽᓢᓙᓎᒗᒻᓎᓌᓘᓛᓍᒉᓛᓘᓠᓜᒗ"));
@@ -2055,7 +2055,7 @@ namespace Janus.Web.GridEX
 				GridEXCell cell = this.Cells[i];
 
 				// Hidden columns are included only when SendHiddenColumnsToClient is set. Each
-				// entry combines the column index with the value as GridEX.a(column, value)
+				// entry combines the column index with the value as GridEX.GetHiddenColumnJson(column, value)
 				// formats it, and a fixed separator is added before every entry after the first.
 				if (cell.Column.Visible || this.GridEX.SendHiddenColumnsToClient)
 				{
@@ -2672,7 +2672,7 @@ namespace Janus.Web.GridEX
 		internal int GetPageOffset()
 		{
 			// Counts the records under this row in the consecutive earlier entries of the list
-			// from GridEX.bas(GridEX.b()) that still contain this row, stopping at the first entry
+			// from GridEX.GetPagesRows(GridEX.GetCurrentPage()) that still contain this row, stopping at the first entry
 			// without it; the result is that count plus one. Example: this row in the two previous
 			// entries, with 5 and 4 records under it and none repeated, gives 10.
 			bool next = false;
@@ -3223,7 +3223,7 @@ namespace Janus.Web.GridEX
 					this.styleClass = this.StyleManager.GetTable().FindStyleClass(StyleType.RowCondition, new GridEXFormatStyle(this.conditionStyle));
 					if (this.styleClass == null)
 					{
-						// A Row class that is being replaced is handed to the style manager's beo
+						// A Row class that is being replaced is handed to the style manager's ReleaseStyleClass
 						// before the new condition class is registered.
 						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
@@ -3413,7 +3413,7 @@ namespace Janus.Web.GridEX
 			{
 				InternalStyleBase oldStyleClass = this.styleClass;
 				// A registered Row class with an equal style is reused. In both outcomes the
-				// previous class is passed to beo before it is replaced.
+				// previous class is passed to ReleaseStyleClass before it is replaced.
 				this.styleClass = this.StyleManager.GetTable().a(StyleType.Row, this.RowStyle);
 				if (this.styleClass == null)
 				{

@@ -1,5 +1,5 @@
 // The selected rows of a grid: GridEX.SelectedItems (select, add, remove, the first selected row) and the grid's view
-// state. What the flag of the Add forms means is not shown by their callers; it changes nothing (ave's flag is the
+// state. What the flag of the Add forms means is not shown by their callers; it changes nothing (SetPostedSelection's flag is the
 // row's posted selected state).
 using System.Collections;
 using System.Web.UI;

@@ -1,6 +1,6 @@
 /*
  * Drag feedback for a layout item being dragged in the designer's grid preview. Callers paint the
- * item's image through GetGraphics, and Move shows it at the cursor position minus the cursorOffset offset,
+ * item's image through GetGraphics, and Move shows it at the cursor position minus cursorOffset,
  * in a small borderless window that follows the cursor. TranslucentFeedbackDrawer derives from it to draw straight onto
  * the desktop when unmanaged code may run.
  */
