@@ -2111,7 +2111,7 @@ namespace Janus.Web.UI
                             sb.AppendFormat("{0}={1} ", StyleMetaAttributes.BackgroundRepeat, this.BackgroundRepeat);
                             break;
                     }
-                    sb.AppendFormat("{0}={1}\"{2}\" ", StyleMetaAttributes.BackgroundImage, "url(", this.BackgroundImage);
+                    sb.AppendFormat("{0}={1}\"{2}\") ", StyleMetaAttributes.BackgroundImage, "url(", this.BackgroundImage);
                 }
                 else if (this.BackgroundImage.Length > 0)
                     sb.Append(StyleMetaAttributes.BackgroundImage + "=Empty ");
