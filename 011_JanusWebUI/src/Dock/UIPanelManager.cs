@@ -518,9 +518,9 @@ namespace Janus.Web.UI.Dock
                     string fileName =
                         String.Format("jman_tl_{0}.ascx", Page.Session.SessionID);
                     string tmpFile =
-                        String.Format(@"{0}\{1}", Page.MapPath("/"), fileName);
+                        String.Format(@"{0}\{1}", Page.MapPath(TemplateSourceDirectory), fileName);
 
-                    // The file goes into the folder that Page.MapPath("/") returns, and is
+                    // The file goes into the control's TemplateSourceDirectory, and is
                     // overwritten if it already exists.
                     StreamWriter sw = new StreamWriter(tmpFile, false);
                     try
