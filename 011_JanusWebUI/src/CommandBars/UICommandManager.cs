@@ -1379,8 +1379,8 @@ namespace Janus.Web.UI.CommandBars
 				}
 				else
 				{
-					string tempFile = String.Format("~/temp_{0}.ascx",this.Page.Session.SessionID);
-					string physicalFile = String.Format("{0}/{1}",this.Page.MapPath("/"),tempFile);
+					string tempFile = String.Format("temp_{0}.ascx",this.Page.Session.SessionID);
+					string physicalFile = String.Format("{0}/{1}",this.Page.MapPath(this.TemplateSourceDirectory),tempFile);
 
 					StreamWriter sw = new System.IO.StreamWriter(physicalFile,false);
 					try
