@@ -362,10 +362,10 @@ namespace Janus.Data
 
                         if (NewRowPosition != JanusNewRowPosition.None)
                         {
-                            Visible = false;
+                            Visible = true;
                             return;
                         }
-                        Visible = true;
+                        Visible = false;
                     }
                 }
             }

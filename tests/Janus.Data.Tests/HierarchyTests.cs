@@ -69,6 +69,22 @@ namespace Janus.Data.Tests
 		}
 
 		[Fact]
+		public void ChildFilterHidesParentsWithNoMatchingChildAndNoNewRowLine()
+		{
+			DataTable orders = Sources.Orders();
+			DataTable lines = Lines(orders, 1, "pen", 3, "cup");
+			DataTable parts = lines.DataSet.Tables.Add("Parts");
+			parts.Columns.Add("LineId", typeof(int));
+			lines.DataSet.Relations.Add("LineParts", lines.Columns["Id"], parts.Columns["LineId"]);
+			DataSourceManager manager = Sources.Bind(orders);
+			IJanusTable child = manager.RootTable.ChildTables[0];
+
+			child.FilterCondition = new JanusConditionBase((JanusFieldBase)child.Fields["Item"], ConditionOperator.Equal, "pen");
+
+			Assert.Equal("1", Sources.Column(Array.FindAll(Sources.Rows(manager), row => row.Visible), "Id"));
+		}
+
+		[Fact]
 		public void SelfReferencingRowsNestUnderTheirParents()
 		{
 			DataTable staff = new DataTable("Staff");
