@@ -804,7 +804,7 @@ namespace Janus.Data
                     {
                         IJanusField groupField = group.Field;
 
-                        JanusTableBase table1 = (JanusTableBase)groupField.Table;
+                        JanusTableBase table1 = (JanusTableBase)(groupField != null ? groupField.Table : group.Table);
                         JanusTableBase table2 = (JanusTableBase)jField.Table;
 
                         if (table1 != table2)

@@ -251,6 +251,23 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void AChildTablesColumnCanBeGroupedByBesideACustomGroup()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.Hierarchical = true;
+			grid.AllowChildTableGroups = true;
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure(true);
+			GridEXCustomGroup custom = new GridEXCustomGroup();
+			grid.RootTable.CustomGroups.Add(custom);
+			grid.RootTable.Groups.Add(new GridEXGroup(custom));
+			Application.DoEvents();
+
+			Assert.True(grid.RootTable.CanGroupBy(grid.RootTable.ChildTables[0].Columns["Amount"]));
+		}
+
+		[Fact]
 		public void ALayoutFileSavedAndLoadedAgainRestoresTheColumnWidths()
 		{
 			GridEX grid = CreateBoundCustomers();
