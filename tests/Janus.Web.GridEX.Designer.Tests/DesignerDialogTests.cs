@@ -135,6 +135,29 @@ namespace Janus.Web.GridEX.Designer.Tests
 		}
 
 		/// <summary>
+		/// Once its panels are cleared, the page navigator panels editor still adds a panel from its Add button's menu.
+		/// </summary>
+		[Fact]
+		public void PageNavigatorPanelsEditorAddsAPanelAfterClear()
+		{
+			GridEXPageNavigatorPanelCollection panels = NewGrid().PageNavigatorSettings.TopPageNavigatorPanels;
+			Type page = typeof(ColumnSetDesignerForm).Assembly.GetType("Janus.Web.GridEX.Designer.Design.Designer.CollectionEditorForm");
+			Type item = page.GetInterface("IGridEXDesignerItem");
+			using (Control editor = (Control)Activator.CreateInstance(page, true))
+			{
+				item.GetProperty("SelectedObject").SetValue(editor, panels);
+				ToolBar bar = Find<ToolBar>(editor, t => t.Buttons.Count > 0);
+				ClickToolBarButton(bar, "Clear");
+				foreach (ToolBarButton button in bar.Buttons)
+					if ((string)button.Tag == "Add")
+						button.DropDownMenu.MenuItems[0].PerformClick();
+				item.GetMethod("CommitChanges").Invoke(editor, null);
+			}
+
+			Assert.Equal(1, panels.Count);
+		}
+
+		/// <summary>
 		/// A format style's BackColor edits through the grid's own colour editor, which hands the work to the
 		/// designer assembly's: the colour picked in its drop-down list comes back.
 		/// </summary>

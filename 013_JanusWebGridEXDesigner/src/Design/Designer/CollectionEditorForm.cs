@@ -957,8 +957,9 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// <summary>
 		/// With nothing in the property grid, every action button except Add is disabled and Add
 		/// reverts to a plain push button. Otherwise the states follow the selection. For
-		/// page-navigator panels Add becomes a drop-down using menuPageNavigatorPanels, because
-		/// AddTotals has no panel case and panels are created only from that menu.
+		/// page-navigator panels Add is always a drop-down using menuPageNavigatorPanels, empty
+		/// list included, because AddTotals has no panel case and panels are created only from
+		/// that menu.
 		/// </summary>
 		private void EnableSupportedOption ()
 		{
@@ -969,10 +970,18 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				this.tbBtnUp.Enabled = false;
 				this.tbBtnRemove.Enabled = false;
 				this.tbBtnValuesList.Enabled = false;
-				this.tbBtnAddObject.Style = ToolBarButtonStyle.PushButton;
-				// Mono's ToolBarButton takes no null menu: a menu is cleared only when one is set.
-				if (this.tbBtnAddObject.DropDownMenu != null)
-					this.tbBtnAddObject.DropDownMenu = null;
+				if (this._collection is GridEXPageNavigatorPanelCollection)
+				{
+					this.tbBtnAddObject.Style = ToolBarButtonStyle.DropDownButton;
+					this.tbBtnAddObject.DropDownMenu = this.menuPageNavigatorPanels;
+				}
+				else
+				{
+					this.tbBtnAddObject.Style = ToolBarButtonStyle.PushButton;
+					// Mono's ToolBarButton takes no null menu: a menu is cleared only when one is set.
+					if (this.tbBtnAddObject.DropDownMenu != null)
+						this.tbBtnAddObject.DropDownMenu = null;
+				}
 			}
 			else
 			{
