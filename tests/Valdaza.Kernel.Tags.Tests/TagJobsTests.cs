@@ -73,6 +73,13 @@ namespace Valdaza.Kernel.Tags.Tests
 		}
 
 		[Fact]
+		public void XmlDatasource_EnumeratesAllItsElementsAndStops()
+		{
+			ValdazaXmlDatasource towns = Site.Resource<ValdazaXmlDatasource>(ValdazaResourceStrings.DATASOURCE_RESOURCE, "towns");
+			Assert.Equal(new[] { "Arles", "Bruges", "Cadiz" }, Names(towns.GetEnumerator()));
+		}
+
+		[Fact]
 		public void DictionaryEntriesAndStyleLookup_AndTheStylePreviewPage()
 		{
 			ValdazaDictionary labels = Site.Resource<ValdazaDictionary>(ValdazaResourceStrings.DICTIONARY_RESOURCE, "labels");

@@ -29,7 +29,7 @@ namespace Valdaza.Kernel.Tags.Datasource.Helpers
             _xmlSource = _source.XmlNode;
             _startPos = -1;
             _pos = -1;
-            _max = UbiInteger.MaxValue;
+            _max = _xmlSource.ChildNodes.Count;
 
             _updateCurrent();
         }
