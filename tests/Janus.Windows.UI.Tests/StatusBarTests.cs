@@ -101,5 +101,30 @@ namespace Janus.Windows.UI.Tests
 				Assert.Same(mode, clicked);
 			}
 		}
+
+		[Fact]
+		public void ThePanelControlEditorClosedWithNothingPickedKeepsTheValue()
+		{
+			// A panel on no bar lists only the no-control entry, unselected; the drop-down is closed at once.
+			UIStatusBarPanel panel = new UIStatusBarPanel("Ready");
+			panel.Control = new TextBox();
+			EditorHost host = new EditorHost(panel);
+			Assert.Same(panel.Control, new Janus.Windows.UI.Design.StatusControlEditor().EditValue(host, host, panel.Control));
+		}
+
+		private sealed class EditorHost : System.ComponentModel.ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
+		{
+			private readonly object instance;
+			public EditorHost(object instance) { this.instance = instance; }
+			public System.ComponentModel.IContainer Container => null;
+			public object Instance => instance;
+			public System.ComponentModel.PropertyDescriptor PropertyDescriptor => null;
+			public bool OnComponentChanging() => true;
+			public void OnComponentChanged() { }
+			public object GetService(System.Type serviceType) => serviceType == typeof(System.Windows.Forms.Design.IWindowsFormsEditorService) ? this : null;
+			public void CloseDropDown() { }
+			public void DropDownControl(Control control) { }
+			public DialogResult ShowDialog(Form dialog) => DialogResult.Cancel;
+		}
 	}
 }

@@ -98,8 +98,9 @@ namespace Janus.Windows.UI.Design
 					
 					win.DropDownControl(listBox);
 					// The list always has the no-control entry at index 0, but the selection can
-					// be empty, and then the cast of a null item throws.
-					value = ((NamedObject) listBox.SelectedItem).Object;
+					// be empty, and then the value is kept.
+					if (listBox.SelectedItem != null)
+						value = ((NamedObject) listBox.SelectedItem).Object;
 				}
 			} 
 			return value;
