@@ -68,7 +68,7 @@ namespace Janus.Windows.UI
                     ((UIComboBox)this.item.GetComboBox()).SelectedItem = this.item;
 
                 else if (this.item.GetComboBox() is UIFontPicker)
-                    ((UIComboBox)this.item.GetComboBox()).SelectedItem = this.item;
+                    ((UIFontPicker)this.item.GetComboBox()).SelectedItem = this.item;
                 
             }
         }
