@@ -198,7 +198,6 @@ namespace Janus.Windows.UI.Dock.Internal
             this.theme = theme;
 
             Font textFont = formatStyle.GetTextFont(font);
-            bool showClose = this.isOver;
 
             string text = Text;
 
@@ -206,20 +205,17 @@ namespace Janus.Windows.UI.Dock.Internal
                 text = "W";
 
             Size size = Size.Empty;
-            if (showClose)
-            {
-                StringFormat sf = new StringFormat();
-                sf.LineAlignment = StringAlignment.Center;
-                sf.FormatFlags =
-                    StringFormatFlags.NoWrap | StringFormatFlags.MeasureTrailingSpaces;
-                if (theme == LayoutOffice2003Theme.Vista)
-                    sf.FormatFlags |= StringFormatFlags.DirectionVertical;
+            StringFormat sf = new StringFormat();
+            sf.LineAlignment = StringAlignment.Center;
+            sf.FormatFlags =
+                StringFormatFlags.NoWrap | StringFormatFlags.MeasureTrailingSpaces;
+            if (theme == LayoutOffice2003Theme.Vista)
+                sf.FormatFlags |= StringFormatFlags.DirectionVertical;
 
-                SizeF sizeF = graph.MeasureString(text, textFont, 0, sf);
-                sf.Dispose();
+            SizeF sizeF = graph.MeasureString(text, textFont, 0, sf);
+            sf.Dispose();
 
-                size = new Size((int)sizeF.Width + 1, (int)sizeF.Height + 1);
-            }
+            size = new Size((int)sizeF.Width + 1, (int)sizeF.Height + 1);
 
             Size iconSize = Size.Empty;
             if (HasIcon())
