@@ -167,5 +167,24 @@ namespace Janus.Windows.UI.Tests
 			CloseTrialNotice();
 			Assert.True(EditInPropertyGrid(save, "Tag", "ObjectTypeDialog", f => XClick((Control)f.CancelButton)).IsDisposed);
 		}
+
+		// A layout stream given between BeginInit and EndInit, as designer code gives it, is applied when initialization ends.
+		[Fact]
+		public void ALayoutStreamGivenDuringInitializationIsAppliedAtItsEnd()
+		{
+			UITab tab = new UITab();
+			CloseTrialNotice();
+			tab.MultiLine = true;
+			UITab designed = new UITab();
+			using (MemoryStream stream = new MemoryStream())
+			{
+				tab.SaveLayoutFile(stream);
+				stream.Position = 0;
+				((System.ComponentModel.ISupportInitialize)designed).BeginInit();
+				designed.LayoutStream = stream;
+				((System.ComponentModel.ISupportInitialize)designed).EndInit();
+			}
+			Assert.True(designed.MultiLine);
+		}
 	}
 }

@@ -372,8 +372,16 @@ namespace Janus.Windows.UI.Tab
             // The flag is cleared first so the SelectedTab setter below behaves as at run time. A
             // control with pages but no selection gets its first page selected, and the setter
             // moves to the nearest visible page when that page's tab is hidden. HasVisibleTabs
-            // leaves a control whose tabs are all hidden without a selection.
+            // leaves a control whose tabs are all hidden without a selection. A layout stream or
+            // current layout held back during initialization is applied before that.
             initIsRunning = false;
+            if (layoutStreamToApply != null)
+            {
+                LoadLayoutFile(layoutStreamToApply);
+                layoutStreamToApply = null;
+            }
+            else if (currentLayout != null)
+                ApplyCurrentLayout();
             if (selectedTab == null && HasVisibleTabs)
             { SelectedTab = itemTabs[0]; }
 
