@@ -362,7 +362,16 @@ namespace Janus.Windows.UI.Internal
 			NativeMethods.ShowWindow(Handle, SW_SHOWNOACTIVATE);
 			OnShown(EventArgs.Empty);
 			if (Layered && visible && animated)
+			{
+				// Hide disposes the fade timer, so a tip shown again makes a new one.
+				if (FadeTimer == null)
+				{
+					FadeTimer = new Timer();
+					FadeTimer.Interval = 70;
+					FadeTimer.Tick += new EventHandler(FadeTimer_Tick);
+				}
 				FadeTimer.Start();
+			}
 		}
 
 		/// <summary>
@@ -508,8 +517,8 @@ namespace Janus.Windows.UI.Internal
 
 		internal void Hide()
 		{
-			// Hide keeps ShowTimer for reuse but disposes FadeTimer, so a later CreateWindow
-			// cannot restart the fade.
+			// Hide keeps ShowTimer for reuse but disposes FadeTimer; CreateWindow makes a new one
+			// when the tip shows again.
 			IsShowing = false;
 			if (ShowTimer != null)
 				ShowTimer.Stop();
