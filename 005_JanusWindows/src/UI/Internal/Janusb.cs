@@ -1782,10 +1782,13 @@ namespace Janus.Windows.UI.Internal
 
 						Size size = bar.a(pGraphics, item, rowLeft, rowTop, sf, itemStyle, true);
 						// An item wider than the available width raises width to fit and restarts
-						// the whole layout; the recursive call rebuilds a5.
+						// the whole layout, once the items placed so far are taken out of items
+						// again; the recursive call rebuilds a5.
 						if (size.Width > maxWidth)
 						{
 							width = size.Width + 2;
+							while (position > 0)
+								items.RemoveAt(--position);
 							return a(pGraphics, ref width, left, top, sf);
 						}
 

@@ -2602,10 +2602,12 @@ namespace Janus.Windows.UI.Internal
 						Size itemSize = commandBar.a(graphics, item, x, y, format, itemStyle, true);
 						
 						// A single item wider than the row widens the menu and restarts the layout
-						// from scratch.
+						// from scratch, once the items placed so far are taken out of the list again.
 						if (itemSize.Width > maxRight)
 						{
 							width = itemSize.Width + 4;
+							while (insertIndex > 0)
+								items.RemoveAt(--insertIndex);
 							return a(graphics, ref width, left, top, format);
 						}
 						
