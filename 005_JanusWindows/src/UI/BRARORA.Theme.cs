@@ -19,6 +19,7 @@ namespace Janus.Windows.UI
 		internal const string CURRENT_TRACKBAR = "TRACKBAR";
 		internal const string CURRENT_COMBO = "COMBOBOX";
 		internal const string BUTTON = "BUTTON";
+		internal const string SCROLLBAR = "SCROLLBAR";
 		// The window class: small caption, small frame edges and the small close button of a tool window.
 		internal const string DragGripBrush = "WINDOW";
 

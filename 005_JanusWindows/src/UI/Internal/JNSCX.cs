@@ -1748,7 +1748,7 @@ namespace Janus.Windows.UI.Internal
 
         public static bool DrawThemePart(Graphics g, Rectangle rect, int partId, int state)
         {
-            IntPtr hTheme = BRARORA.OpenThemeData(IntPtr.Zero, BRARORA.BUTTON);
+            IntPtr hTheme = BRARORA.OpenThemeData(IntPtr.Zero, BRARORA.SCROLLBAR);
             if (hTheme == IntPtr.Zero) return false;
 
             IntPtr hdc = g.GetHdc();
