@@ -296,7 +296,7 @@ namespace Janus.Windows.GridEX
 									toolTip.Grid = this;
 									break;
 								case CellToolTip.UseCellToolTipText:
-									toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].ToolTipText;
+									toolTipText = this.toolTipItem.Column.Table.CellToolTipTextInternal;
 									break;
 								case CellToolTip.UseHeaderToolTip:
 									toolTipText = this.toolTipItem.Column.HeaderToolTip;

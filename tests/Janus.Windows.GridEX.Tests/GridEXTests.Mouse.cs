@@ -367,5 +367,28 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Equal(1, grid.RootTable.Groups.Count);
 			Assert.Equal(name, grid.RootTable.Groups[0].Column);
 		}
+
+		// The pointer over a cell of the second row shows the grid's cell tooltip text.
+		[Fact]
+		public void TheCellUnderThePointerShowsTheGridsCellToolTipText()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.CellToolTipText = "Tip";
+			Point header = FindHeaderRow(grid);
+			int y = header.Y;
+			while (y < grid.Height && grid.RowPositionFromPoint(header.X + 5, y) != 1)
+				y++;
+			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+			Func<string> shownText = delegate
+			{
+				object window = typeof(GridEX).GetField("toolTip", flags).GetValue(grid);
+				return window == null ? "" : (string)window.GetType().GetMethod("GetText", flags).Invoke(window, null);
+			};
+			Point cell = grid.PointToScreen(new Point(header.X + 5, y + 3));
+
+			XDo("mousemove --sync " + cell.X + " " + cell.Y);
+
+			Assert.Equal("Tip", shownText());
+		}
 	}
 }
