@@ -961,9 +961,9 @@ namespace Janus.Windows.GridEX
                 // numeric casts, with InvalidEnumArgumentException.
                 if (! Enum.IsDefined(typeof (CellToolTip), value))
                     throw new InvalidEnumArgumentException();
-                // None is never stored: setting None stores UseCellToolTipText, so a get after
-                // setting None returns UseCellToolTipText.
-                if (value == CellToolTip.None)
+                // Default is never stored: setting Default stores UseCellToolTipText, so a get after
+                // setting Default returns UseCellToolTipText. None turns the cells' tooltips off.
+                if (value == CellToolTip.Default)
                     value = CellToolTip.UseCellToolTipText;
                 this.cellToolTip = value;
             }

@@ -358,15 +358,15 @@ namespace Janus.Windows.GridEX
             { 
                 return this.cellToolTip;
             }
-            // Rejects undefined enum values. None is stored as UseCellToolTipText, so the property
-            // never reads back as None.
+            // Rejects undefined enum values. Default is stored as UseCellToolTipText, so the property
+            // never reads back as Default; None turns the cells' tooltips off.
             set
             {
                 if (!Enum.IsDefined(typeof(CellToolTip), value))
                 {
                     throw new InvalidEnumArgumentException();
                 }
-                if (value == CellToolTip.None)
+                if (value == CellToolTip.Default)
                 {
                     value = CellToolTip.UseCellToolTipText;
                 }

@@ -368,7 +368,7 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Equal(name, grid.RootTable.Groups[0].Column);
 		}
 
-		// The pointer over a cell of the second row shows the grid's cell tooltip text.
+		// The pointer over a cell of the second row shows the grid's cell tooltip text, and none once CellToolTip is None.
 		[Fact]
 		public void TheCellUnderThePointerShowsTheGridsCellToolTipText()
 		{
@@ -389,6 +389,11 @@ namespace Janus.Windows.GridEX.Tests
 			XDo("mousemove --sync " + cell.X + " " + cell.Y);
 
 			Assert.Equal("Tip", shownText());
+
+			grid.CellToolTip = CellToolTip.None;
+			XDo("mousemove --sync " + cell.X + " " + (cell.Y - 20));
+			XDo("mousemove --sync " + cell.X + " " + cell.Y);
+			Assert.Equal("", shownText());
 		}
 	}
 }
