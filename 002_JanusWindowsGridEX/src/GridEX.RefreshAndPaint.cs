@@ -38,13 +38,12 @@ namespace Janus.Windows.GridEX
 
         internal void RefreshRow(GridEXRowData row)
         {
-            // Fast path: when the current row wraps the changed inner row and is already
-            // formatted, reformatting it alone is enough. In that case nothing else is marked, the
-            // engine is not recalculated and no layout is reapplied.
+            // When the current row wraps the changed inner row and is already formatted, it is
+            // reformatted at once; the sweep below still marks the group headers, totals and
+            // footers, whose aggregates the change may alter.
             if (currentRow != null && currentRow.GetInnerRow() == row && currentRow.IsFormatted())
             {
                 currentRow.Format();
-                return;
             }
 			// GetRow looks up the grid row that wraps the changed inner row. The null check
 			// further down shows it can come back empty; then only the sweep below and the current
