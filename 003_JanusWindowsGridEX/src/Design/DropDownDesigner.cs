@@ -653,6 +653,9 @@ namespace Janus.Windows.GridEX.Design
                     dataSourceSelector2.SetDataSourceLabel("Values DataSource:");
                     dataSourceSelector2.SetDataMemberLabel("Values DataMember:");
                     ckComboColumns = (CheckedComboBox)dropDown.OwnerControl;
+                    dataSourceSelector2.SetDataSource(ckComboColumns.ValuesDataSource);
+                    dataSourceSelector2.SetDataMember(ckComboColumns.ValuesDataMember);
+                    LoadCheckColumnInfo();
                     Text = "Configure CheckedComboBox Designer";
                 }
                 panel5.Visible = false;
