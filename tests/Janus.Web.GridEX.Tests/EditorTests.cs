@@ -138,6 +138,15 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("colours red,blue", result);
 		}
 
+		// For a browser that runs the scripts, the checked combo's client definition runs in a script block, with no script text on the page.
+		[Fact]
+		public void CheckedComboDefinitionRunsInAScriptBlock()
+		{
+			string html = site.PostAs("Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1)", "GridEX/Editors.aspx", site.Get("GridEX/Editors.aspx"), "Send", "Send");
+			Assert.Matches("(^|[>\\s])<script language='javascript'>CheckedComboBoxes\\['Colours'\\]=new CheckedComboBox\\(", html);
+			Assert.DoesNotContain("document.write(\"CheckedComboBoxes", html);
+		}
+
 		// The checked combo closes the div it opens, so the page's next paragraph stays outside the control.
 		[Fact]
 		public void CheckedComboClosesItsDiv()

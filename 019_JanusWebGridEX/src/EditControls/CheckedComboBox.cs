@@ -1121,12 +1121,12 @@ namespace Janus.Web.GridEX.EditControls
         /// </summary>
         protected override void RegisterEditControlDefinition()
         {
-            // In a normal request, the definition is registered as a page startup script guarded
-            // by a page-wide loaded flag that the script then sets. During an AJAX callback, it
+            // In a normal request, the definition is registered as a page startup script of its
+            // own, which then sets a page-wide loaded flag. During an AJAX callback, it
             // goes to the AJAX script manager instead, with line breaks removed, under a key
             // unique to this control.
             StringBuilder builder = new StringBuilder();
-            builder.AppendFormat("if(typeof(__janus_CheckedComboBox_Loaded)=='undefined'){{<script language='javascript'>{0}</script>}}<script language='javascript'>if(typeof(__janus_CheckedComboBox_Loaded)=='undefined'){{document.write(\"{0}\")}};__janus_CheckedComboBox_Loaded=true;</script>", this.GetClientDefinition());
+            builder.AppendFormat("<script language='javascript'>{0}__janus_CheckedComboBox_Loaded=true;</script>", this.GetClientDefinition());
             if (IsAJAXCallback)
                 JanusCommon.RegisterAJAXStartupScriptEx(AjaxScriptManager, this, typeof(CheckedComboBox), string.Format("CheckedComboBox_{0}", this.ClientID), AJAXScriptID, this.StripNewLineCharacters(GetClientDefinition(), string.Empty));
             else
