@@ -95,7 +95,7 @@ namespace Janus.Web.GridEX {
                     foreach(string info in rows) {
                         string[] infoRow = info.Split(',');
                         GridEXTable table = this.Tables.GetTable(infoRow[0]);
-                        if (rootTableWithRows.Contains(table)) {
+                        if (rootTableWithRows != null && rootTableWithRows.Contains(table)) {
                             if (table.ParentTable == null) {
                                 //we're dealing with a root table
                                 this.SetHeaderCheckState(infoRow[1] == "1");

@@ -116,6 +116,14 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Equal("Chair,Desk,Lamp,Bench", Order(PostRow("1", "Grid_R-1", "<Cell Column='ID'>4</Cell><Cell Column='Name'>Bench</Cell>")));
 		}
 
+		// The rows' check states (the <grid>Rows field) posted for a grid with no selector column leave the rows as they were.
+		[Fact]
+		public void PostedCheckStatesWithNoSelectorColumnAreLeft()
+		{
+			Assert.Equal("Chair,Desk,Lamp", Order(site.PostAs("Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1)", "GridEX/Rows.aspx",
+				site.Get("GridEX/Rows.aspx"), "GridRows", "Products,1")));
+		}
+
 		[Fact]
 		public void DeleteButtonDeletesTheSelectedRow()
 		{
