@@ -909,7 +909,7 @@ namespace Janus.Web.GridEX
 			if (base.OnRemove(index, value))
 			{	
 				GridEXColumn column = (GridEXColumn) value;
-				this.IncrementPositions(column.Position);
+				this.OffsetPositions(column.Position + 1, -1);
 				return true;
 			}
 			return false;

@@ -41,6 +41,15 @@ namespace Janus.Web.GridEX.Tests
 			Assert.True(loaded.RootTable.FormatConditions[0].FormatStyle.Font.Italic);
 		}
 
+		// A column removed in code leaves the column after it in its place.
+		[Fact]
+		public void RemovedColumnLeavesItsPlaceToTheNext()
+		{
+			GridEX grid = Grid();
+			grid.RootTable.Columns.Remove("Name");
+			Assert.Same(grid.RootTable.Columns["Category"], grid.RootTable.Columns.GetColumnInPosition(0));
+		}
+
 		static GridEX GridWithStyles()
 		{
 			GridEX grid = Grid();
