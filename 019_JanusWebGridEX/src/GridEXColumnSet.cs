@@ -30,8 +30,8 @@ namespace Janus.Web.GridEX
   	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
     private GridEXTable gridEXTable;
     /// <summary>
-    /// Token list built on the first read of `ColumnsOrder` and reused after that; only `Clear`
-    /// empties it.
+    /// Token list built on the first read of `ColumnsOrder` and reused after that; a change to
+    /// the matrix drops it, so the next read builds it again.
     /// </summary>
     private ArrayList columnsOrder;
     /// <summary>
@@ -904,8 +904,7 @@ namespace Janus.Web.GridEX
         }
       }
 
-      if(columnsOrder != null)
-        columnsOrder.Clear();
+      columnsOrder = null;
       if (loadingViewState)
       {
         SavedColumns = true;
@@ -939,6 +938,7 @@ namespace Janus.Web.GridEX
       column.Reset();
       // `Reset` runs after the loop because the loop still reads the column's position
       // and span.
+      columnsOrder = null;
       if (loadingViewState)
       {
         SavedColumns = true;
@@ -970,6 +970,7 @@ namespace Janus.Web.GridEX
 
         // set the column information
         column.SetColumnSetInternal(this);
+        columnsOrder = null;
 
         if (columnSets != null)
         {
@@ -1015,6 +1016,7 @@ namespace Janus.Web.GridEX
 
       // set the column information
       column.SetColumnSetInternal(this);
+      columnsOrder = null;
       ((IGridEXColumnDesigner) column).SetWidth(GetColumnSetWidthInColumns(col, colSpan));
       ((IGridEXColumnDesigner) column).SetColumnSetRow(row);
       ((IGridEXColumnDesigner) column).SetColumnSetColumn(col);
@@ -1471,6 +1473,7 @@ namespace Janus.Web.GridEX
         // The new matrix replaces the old one only after all fix-ups, and the fix-ups still read
         // the old sizes.
         columns = newColumns;
+        columnsOrder = null;
       }
       catch (Exception ex)
       {
