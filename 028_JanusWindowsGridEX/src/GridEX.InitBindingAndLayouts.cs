@@ -162,7 +162,7 @@ namespace Janus.Windows.GridEX
             if (currencyManager == null || rootTable == null)
                 return;
             if (editManager != null)
-                editManager.SetCurrencyManager(CurrentLayout.ColumnSetModes.IsShared);
+                editManager.SetCurrencyManager(currencyManager);
             foreach (GridEXTable table in tables)
                 table.SetCurrencyManagers(currencyManager);
         }
