@@ -1112,7 +1112,7 @@ namespace Janus.Windows.GridEX.EditControls
                 string percentPrefix = "p";
                 string generalPrefix = "g";
                 string numberPrefix = "n";
-                format = format.ToUpper();
+                format = format.ToLower();
                 if (format.StartsWith(currencyPrefix))
                 {
                     mask = NumericEditFormatMask.Currency;
