@@ -418,7 +418,7 @@ namespace Janus.Windows.GridEX.EditControls
             this.Location = new Point(0, 0); 
             Point newLocation = new Point(rect.X, rect.Bottom + 1);
             if (newLocation.X + this.Width > SystemInformation.VirtualScreen.Right)
-                newLocation.X = SystemInformation.VirtualScreen.Width - this.Width;
+                newLocation.X = SystemInformation.VirtualScreen.Right - this.Width;
             if (newLocation.X < SystemInformation.VirtualScreen.Left)
                 newLocation.X = SystemInformation.VirtualScreen.Left;
 
