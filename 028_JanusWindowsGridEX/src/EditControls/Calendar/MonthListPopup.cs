@@ -6,7 +6,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 {
 	internal class MonthListPopup : Control
 	{
-		private Timer timer;
+		protected Timer timer;
 		internal JNSU owner;
 		private int scrollDirection;
 		private bool hiding; //to prevent from double motion

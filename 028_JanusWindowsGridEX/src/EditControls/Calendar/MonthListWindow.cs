@@ -43,6 +43,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		internal override void UnDrop(bool cancel)
 		{
+			timer.Enabled = false;
+			Capture = false;
 			JNSCP.a(Handle, this.prevParent);
 			owner.a(this.Date);
 		}
