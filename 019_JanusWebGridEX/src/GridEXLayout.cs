@@ -285,7 +285,7 @@ namespace Janus.Web.GridEX
                 }
                 else
                 {
-                    return string.Format("Layouts[\"{0}\"].Layouts[\"{1}\"]", this.ParentLayout.UseDataSourceValue, this.Key);
+                    return string.Format("{0}.Layouts[\"{1}\"]", this.ParentLayout.UseDataSourceValue, this.Key);
                 }
             }
         }

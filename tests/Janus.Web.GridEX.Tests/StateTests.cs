@@ -112,5 +112,17 @@ namespace Janus.Web.GridEX.Tests
 			grid.Layouts.Add(products);
 			Assert.Equal(1, grid.Layouts.Count);
 		}
+
+		// A child layout's data source expression (as the page's markup keeps it) names the child under its parent.
+		[Fact]
+		public void ChildLayoutsDataSourceNamesItUnderItsParent()
+		{
+			GridEX grid = GridWithLayouts();
+			GridEXLayout chairs = new GridEXLayout();
+			chairs.Key = "Chairs";
+			grid.Layouts["Products"].ChildLayouts.Add(chairs);
+			chairs.UseDataSource = grid.DataSource;
+			Assert.Equal("<%# Layouts[\"Products\"].Layouts[\"Chairs\"] %>", chairs.UseDataSource);
+		}
 	}
 }
