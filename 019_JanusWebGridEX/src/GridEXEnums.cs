@@ -11,7 +11,7 @@ namespace Janus.Web.GridEX
 		FilterRowCells = 4,
 		TotalRowCells = 8,
         GroupTotalRowCells = 16,
-        All = 17,
+        All = 31,
 	}
 
 	internal enum TemplateType

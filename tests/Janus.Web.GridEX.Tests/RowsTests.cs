@@ -134,5 +134,12 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains(">Desk<", deleted);
 			Assert.DoesNotContain(">Lamp<", deleted);
 		}
+
+		// The template column for every kind of cell (TemplateCells.All) fills the new row's cell as well as the records'.
+		[Fact]
+		public void TemplateForAllCellsFillsTheNewRowToo()
+		{
+			Assert.Equal(4, Regex.Matches(site.Get("GridEX/Rows.aspx"), "\\[mark\\]").Count);
+		}
 	}
 }

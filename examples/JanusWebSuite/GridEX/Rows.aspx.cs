@@ -8,9 +8,18 @@ namespace JanusWebSuite.GridEX
 	// A grid of products whose rows are selected by clicking them (each click posts the page back, SelectionChanged)
 	// and whose selected row the Delete button deletes (Delete, RecordsDeleted); rows edited or added in the grid
 	// come back in the rows the grid's client posts. The products are made again on every request, so a deleted,
-	// edited or added row is as it was on the next one.
+	// edited or added row is as it was on the next one. A template column marks the cells of every kind of row
+	// (TemplateCells.All), the new row's too.
 	public partial class RowsPage : Page
 	{
+		class Mark : ITemplate
+		{
+			public void InstantiateIn(Control container)
+			{
+				container.Controls.Add(new LiteralControl("[mark]"));
+			}
+		}
+
 		static DataTable Products()
 		{
 			DataTable table = new DataTable("Products");
@@ -26,7 +35,11 @@ namespace JanusWebSuite.GridEX
 		{
 			Grid.DataSource = Products();
 			if (!IsPostBack)
+			{
 				Grid.RetrieveStructure();
+				Grid.RootTable.Columns.Add("Mark", ColumnType.Template).TemplateCells = TemplateCells.All;
+			}
+			Grid.RootTable.Columns["Mark"].CellTemplate = new Mark();
 			Grid.DataBind();
 		}
 
