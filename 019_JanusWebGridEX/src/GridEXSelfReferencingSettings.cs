@@ -456,7 +456,7 @@ namespace Janus.Web.GridEX
                 GridEXColumn column=this.Table.Columns.GetColumnByDataMember(this.ParentMember);
                 if (column!=null)
                 {
-                    this.ParentRootValue = PropertyValue.ConvertValue(this._useParentRootValue,column.GetType() );
+                    this.ParentRootValue = PropertyValue.ConvertValue(this._useParentRootValue,column.Type );
                 }
                 else
                 {
