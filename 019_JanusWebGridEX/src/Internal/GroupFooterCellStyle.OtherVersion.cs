@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.Internal
                 }
             }
 
-            InternalStyleBase rowstyle = f.Row.GroupByBox;
+            InternalStyleBase rowstyle = f.Row != null ? f.Row.GroupByBox : null;
             if (rowstyle != null) {
                 return rowstyle.Style.BackColor;
             }
