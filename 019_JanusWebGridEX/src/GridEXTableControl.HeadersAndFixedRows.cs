@@ -107,6 +107,7 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 				}
+				isFirst = true;
 				foreach (GridEXColumnSet columnSet in columnSets)
 				{
 					if (columnSet.Visible)

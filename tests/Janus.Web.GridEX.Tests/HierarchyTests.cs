@@ -191,5 +191,19 @@ namespace Janus.Web.GridEX.Tests
 			Assert.NotEqual("", furniture);
 			Assert.DoesNotContain("font-weight:bold", furniture);
 		}
+
+		// The cols of the column sets' header add up to its table's width: the first set's col, like the table, takes
+		// the expand column's width too.
+		[Fact]
+		public void ColumnSetHeaderColsAddUpToItsTableWidth()
+		{
+			Match header = Regex.Match(site.Get("GridEX/Hierarchy.aspx"),
+				"border-collapse:collapse;width:([0-9]+)px;\">\\s*<colgroup>\\s*(<col width=\"([0-9]+)px\" />)+");
+			Assert.True(header.Success, "no column set header");
+			int cols = 0;
+			foreach (Capture width in header.Groups[3].Captures)
+				cols += int.Parse(width.Value);
+			Assert.Equal(int.Parse(header.Groups[1].Value), cols);
+		}
 	}
 }

@@ -15,6 +15,8 @@
 		<h2>Staff under their managers</h2>
 		<jgx:GridEX ID="Staff" runat="server" Hierarchical="true" OnFormattingRow="Staff_FormattingRow" OnColumnButtonClick="Staff_ColumnButtonClick" />
 		<p><asp:Literal ID="Greeted" runat="server" EnableViewState="false" /></p>
+		<h2>Categories in column sets</h2>
+		<jgx:GridEX ID="Sets" runat="server" Hierarchical="true" />
 	</form>
 </body>
 </html>

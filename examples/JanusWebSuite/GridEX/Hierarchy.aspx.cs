@@ -10,6 +10,7 @@ namespace JanusWebSuite.GridEX
 	// the manager whose ID their ManagerID holds), the people with no manager in bold (FormattingRow). The rows
 	// expand and collapse by postback; the page counts the category records the grid reads (LoadingRow), lists the
 	// checked categories (GetCheckedRows) and greets the person whose Greet button is pressed (ColumnButtonClick).
+	// A third grid lays the categories out in column sets, a set for each column.
 	public partial class HierarchyPage : Page
 	{
 		static DataSet Shop()
@@ -77,6 +78,22 @@ namespace JanusWebSuite.GridEX
 				Staff.RootTable.Columns.Add(greet);
 			}
 			Staff.DataBind();
+
+			Sets.DataSource = Shop();
+			Sets.DataMember = "Categories";
+			if (!IsPostBack)
+			{
+				Sets.RetrieveStructure(true);
+				GridEXTable sets = Sets.RootTable;
+				sets.CellLayoutMode = CellLayoutMode.UseColumnSets;
+				foreach (string column in new string[] { "CategoryID", "Category" })
+				{
+					GridEXColumnSet set = sets.ColumnSets.Add();
+					set.ColumnCount = 1;
+					set.Add(sets.Columns[column], 0, 0);
+				}
+			}
+			Sets.DataBind();
 		}
 
 		// The categories checked with their selectors (GetCheckedRows), after the postbacks of the page.
