@@ -89,8 +89,11 @@ namespace Janus.Windows.GridEX
             }
             set
             {
-                this.OnSet(this.innerList[index], value);
+                object oldValue = this.innerList[index];
+                this.OnSet(oldValue, value);
                 this.innerList[index] = value;
+                this.OnRemoveComplete(oldValue);
+                this.OnInsertComplete(index, value);
             }
         }
 
