@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX
             }
             set
             {
-                if (value == null || value.IndexOf('&') == 0)
+                if (value == null || value.IndexOf('&') <= 0)
                     throw new System.ArgumentException();
                 int i = value.IndexOf('&');
                 string s1 = value.Substring(0, i);
