@@ -514,7 +514,6 @@ namespace Janus.Windows.GridEX.Internal
                         row.BelongsTo = parentList;
                         parentList.AddCopy(row);
                         GetRowManager().UpdateRowIndices();
-                        row.Dispose();
                     }
                     else if (row.InSwapRecordMode)
                     {
