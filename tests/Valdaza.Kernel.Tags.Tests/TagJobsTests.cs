@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Xml;
 using Ubiquis.Kernel.Core;
+using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Resource;
@@ -172,6 +173,26 @@ namespace Valdaza.Kernel.Tags.Tests
 				"begin valdaza-render:layout#frame", "end valdaza-render:layout#frame", "end valdaza-render:page#index" };
 			for (int i = 1; i < order.Length; i++)
 				Assert.True(log.IndexOf(order[i - 1]) >= 0 && log.IndexOf(order[i - 1]) < log.IndexOf(order[i]), order[i - 1] + " before " + order[i]);
+		}
+
+		[Fact]
+		public void PopupCall_RegistersTheArgumentsGiven_AndTheDeclaredDefaultsForTheOthers()
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<site xmlns:valdaza-render='valdaza-render'><page name='popups'><valdaza-render:includePopup name='pick' parameters='town:Arles, country:France' /></page></site>");
+			ValdazaResource page = Site.Server.LoadResources(doc, "popups.xml", "tests")[0];
+			page.CompileI(new ProgCompileContext(Site.Server), false);
+			RenderingContext ctx = Site.NewContext();
+			Assert.Equal(new[] { "Bruges", "Belgium" }, PopupParams(ctx, page, "pick(Bruges, Belgium)"));
+			Assert.Equal(new[] { "Cadiz", "France" }, PopupParams(ctx, page, "pick(Cadiz)"));
+			Assert.Equal(new[] { "Arles", "France" }, PopupParams(ctx, page, "pick"));
+		}
+
+		private static string[] PopupParams(RenderingContext ctx, ValdazaResource page, string call)
+		{
+			valdaza_includepopup.HandlePopupCall_s(ctx, page, call);
+			ValdazaSubSessionPopupContext popup = (ValdazaSubSessionPopupContext) ctx.EvalContext.Session.GetOpenContext(typeof(ValdazaSubSessionPopupContext), false);
+			return new[] { (string) popup.GetPopupParam("pick", "town").GetValue(ctx.EvalContext), (string) popup.GetPopupParam("pick", "country").GetValue(ctx.EvalContext) };
 		}
 
 		private static string[] Names(IEnumerator it)

@@ -675,6 +675,7 @@ namespace Valdaza.Kernel.Tags.Render {
 			int idxStart = 1;
 			int idxEnd = 0;
 			int k = 0;
+			Ubiquis.Kernel.Expressions.UbiExpression[] values = new Ubiquis.Kernel.Expressions.UbiExpression[this._paramInfo.Count];
 			lock (this._paramInfo.SyncRoot) {
 				bool done = false;
 				if (popupParam != null && popupParam.Length > 2) {
@@ -698,8 +699,7 @@ namespace Valdaza.Kernel.Tags.Render {
 
 						if (toCompile.Length > 0) {
 							Ubiquis.Kernel.Expressions.UbiExpression arg = compileCtx.Compile(toCompile);
-							popupParam pp = (popupParam) this._paramInfo[k];
-							pp.paramValue = arg;
+							values[k] = arg;
 						}
 						idxStart = idxEnd + 1;
 						k++;
@@ -710,12 +710,13 @@ namespace Valdaza.Kernel.Tags.Render {
 				using (sbfCtx) {
 					for (int i = 0; i < this._paramInfo.Count; i++) {
 						popupParam pp = (popupParam) this._paramInfo[i];
+						Ubiquis.Kernel.Expressions.UbiExpression value = values[i] ?? pp.paramValue;
 
 						// workaround for globals scripts parameters evaluation 
 						if (this._evaluationMode == Valdaza.Kernel.Tags.Enum.ValdazaPopupEvaluationModeEnum.PARENT_RENDERING && _evaluationMode != null) {
-							pp.paramValue = new Ubiquis.Kernel.Expressions.UbiConstantExpression(Ubiquis.Kernel.Core.UbiString.DefaultDomain, pp.paramValue.GetValue(sbfCtx, ctx.EvalContext.ThisObj));
+							value = new Ubiquis.Kernel.Expressions.UbiConstantExpression(Ubiquis.Kernel.Core.UbiString.DefaultDomain, value.GetValue(sbfCtx, ctx.EvalContext.ThisObj));
 						}
-						popupContext.RegisterPopupParam(popupElementName, pp.paramName, pp.paramValue);
+						popupContext.RegisterPopupParam(popupElementName, pp.paramName, value);
 					}
 				}
 			}
