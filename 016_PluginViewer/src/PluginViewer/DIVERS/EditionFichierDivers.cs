@@ -10,7 +10,7 @@ namespace PluginViewer.DIVERS
                                       System.Drawing.Color sousTitre, System.Drawing.Color fondBandeau, string copyright)
         {
             string pathRDLC = Path.Combine(currentApplicationFolder, @"rdlc\divers.rdlc");
-            string fichierData = File.ReadAllText(fileData);            
+            string fichierData = fileData == null ? null : File.ReadAllText(fileData);            
 
             try
             {                
