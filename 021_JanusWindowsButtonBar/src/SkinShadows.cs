@@ -389,6 +389,9 @@ namespace Janus.Windows.ButtonBar
 
 			Pen myPen = null;
 
+			if(borderStyle == newBorderStyle.None)
+				return rect;
+
 			if(borderStyle == newBorderStyle.Flat){
 				if(TreeLightLightColor != Color.Empty) {
 					return HelperFunctions.DrawBorders(graphics, TreeLightPen, rect, BorderFlags.All);
