@@ -75,7 +75,7 @@ namespace Janus.Windows.GridEX
 
                                     if (ctRow.Cells[c1.Index].HasImage() && l < ctCHeight)
                                     {
-                                        l = ctCHeight = c1.TopMargin + c1.BottomMargin;
+                                        l = ctCHeight;
                                     }
 
                                     l += c1.TopMargin + c1.BottomMargin;
