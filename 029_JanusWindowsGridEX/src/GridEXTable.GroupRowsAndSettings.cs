@@ -63,7 +63,7 @@ namespace Janus.Windows.GridEX
                             {
                                 if (cellHeight < maxHeight)
                                 {
-                                    cellHeight = maxHeight = c.TopMargin + c.BottomMargin;
+                                    cellHeight = maxHeight;
                                 }
                             }
 

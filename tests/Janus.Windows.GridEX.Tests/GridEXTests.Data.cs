@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
@@ -330,6 +331,57 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.Equal(150, again.RootTable.Columns["Name"].Width);
 			Assert.Equal(3, again.RowCount);
+		}
+
+		// The heights of the group total rows, top down, along the given x.
+		private static List<int> GroupTotalRowHeights(GridEX grid, int x)
+		{
+			List<int> heights = new List<int>();
+			for (int y = 0, run = 0; y <= grid.Height; y++)
+			{
+				if (y < grid.Height && grid.HitTest(x, y) == GridArea.GroupTotalRow)
+					run++;
+				else if (run > 0)
+				{
+					heights.Add(run);
+					run = 0;
+				}
+			}
+			return heights;
+		}
+
+		// A group total cell with an image in a small font keeps the height an image needs, in columns (the image
+		// list's height) and in column sets (a line of the grid's font).
+		[Fact]
+		public void AGroupTotalRowWithAnImageInASmallFontKeepsTheImagesHeight()
+		{
+			GridEX grid = CreateBoundSales();
+			grid.RootTable.Columns["Amount"].AggregateFunction = AggregateFunction.Sum;
+			grid.GroupTotals = GroupTotals.Always;
+			grid.ImageList = new ImageList();
+			grid.GroupTotalRowFormatStyle.Font = new Font(FontFamily.GenericSansSerif, 5);
+			grid.FormattingRow += delegate(object sender, RowLoadEventArgs e)
+			{
+				if (e.Row.RowType == RowType.GroupFooter && e.Row.Parent.GroupCaption.Contains("North"))
+					e.Row.Cells["Amount"].Image = new Bitmap(16, 16);
+			};
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Region"]));
+			grid.ExpandGroups();
+			Application.DoEvents();
+			List<int> inColumns = GroupTotalRowHeights(grid, 60);
+
+			GridEXColumnSet set = new GridEXColumnSet();
+			grid.RootTable.ColumnSets.Add(set);
+			set.ColumnCount = 2;
+			set.Add(grid.RootTable.Columns["Region"], 0, 0);
+			set.Add(grid.RootTable.Columns["Amount"], 0, 1);
+			grid.RootTable.CellLayoutMode = CellLayoutMode.UseColumnSets;
+			Application.DoEvents();
+			List<int> inSets = GroupTotalRowHeights(grid, 60);
+
+			// North's total row has the image, South's has none.
+			Assert.True(inColumns[0] >= inColumns[1], string.Join(",", inColumns));
+			Assert.True(inSets[0] > inSets[1], string.Join(",", inSets));
 		}
 	}
 }
