@@ -232,11 +232,11 @@ namespace Janus.Windows.GridEX
 									cellHeight = 14 + column.TopMargin + column.BottomMargin;
 								}
 
-								// Si ocupa más de una columna resta el espacio para que no afecte el calculo del alto.
-								if (column.ColumnSpan > 1)
+								// Si ocupa más de una fila resta el espacio para que no afecte el calculo del alto.
+								if (jnsr.RLineSpan > 1)
 								{
 									int extra = 0;
-									for (int j = column.ColumnIndex; j < column.ColumnIndex + column.ColumnSpan - 1; j++)
+									for (int j = jnsr.RLineIndex; j < jnsr.RLineIndex + jnsr.RLineSpan - 1; j++)
 										extra += rowHeights[j];
 									cellHeight -= extra;
 								}
@@ -493,11 +493,11 @@ namespace Janus.Windows.GridEX
 								if (cellLevelFormatStyle != headerFormatStyle)
 									cellLevelFormatStyle.Dispose();
 
-								// Si ocupa más de una columna resta el espacio para que no afecte el calculo del alto.
-								if (column.ColumnSpan > 1)
+								// Si ocupa más de una fila resta el espacio para que no afecte el calculo del alto.
+								if (jnsr.RLineSpan > 1)
 								{
 									int spanExtra = 0;
-									for (int j = column.ColumnIndex; j < column.ColumnIndex + column.ColumnSpan - 1; j++)
+									for (int j = jnsr.RLineIndex; j < jnsr.RLineIndex + jnsr.RLineSpan - 1; j++)
 										spanExtra += rowHeights[j];
 									cellHeight -= spanExtra;
 								}

@@ -191,5 +191,33 @@ namespace Janus.Windows.GridEX.Tests
 						dark++;
 			Assert.True(dark > 50);
 		}
+
+		// A one-line column set whose second cell spans two of its columns prints with its group totals.
+		[Fact]
+		public void AColumnSetWithACellSpanningColumnsPrintsItsGroupTotals()
+		{
+			GridEX grid = CreateBoundSales();
+			grid.RootTable.Columns["Amount"].AggregateFunction = Janus.Data.AggregateFunction.Sum;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Region"]));
+			grid.GroupTotals = GroupTotals.Always;
+			GridEXColumnSet set = new GridEXColumnSet();
+			grid.RootTable.ColumnSets.Add(set);
+			set.ColumnCount = 3;
+			set.Add(grid.RootTable.Columns["Region"], 0, 0);
+			set.Add(grid.RootTable.Columns["Amount"], 0, 1);
+			grid.RootTable.Columns["Amount"].ColumnSpan = 2;
+			grid.RootTable.ColumnSetRowCount = 1;
+			grid.RootTable.CellLayoutMode = CellLayoutMode.UseColumnSets;
+			Application.DoEvents();
+
+			GridEXPrintDocument document = new GridEXPrintDocument();
+			document.GridEX = grid;
+			document.PrintController = new PreviewPrintController();
+			int pages = 0;
+			document.PrintPage += delegate { pages++; };
+			document.Print();
+
+			Assert.Equal(1, pages);
+		}
 	}
 }
