@@ -316,5 +316,35 @@ namespace Janus.Windows.GridEX.Tests
 			Application.DoEvents();
 			Assert.True(SameImage(shown, Render(grid)));
 		}
+
+		// In the Office 2010 style the gradient of a group row runs once across the row, and that of a group total cell
+		// once across the cell.
+		[Fact]
+		public void AnOffice2010GroupRowsGradientRunsOnceAcrossTheRow()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.VisualStyle = VisualStyle.Office2010;
+			grid.RootTable.Columns["Id"].AggregateFunction = AggregateFunction.Count;
+			grid.GroupTotals = GroupTotals.Always;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			Application.DoEvents();
+			Bitmap image = Render(grid);
+			foreach (GridArea area in new GridArea[] { GridArea.GroupRow, GridArea.GroupTotalRow })
+			{
+				int y = 0;
+				while (grid.HitTest(grid.Width / 2, y) != area)
+					y++;
+				// Along the top, above the text and off the borders, no step back to the gradient's first colour.
+				int jumps = 0;
+				for (int x = 0; x + 3 < grid.Width; x++)
+				{
+					Color left = image.GetPixel(x, y + 3), right = image.GetPixel(x + 1, y + 3);
+					if (grid.HitTest(x, y + 3) == area && grid.HitTest(x + 3, y + 3) == area && grid.ColumnFromPoint(x, y + 3) == grid.ColumnFromPoint(x + 3, y + 3)
+						&& System.Math.Abs(left.R - right.R) + System.Math.Abs(left.G - right.G) + System.Math.Abs(left.B - right.B) > 40)
+						jumps++;
+				}
+				Assert.True(jumps == 0, jumps + " steps back in the " + area);
+			}
+		}
 	}
 }

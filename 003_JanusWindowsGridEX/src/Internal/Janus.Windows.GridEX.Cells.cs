@@ -569,7 +569,7 @@ namespace Janus.Windows.GridEX.Internal
 			endColor = style.GetBackColorGradient();
 		    }
 		}
-		rect = Rectangle.Inflate(this.gradientBounds, 1, 1);
+		rect = Rectangle.Inflate(rect, 1, 1);
 		Brush brush;
 		if (this.ds.VisualStyle == VisualStyle.Office2007) {
 		    if (item.ItemType == LayoutItemType.GroupIndent) {

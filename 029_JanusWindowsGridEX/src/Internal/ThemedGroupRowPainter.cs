@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX.Internal
                         color2 = style.GetBackColorGradient();
                 }
 
-                rect = System.Drawing.Rectangle.Inflate(a, 1, 1);
+                rect = System.Drawing.Rectangle.Inflate(rect, 1, 1);
 
                 Brush brush;
 
