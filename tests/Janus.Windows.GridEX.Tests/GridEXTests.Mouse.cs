@@ -395,5 +395,29 @@ namespace Janus.Windows.GridEX.Tests
 			XDo("mousemove --sync " + cell.X + " " + cell.Y);
 			Assert.Equal("", shownText());
 		}
+
+		// A cell tooltip longer than the text the tooltip measures whole is measured, cut, in the grid's font. (Under
+		// Mono the tip's window is not made, which refuses its null caption, so the measured size is read.)
+		[Fact]
+		public void AVeryLongCellToolTipIsMeasuredInTheGridsFont()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.CellToolTipText = new string('x', 70000);
+			Point header = FindHeaderRow(grid);
+			Point cell = grid.PointToScreen(new Point(header.X + 5, header.Y + 25));
+
+			XDo("mousemove --sync " + cell.X + " " + (cell.Y + 20) + " click 1");
+			XDo("mousemove --sync " + cell.X + " " + cell.Y);
+			for (int i = 0; i < 50; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+
+			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+			object window = typeof(GridEX).GetField("toolTip", flags).GetValue(grid);
+			Size measured = (Size)window.GetType().GetField("actualSize", flags).GetValue(window);
+			Assert.True(measured.Height >= grid.Font.Height, measured.ToString());
+		}
 	}
 }

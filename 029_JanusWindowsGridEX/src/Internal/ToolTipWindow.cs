@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX.Internal
                     IntPtr hdc = UnsafeNativeMethods.GetDC(IntPtr.Zero);
                     Graphics graphics = Graphics.FromHdc(hdc);
                     if (!JNSCK.IsTextLengthValid(text))
-                        actualSize = textRenderer.MeasureString(graphics, JNSCK.TruncateText(text), font, 0).ToSize();
+                        actualSize = textRenderer.MeasureString(graphics, JNSCK.TruncateText(text), GetFont(), 0).ToSize();
                     else
                         actualSize = textRenderer.MeasureString(graphics, text, GetFont(), 0).ToSize();
                     actualSize.Height += 1;
