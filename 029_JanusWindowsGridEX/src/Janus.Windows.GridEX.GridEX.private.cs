@@ -38,7 +38,7 @@ namespace Janus.Windows.GridEX
         /// Uses the header row's table when a header row is given, otherwise CurrentTable. It scans
         /// positions from the highest down to 0 and returns the first column that IsSelectableCell(rowHeader,
         /// column) accepts, so it picks the last accepted column in display order. It returns null
-        /// when no position qualifies.
+        /// when there is no table or no position qualifies.
         /// </summary>
         internal GridEXColumn GetLastSelectableColumn(GridEXRow rowHeader)
         {
@@ -48,7 +48,11 @@ namespace Janus.Windows.GridEX
             {
                 currentTable = rowHeader.Table;
             }
-            if (currentTable == null || currentTable.CellLayoutMode == CellLayoutMode.UseColumns)
+            if (currentTable == null)
+            {
+                return null;
+            }
+            if (currentTable.CellLayoutMode == CellLayoutMode.UseColumns)
             {
                 num = currentTable.Columns.Count;
             }
