@@ -100,7 +100,7 @@ namespace Janus.Windows.Ribbon
                     if (_owner.CanAddCommand(CommandType.ContainerControl))
                     {
                         ButtonCommand cccb = new ButtonCommand("ContainerControlCommand", "ContainerControlCommand");
-                        cccb.ImageIndex = 2;
+                        cccb.ImageIndex = 7;
                         _menu.Commands.Add(cccb);
                     }
                     if (_owner.CanAddCommand(CommandType.ContainerControl))
@@ -112,7 +112,7 @@ namespace Janus.Windows.Ribbon
                     if (_owner.CanAddCommand(CommandType.ContainerControl))
                     {
                         ButtonCommand ccbcb = new ButtonCommand("CheckBoxCommand", "CheckBoxCommand");
-                        ccbcb.ImageIndex = 7;
+                        ccbcb.ImageIndex = 2;
                         _menu.Commands.Add(ccbcb);
                     }
                     if (_owner.CanAddCommand(CommandType.Gallery))
@@ -142,10 +142,10 @@ namespace Janus.Windows.Ribbon
                     a = new ComboBoxCommand();
                     break;
                 case "ContainerControlCommand":
-                    a = new CheckBoxCommand();
+                    a = new ContainerControlCommand();
                     break;
                 case "CheckBoxCommand":
-                    a = new ContainerControlCommand();
+                    a = new CheckBoxCommand();
                     break;
                 case "Separator":
                     a = new SeparatorCommand();
