@@ -131,13 +131,13 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.useMnemonic;
+                return !this.useMnemonic;
             }
             set
             {
-                if (this.useMnemonic != value)
+                if (this.useMnemonic == value)
                 {
-                    this.useMnemonic = value;
+                    this.useMnemonic = !value;
 
                     this.SetFormatDirty();
                 }
