@@ -161,9 +161,9 @@ namespace Janus.Windows.Ribbon
 
         internal void AdjustTextBox()
         {
+            this.TextBox.Bounds = this.boundsTextBox;
             if (this.Owner != null && this.Owner.ParentControl != null && !this.Owner.ParentControl.Controls.Contains(this.TextBox))
             {
-                    this.TextBox.Bounds = this.boundsTextBox;
                     this.Owner.ParentControl.Controls.Add(this.TextBox);
                     this.TextBox.Focus();
             }
