@@ -186,11 +186,8 @@ namespace Janus.Windows.Ribbon
 				selectRect.Inflate(2, 2);
 				DrawCheckedBackground(g, selectRect, colorScheme, IsUsingLargeImages, foreColor);
 			}
-			// IsUsingLargeImages is decided in CalculateFullItemWidth, so no icon is drawn unless
-			// that method has run.
-			if (IsUsingLargeImages) {
-                CommandBarHelper.DrawImage(g, Command, command.GetLargeImageList(command), command.GetImageList(command), iconRect, CommandSizeStyle.Large, false, colorScheme);
-			}
+			// The large image is drawn, or the small one when the command has no large image.
+			CommandBarHelper.DrawImage(g, Command, command.GetLargeImageList(command), command.GetImageList(command), iconRect, CommandSizeStyle.Large, false, colorScheme);
 		}
 
         /// <summary>
