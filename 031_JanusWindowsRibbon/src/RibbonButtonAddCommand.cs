@@ -286,10 +286,10 @@ namespace Janus.Windows.Ribbon
 					break;
 				case @"SmallDropDownButton":
 					command = new DropDownCommand();
+					((ButtonCommand)command).SizeStyle = CommandSizeStyle.Small;
 					break;
 				case @"DropDownButton":
 					command = new DropDownCommand();
-					((ButtonCommand)command).SizeStyle = CommandSizeStyle.Small;
 					break;
 				case @"ComboBox":
 					command = new ComboBoxCommand();
