@@ -123,7 +123,7 @@ namespace Janus.Windows.Ribbon
 		bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
 		{
 			if (this.ribbon != null)
-				((ICommandContainer)this.ribbon).CommandDropDownClosing(e);
+				return ((ICommandContainer)this.ribbon).CommandDropDownClosing(e);
 			return false;
 		}
 
