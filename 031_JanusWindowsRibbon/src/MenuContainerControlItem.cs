@@ -54,7 +54,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.Command as ButtonCommand;
+                return base.Command as ButtonCommand;
             }
         }
         #endregion
