@@ -184,5 +184,53 @@ namespace Janus.Windows.Ribbon.Tests
 			menu.Dispose();
 			Assert.Equal(2, disposed);
 		}
+
+		private class DesignSite : System.ComponentModel.ISite
+		{
+			public System.ComponentModel.IComponent Component { get { return null; } }
+			public System.ComponentModel.IContainer Container { get { return null; } }
+			public bool DesignMode { get { return true; } }
+			public string Name { get; set; }
+			public object GetService(Type serviceType) { return null; }
+		}
+
+		// in design, a context menu shows (without a loop of its own) an add-command entry at its end: the
+		// CheckBoxCommand entry of the list its arrow opens adds a check box command, shown in the menu; a click in
+		// its box adds a drop-down whose text is typed in a text box, which moves with the drop-down's row when the
+		// menu scrolls.
+		[Fact]
+		public void TheDesignMenusAddCommandEntryAddsCommands()
+		{
+			System.Reflection.BindingFlags any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			RibbonContextMenu menu = new RibbonContextMenu();
+			menu.Site = new DesignSite();
+			menu.MaxDropDownItems = 2;
+			menu.Commands.Add(new ButtonCommand("a", "A"));
+			Control popup = null;
+			Func<string, Rectangle> entry = name => { object item = popup.GetType().GetProperty("NewItemButton", any).GetValue(popup); return (Rectangle)item.GetType().GetField(name, any).GetValue(item); };
+			Action show = delegate
+			{
+				menu.Show(new Point(100, 100));
+				Pump();
+				popup = (Control)typeof(RibbonContextMenu).GetProperty("ChildMenu", any).GetValue(menu);
+			};
+			show();
+			// Up twice from the list's end goes past Gallery to CheckBoxCommand.
+			Point at = popup.PointToScreen(entry("_arrowRectangle").Location + new Size(5, 5));
+			XDo("mousemove --sync " + at.X + " " + at.Y + " click 1 sleep 1 key Up Up Return");
+			Assert.IsType<CheckBoxCommand>(menu.Commands[1]);
+			// shown again, two of its three rows show: the scroll bar (added after the rows' controls) brings the
+			// add-command entry in with its lower arrow and scrolls back with its upper one.
+			show();
+			Control bar = popup.Controls[popup.Controls.Count - 1];
+			Click(bar, new Rectangle(0, bar.Height - 6, bar.Width, 4));
+			Click(popup, entry("_inputRectangle"));
+			object edit = popup.GetType().GetField("editItem", any).GetValue(popup);
+			Control box = (Control)edit.GetType().GetProperty("TextBox").GetValue(edit);
+			Click(bar, new Rectangle(0, 2, bar.Width, 4));
+			Rectangle row = (Rectangle)edit.GetType().GetField("areaBounds", any).GetValue(edit);
+			menu.Close();
+			Assert.InRange(box.Top, row.Top, row.Bottom);
+		}
 	}
 }
