@@ -326,5 +326,29 @@ namespace Janus.Windows.GridEX.Tests
 			ClickAt(grid, new Point(header.X + 8, header.Y + 52));
 			Assert.True(grid.GetRow(2).IsChecked);
 		}
+
+		[Fact]
+		public void ValuesTypedIntoAMultipleValuesComboCellAreWritten()
+		{
+			DataTable tags = new DataTable("Tags");
+			tags.Columns.Add("Kinds", typeof(object));
+			tags.Rows.Add(new object[] { new object[] { 1 } });
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = tags;
+			grid.RetrieveStructure();
+			GridEXColumn kinds = grid.RootTable.Columns["Kinds"];
+			kinds.EditType = EditType.Combo;
+			kinds.MultipleValues = true;
+			kinds.HasValueList = true;
+			kinds.ValueList.Add(1, "Bug");
+			kinds.ValueList.Add(2, "Task");
+			Application.DoEvents();
+
+			Rectangle cell = grid.GetCellBounds(0, kinds);
+			ClickAt(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2), "key ctrl+a type Task,Bug");
+			grid.UpdateData();
+
+			Assert.Equal(new object[] { 2, 1 }, tags.Rows[0]["Kinds"]);
+		}
 	}
 }

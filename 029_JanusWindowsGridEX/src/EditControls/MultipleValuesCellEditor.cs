@@ -112,9 +112,9 @@ namespace Janus.Windows.GridEX.EditControls
 			this.EditControl.ImageHorizontalAlignment = style.ImageHorizontalAlignment;
 			this.EditControl.ImageVerticalAlignment = style.ImageVerticalAlignment;
 			if (this.EditControl.EditStyle == EditStyle.Combo)
-				this.EditControl.IsEditableCombo = false;
-  		else
 				this.EditControl.IsEditableCombo = true;
+  		else
+				this.EditControl.IsEditableCombo = false;
 
 			this.EditControl.WordWrap = column.WordWrap;
 			this.EditControl.LineAlignment = column.LineAlignment;
