@@ -73,7 +73,7 @@ namespace Janus.Windows.GridEX
                         if (!DataChanged)
                             return true;
                         // xr and movingCurrencyManager stay true from here until EndEdit returns; the catch block
-                        // resets movingCurrencyManager (and suspendEnsureVisible) so the flags are never left set after a failure.
+                        // resets xr and movingCurrencyManager (and suspendEnsureVisible) so the flags are never left set after a failure.
                         xr = true;
                         object dataRow = currentGridEXRow.DataRow;
                         // A DataRowView is unwrapped to its underlying DataRow, because that is
@@ -151,9 +151,10 @@ namespace Janus.Windows.GridEX
             }
             catch (Exception ex)
             {
-                // Any exception in the commit resets suspendEnsureVisible and movingCurrencyManager, is passed to a(ex, true), and
+                // Any exception in the commit resets suspendEnsureVisible, xr and movingCurrencyManager, is passed to a(ex, true), and
                 // makes the method return false instead of propagating.
                 suspendEnsureVisible = false;
+                xr = false;
                 movingCurrencyManager = false;
                 HandleAnError(ex, true);
                 return false;
