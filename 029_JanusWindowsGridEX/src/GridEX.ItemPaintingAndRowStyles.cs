@@ -723,7 +723,7 @@ namespace Janus.Windows.GridEX
 						{
 							row.GetJanusRow().EnsureVisible();
 						}
-						if (row.GetJanusRow().IsRowVisible())
+						if (row != null && row.GetJanusRow().IsRowVisible())
 						{
 							MoveTo(row);
 						}
