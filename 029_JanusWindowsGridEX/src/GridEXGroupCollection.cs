@@ -164,7 +164,7 @@ namespace Janus.Windows.GridEX
 	protected override bool OnInsert(int index, object value)
 	{
         GridEXGroup addedGroup = (GridEXGroup) value;
-		if (this.GetTable() != null && this.GetGridEX().View != View.TableView)
+		if (this.GetGridEX() != null && this.GetGridEX().View != View.TableView)
 			throw new System.InvalidOperationException(
 				"Groups cannot be added or removed while the grid is rendering card, preview or filter bar.");
 		if (this.GetTable() != null && this.GetTable().GridEX != null && !this.GetTable().GridEX.UpdateData())
@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
 	/// </summary>
 	public void AddRange(GridEXGroup[] groups)
 	{
-		if (groups.Length > 0 && this.GetTable() != null && this.GetGridEX().View != View.TableView)
+		if (groups.Length > 0 && this.GetGridEX() != null && this.GetGridEX().View != View.TableView)
 			throw new System.InvalidOperationException(
 				"Groups cannot be added or removed while the grid is rendering card, preview or filter bar.");
 		if (this.GetTable() != null && this.GetTable().GridEX != null && !this.GetTable().GridEX.UpdateData())

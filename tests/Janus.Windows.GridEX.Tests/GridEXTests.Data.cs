@@ -331,5 +331,20 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Equal(150, again.RootTable.Columns["Name"].Width);
 			Assert.Equal(3, again.RowCount);
 		}
+
+		[Fact]
+		public void AGroupAddedToATableBeforeItHasAGridGroupsTheGridsRows()
+		{
+			GridEXTable table = new GridEXTable();
+			table.Columns.Add("Region");
+			table.Columns.Add("Amount");
+			table.Groups.Add(table.Columns["Region"]);
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateSales();
+			grid.RootTable = table;
+			Application.DoEvents();
+
+			Assert.Equal(RowType.GroupHeader, grid.GetRow(0).RowType);
+		}
 	}
 }
