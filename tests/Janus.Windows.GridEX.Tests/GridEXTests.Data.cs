@@ -383,5 +383,20 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.True(inColumns[0] >= inColumns[1], string.Join(",", inColumns));
 			Assert.True(inSets[0] > inSets[1], string.Join(",", inSets));
 		}
+
+		[Fact]
+		public void AGroupAddedToATableBeforeItHasAGridGroupsTheGridsRows()
+		{
+			GridEXTable table = new GridEXTable();
+			table.Columns.Add("Region");
+			table.Columns.Add("Amount");
+			table.Groups.Add(table.Columns["Region"]);
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateSales();
+			grid.RootTable = table;
+			Application.DoEvents();
+
+			Assert.Equal(RowType.GroupHeader, grid.GetRow(0).RowType);
+		}
 	}
 }
