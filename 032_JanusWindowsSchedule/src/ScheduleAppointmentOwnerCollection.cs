@@ -182,8 +182,8 @@ namespace Janus.Windows.Schedule
 			this.EnsureUniqueValue(owner.Value);
 			owner.collection = this;
 			owner.index = index;
-			// Going through List fires OnInsertComplete, which invalidates the schedule; positions
-			// of later items are not renumbered here.
+			// Going through List fires OnInsertComplete, which invalidates the schedule and
+			// renumbers the positions of the later items.
 			this.List.Insert(index, owner);
 		}
 		/// <summary>
@@ -332,6 +332,7 @@ namespace Janus.Windows.Schedule
 		protected override void OnInsertComplete(int index, object value)
 		{
 			this.InvalidateSchedule();
+			this.UpdateIndexes();
 		}
 		/// <summary>
 		/// Performs additional actions after removing the specified item.

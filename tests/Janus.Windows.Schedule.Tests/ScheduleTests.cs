@@ -1534,6 +1534,16 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(System.Security.AccessControl.AceFlags.Inherited, schedule.Owners[0].Tag);
 		}
 
+		[Fact]
+		public void AnOwnerInsertedBeforeOthersMovesTheirIndexes()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add("anne", "Anne");
+			schedule.Owners.Add("bob", "Bob");
+			schedule.Owners.Insert(0, new ScheduleAppointmentOwner("carl", "Carl"));
+			Assert.Equal(new[] { 0, 1, 2 }, new[] { schedule.Owners[0].Index, schedule.Owners[1].Index, schedule.Owners[2].Index });
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
