@@ -169,10 +169,11 @@ namespace Janus.Windows.Schedule
                     // is kept.
                     if (key == dataMember)
                         key = "";
+                    dataMember = value;
                     if (this.Schedule != null)
                     {
                         // The filter is invalidated only when it uses this field, and the view is
-                        // redrawn before dataMember changes.
+                        // redrawn after dataMember changes, so both read the new member.
                         if (this.Schedule.FilterConditionApplied != null &&
                             this.Schedule.FilterConditionApplied.UsesField(this))
                         {
@@ -180,7 +181,6 @@ namespace Janus.Windows.Schedule
                         }
                         this.Schedule.RedrawControls();
                     }
-                    dataMember = value;
                     if (key == "")
                     {
                         key = dataMember;

@@ -1544,6 +1544,20 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(new[] { 0, 1, 2 }, new[] { schedule.Owners[0].Index, schedule.Owners[1].Index, schedule.Owners[2].Index });
 		}
 
+		[Fact]
+		public void AFilteredFieldGivenAnotherDataMemberFiltersByIt()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
+			table.Columns.Add("Place", typeof(string), "IIF(Kind = 'home', 'work', 'home')");
+			schedule.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
+			schedule.Fields["Kind"].DataMember = "Place";
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Review" }, DrawnTexts(schedule));
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
