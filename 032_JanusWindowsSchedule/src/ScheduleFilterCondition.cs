@@ -558,11 +558,11 @@ namespace Janus.Windows.Schedule
 						return false;
 					return true;
 				case ConditionOperator.Equal:
-					// Only Equal, In and NotIn honour the field's CompareIgnoreCase; NotEqual and
-					// the ordering operators use the other overload without it.
+					// Only Equal, NotEqual, In and NotIn honour the field's CompareIgnoreCase; the
+					// ordering operators use the other overload without it.
 					return ScheduleUtility.CompareValues(value, firstValue, null, filterField.CompareIgnoreCase) == 0;
 				case ConditionOperator.NotEqual:
-					return (ScheduleUtility.CompareValues(value, firstValue, null) != 0);
+					return (ScheduleUtility.CompareValues(value, firstValue, null, filterField.CompareIgnoreCase) != 0);
 				case ConditionOperator.Between:
 					// Between is inclusive at both ends: with Value1 = 5 and Value2 = 10, the
 					// values 5 and 10 both match. NotBetween below is its exact complement.

@@ -832,10 +832,10 @@ namespace Janus.Windows.Schedule
 				        return false;
 			        return true;
 		        case ConditionOperator.Equal:
-			        // Equal passes the field's CompareIgnoreCase setting to the comparison.
+			        // Equal and NotEqual pass the field's CompareIgnoreCase setting to the comparison.
 			        return ScheduleUtility.CompareValues(objectOf, this.value1, null, this.field.CompareIgnoreCase) == 0;
 		        case ConditionOperator.NotEqual:
-			        return !(ScheduleUtility.CompareValues(objectOf, this.value1, null) == 0);
+			        return !(ScheduleUtility.CompareValues(objectOf, this.value1, null, this.field.CompareIgnoreCase) == 0);
 		        case ConditionOperator.Between:
 			        // Between is inclusive at both ends: value1 <= x <= value2. With 10 and 20,
 			        // both 10 and 20 match, and 21 does not.

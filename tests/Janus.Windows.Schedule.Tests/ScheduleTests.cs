@@ -1558,6 +1558,23 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(new[] { "Review" }, DrawnTexts(schedule));
 		}
 
+		[Fact]
+		public void NotEqualOnACaseSensitiveFieldMatchesAValueInOtherCase()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			schedule.Fields["Kind"].CompareIgnoreCase = false;
+			ScheduleFormatCondition notHome = new ScheduleFormatCondition(schedule.Fields["Kind"], ConditionOperator.NotEqual, "HOME");
+			notHome.FormatStyle.BackColor = Color.Red;
+			schedule.FormatConditions.Add(notHome);
+			schedule.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.NotEqual, "HOME");
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(Color.Red, DrawnBackColor(schedule, "Review"));
+			Assert.Equal(Color.Red, DrawnBackColor(schedule, "Dentist"));
+			Assert.Equal(new[] { "Dentist", "Review" }, DrawnTexts(schedule));
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
