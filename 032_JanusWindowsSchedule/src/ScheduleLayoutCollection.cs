@@ -62,12 +62,13 @@ namespace Janus.Windows.Schedule
 				pv = info[CollectionElementName + i];
 			}
 			// Runs only after every layout is added, and only over direct members. If several
-			// layouts are flagged Current, the last one in list order wins.
+			// layouts are flagged Current, the last one in list order wins. A collection whose
+			// schedule is not reached yet (the children of a layout being read) keeps the flags.
 			foreach (ScheduleLayout layout in this)
 			{
-				if (layout.IsCurrentLayout)
+				if (layout.IsCurrentLayout && this.getSchedule() != null)
 				{
-					this.Schedule.CurrentLayout = layout;
+					this.getSchedule().CurrentLayout = layout;
 				}
 			}
 		}

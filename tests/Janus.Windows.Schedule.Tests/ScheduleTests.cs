@@ -1575,6 +1575,18 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(new[] { "Dentist", "Review" }, DrawnTexts(schedule));
 		}
 
+		[Fact]
+		public void ALayoutWhoseCurrentLayoutIsAChildLoadsBack()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleLayout parent = schedule.GetLayout();
+			ScheduleLayout child = schedule.GetLayout();
+			child.IsCurrentLayout = true;
+			parent.ChildLayouts.Add(child);
+			ScheduleLayout loaded = ScheduleLayout.FromXMLString(parent.GetXmlString());
+			Assert.True(loaded.ChildLayouts[0].IsCurrentLayout);
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
