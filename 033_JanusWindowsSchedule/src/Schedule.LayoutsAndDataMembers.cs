@@ -178,6 +178,7 @@ namespace Janus.Windows.Schedule {
 
         internal ScheduleLayout GetLayout(PersistenceMode mode) {
             ScheduleLayout res = new ScheduleLayout( );
+            res.PersistenceMode = mode;
 
             JanusLayoutWriter writer = new JanusLayoutWriter( );
             WriteLayout(writer, res.PersistenceMode);
