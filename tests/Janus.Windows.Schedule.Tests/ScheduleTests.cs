@@ -1534,6 +1534,59 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(System.Security.AccessControl.AceFlags.Inherited, schedule.Owners[0].Tag);
 		}
 
+		[Fact]
+		public void AnOwnerInsertedBeforeOthersMovesTheirIndexes()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add("anne", "Anne");
+			schedule.Owners.Add("bob", "Bob");
+			schedule.Owners.Insert(0, new ScheduleAppointmentOwner("carl", "Carl"));
+			Assert.Equal(new[] { 0, 1, 2 }, new[] { schedule.Owners[0].Index, schedule.Owners[1].Index, schedule.Owners[2].Index });
+		}
+
+		[Fact]
+		public void AFilteredFieldGivenAnotherDataMemberFiltersByIt()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
+			table.Columns.Add("Place", typeof(string), "IIF(Kind = 'home', 'work', 'home')");
+			schedule.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
+			schedule.Fields["Kind"].DataMember = "Place";
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Review" }, DrawnTexts(schedule));
+		}
+
+		[Fact]
+		public void NotEqualOnACaseSensitiveFieldMatchesAValueInOtherCase()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			schedule.Fields["Kind"].CompareIgnoreCase = false;
+			ScheduleFormatCondition notHome = new ScheduleFormatCondition(schedule.Fields["Kind"], ConditionOperator.NotEqual, "HOME");
+			notHome.FormatStyle.BackColor = Color.Red;
+			schedule.FormatConditions.Add(notHome);
+			schedule.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.NotEqual, "HOME");
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(Color.Red, DrawnBackColor(schedule, "Review"));
+			Assert.Equal(Color.Red, DrawnBackColor(schedule, "Dentist"));
+			Assert.Equal(new[] { "Dentist", "Review" }, DrawnTexts(schedule));
+		}
+
+		[Fact]
+		public void ALayoutWhoseCurrentLayoutIsAChildLoadsBack()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleLayout parent = schedule.GetLayout();
+			ScheduleLayout child = schedule.GetLayout();
+			child.IsCurrentLayout = true;
+			parent.ChildLayouts.Add(child);
+			ScheduleLayout loaded = ScheduleLayout.FromXMLString(parent.GetXmlString());
+			Assert.True(loaded.ChildLayouts[0].IsCurrentLayout);
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
