@@ -1301,7 +1301,7 @@ namespace Janus.Windows.UI
 					bitmap = new Bitmap( bounds.Width, bounds.Height );
 					bitmapGraphics = Graphics.FromImage( bitmap );
 
-					Internal.Janust.DrawTabItem( bitmapGraphics, bounds, state );
+					Internal.Janust.DrawTabItem( bitmapGraphics, new Rectangle( 0, 0, bounds.Width, bounds.Height ), state );
 
 					bitmap.RotateFlip( RotateFlipType.RotateNoneFlipY );
 				}
