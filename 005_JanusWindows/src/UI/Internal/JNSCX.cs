@@ -1662,7 +1662,7 @@ namespace Janus.Windows.UI.Internal
         /// </summary>
         public void DrawButton(Graphics g, Rectangle rect, bool isSelected, bool isPressed, bool enabled, bool isDefault)
         {
-            IntPtr hTheme = BRARORA.OpenThemeData(IntPtr.Zero, BRARORA.CURRENT_MENU);
+            IntPtr hTheme = BRARORA.OpenThemeData(IntPtr.Zero, BRARORA.BUTTON);
             if (hTheme == IntPtr.Zero)
                 return;
 
