@@ -97,6 +97,10 @@ namespace Janus.Windows.UI.Tests
 				Assert.Contains("closed Advanced", events);
 				Assert.False(advanced.TabVisible);
 				Assert.Same(locked, tab.SelectedTab);
+
+				// Removing a page that is not selected leaves the selection where it is.
+				tab.TabPages.Remove(general);
+				Assert.Same(locked, tab.SelectedTab);
 				CloseTrialNotice();
 			}
 		}

@@ -1091,10 +1091,6 @@ namespace Janus.Windows.UI.Tab
                     return;
                 }
             }
-            else
-            {
-                SelectedTab = page;
-            }
         }
 
         /// <summary>
