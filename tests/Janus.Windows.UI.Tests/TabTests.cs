@@ -105,6 +105,28 @@ namespace Janus.Windows.UI.Tests
 			}
 		}
 
+		// Removing the selected first page hands the selection to the page after it.
+		[Fact]
+		public void RemovingTheSelectedPageSelectsThePageAfterIt()
+		{
+			using (Form form = new Form())
+			{
+				UITab tab = new UITab();
+				CloseTrialNotice();
+				UITabPage first = new UITabPage("First");
+				UITabPage second = new UITabPage("Second");
+				tab.TabPages.Add(first);
+				tab.TabPages.Add(second);
+				tab.TabPages.Add(new UITabPage("Third"));
+				form.Controls.Add(tab);
+				form.Show();
+				Assert.Same(first, tab.SelectedTab);
+				tab.TabPages.Remove(first);
+				Assert.Same(second, tab.SelectedTab);
+				CloseTrialNotice();
+			}
+		}
+
 		// Marking a layout not current leaves the tab's current layout when that was another; a child of a layout on no
 		// tab keeps the flag.
 		[Fact]

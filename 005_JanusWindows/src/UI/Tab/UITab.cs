@@ -1076,7 +1076,7 @@ namespace Janus.Windows.UI.Tab
             // 3 of four pages selects index 2.
             if (page.Selected)
             {
-                int index = page.index + 1;
+                int index = page.index;
                 while (index < itemTabs.Count)
                 {
                     UITabPage p = itemTabs[index];
