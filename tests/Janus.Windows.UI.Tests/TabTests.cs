@@ -97,6 +97,32 @@ namespace Janus.Windows.UI.Tests
 				Assert.Contains("closed Advanced", events);
 				Assert.False(advanced.TabVisible);
 				Assert.Same(locked, tab.SelectedTab);
+
+				// Removing a page that is not selected leaves the selection where it is.
+				tab.TabPages.Remove(general);
+				Assert.Same(locked, tab.SelectedTab);
+				CloseTrialNotice();
+			}
+		}
+
+		// Removing the selected first page hands the selection to the page after it.
+		[Fact]
+		public void RemovingTheSelectedPageSelectsThePageAfterIt()
+		{
+			using (Form form = new Form())
+			{
+				UITab tab = new UITab();
+				CloseTrialNotice();
+				UITabPage first = new UITabPage("First");
+				UITabPage second = new UITabPage("Second");
+				tab.TabPages.Add(first);
+				tab.TabPages.Add(second);
+				tab.TabPages.Add(new UITabPage("Third"));
+				form.Controls.Add(tab);
+				form.Show();
+				Assert.Same(first, tab.SelectedTab);
+				tab.TabPages.Remove(first);
+				Assert.Same(second, tab.SelectedTab);
 				CloseTrialNotice();
 			}
 		}
