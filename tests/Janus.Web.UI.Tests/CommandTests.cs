@@ -1,5 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
+using Janus.Web.UI.CommandBars;
 using Xunit;
 
 namespace Janus.Web.UI.Tests
@@ -59,6 +60,19 @@ namespace Janus.Web.UI.Tests
 			html = site.Post("UI/Commands.aspx", html, "LoadFile", "LoadLayoutFile");
 			Assert.Equal("Layout file loaded. Toolbar shown; Bold unchecked.", Status(html));
 			Assert.Contains(">Save</span>", html);
+		}
+
+		[Fact]
+		public void ClearedLayoutsLeaveTheManagerAndCanBeAddedAgain()
+		{
+			UICommandManager bars = new UICommandManager();
+			UICommandBarsLayout layout = new UICommandBarsLayout();
+			bars.Layouts.Add(layout);
+			bars.CurrentLayout = layout;
+			bars.Layouts.Clear();
+			Assert.Null(bars.CurrentLayout);
+			bars.Layouts.Add(layout);
+			Assert.Same(bars.Layouts, layout.LayoutCollection);
 		}
 	}
 }

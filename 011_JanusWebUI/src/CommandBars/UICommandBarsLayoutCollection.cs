@@ -2,7 +2,7 @@
  * Holds the ordered command-bar layouts owned either by a command manager or by a parent layout,
  * and keeps them in step with an XML layout document and with ASP.NET view state. The
  * CollectionBase hooks check what may be added, attach each new layout to this collection and give
- * it an index alias, and detach it on removal, clearing the manager's current layout if that was
+ * it an index alias, and detach it on removal or clear, clearing the manager's current layout if that was
  * the one removed. Once TrackViewState has run, a clear or removal sets a flag that makes
  * SaveViewState write every layout's state by position instead of only changed entries with their
  * indexes. Layouts added after that start tracking at once.
@@ -447,6 +447,18 @@ namespace Janus.Web.UI.CommandBars
 		#endregion
 
 		#region Collection overrides
+
+		/// <summary>
+		/// Called before the collection is cleared
+		/// </summary>
+		protected override void OnClear()
+		{
+			// Each layout is detached as on removal, so another collection may take it.
+			for (int i = 0; i < this.Count; i++)
+			{
+				this.OnRemoveComplete(i, this.InnerList[i]);
+			}
+		}
 
 		/// <summary>
 		/// Called after the collection is cleared
