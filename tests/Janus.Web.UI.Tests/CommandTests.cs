@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Specialized;
 using System.Text.RegularExpressions;
+using System.Web.UI;
 using Janus.Web.UI.CommandBars;
 using Xunit;
 
@@ -73,6 +75,15 @@ namespace Janus.Web.UI.Tests
 			Assert.Null(bars.CurrentLayout);
 			bars.Layouts.Add(layout);
 			Assert.Same(bars.Layouts, layout.LayoutCollection);
+		}
+
+		// A postback restores the current layout's name before the page adds its layouts again.
+		[Fact]
+		public void APostBackWithALayoutNameAndNoLayoutsYetLoads()
+		{
+			UICommandManager bars = new UICommandManager();
+			bars.CurrentLayout = bars.GetLayout();
+			Assert.False(((IPostBackDataHandler)bars).LoadPostData(bars.UniqueID, new NameValueCollection()));
 		}
 	}
 }

@@ -1682,8 +1682,8 @@ namespace Janus.Web.UI.CommandBars
 		#region Layout settings
 		private void ApplyCommandsLayout()
 		{
-			// Looks up the layout named in view state. When none matches, nothing changes.
-			UICommandBarsLayout newLayout = this.m_Layouts.InnerFindLayout(CurrentLayoutName);
+			// Looks up the layout named in view state. Without layouts, or when none matches, nothing changes.
+			UICommandBarsLayout newLayout = this.m_Layouts != null ? this.m_Layouts.InnerFindLayout(CurrentLayoutName) : null;
 			if(newLayout != null)
 			{
 				// The flag stays set only around the assignment, so no changing or changed event
