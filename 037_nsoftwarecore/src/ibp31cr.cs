@@ -2045,9 +2045,9 @@ namespace nsoftware.core
                     }
                     break;
                 case 4:
+                    c(0, java.ibp31d.a("0"));
                     if (!response.c().e("TRANSACTION APPROVED\r\n"))
                     {
-                        c(0, java.ibp31d.a("0"));
                         c(0, java.ibp31d.a("1"));
                     }
                     c(1, response.c());
