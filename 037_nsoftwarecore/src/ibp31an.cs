@@ -469,8 +469,8 @@ namespace nsoftware.core
             {
                 host = host.Substring(0, pos);
             }
-            IntPtr request = nsoftware.Sys.Internal.Private.CSystem.AllocHLocal(8204);
-            IntPtr response = nsoftware.Sys.Internal.Private.CSystem.AllocHLocal(8204);
+            IntPtr request = IntPtr.Zero;
+            IntPtr response = IntPtr.Zero;
             request = ibp31fv.ics_init(0);
             ibp31fv.ics_fadd(request, "server_host", host);
             ibp31fv.ics_fadd(request, "server_port", "" + port);
