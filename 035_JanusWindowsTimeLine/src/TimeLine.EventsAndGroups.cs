@@ -341,7 +341,8 @@ namespace Janus.Windows.TimeLine
 				// set back to null afterwards.
 				ignoreChangeEvents = item;
 				// The row is kept in a local because item.Row is cleared before the values are
-				// written. All the writes go through this local.
+				// written. All the writes go through this local; a row that the list does not read
+				// again is given back to the item.
 				JanusRow row = item.dataRow;
 				item.dataRow = null;
 				
@@ -351,6 +352,8 @@ namespace Janus.Windows.TimeLine
 				row.SetValue(GetEndTimeMemberField, item.EndTime);
 				row.SetValue(GetTitleMemberField, item.Text);
 				row.EndEdit();
+				if (item.dataRow == null)
+					item.dataRow = row;
 
 				ignoreChangeEvents = null;
 			}

@@ -1070,6 +1070,17 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.Equal("Test", bound.Items[1].Text);
 			Assert.Equal(Day.AddDays(3), bound.Items[1].StartTime);
 		}
+
+		[Fact]
+		public void AnItemWrittenIntoItsRowAgainKeepsItsRow()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			TimeLineItem item = timeLine.Items[0];
+			// The item's times and text are written into its row once more.
+			typeof(TimeLine).GetMethod("RefreshItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(timeLine, new object[] { item });
+			timeLine.Refetch(item);
+		}
 	}
 }
 
