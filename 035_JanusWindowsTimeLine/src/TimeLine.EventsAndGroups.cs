@@ -346,8 +346,10 @@ namespace Janus.Windows.TimeLine
 				JanusRow row = item.dataRow;
 				item.dataRow = null;
 				
-				row.SetValue(GetEndDateMemberField, item.EstimatedEndTime);
-				row.SetValue(GetStartDateMemberField, item.EstimatedStartTime);
+				if (!string.IsNullOrEmpty(GetEndDateMemberField))
+					row.SetValue(GetEndDateMemberField, item.EstimatedEndTime);
+				if (!string.IsNullOrEmpty(GetStartDateMemberField))
+					row.SetValue(GetStartDateMemberField, item.EstimatedStartTime);
 				row.SetValue(GetStartTimeMemberField, item.StartTime);
 				row.SetValue(GetEndTimeMemberField, item.EndTime);
 				row.SetValue(GetTitleMemberField, item.Text);

@@ -1081,6 +1081,16 @@ namespace Janus.Windows.TimeLine.Tests
 			typeof(TimeLine).GetMethod("RefreshItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(timeLine, new object[] { item });
 			timeLine.Refetch(item);
 		}
+
+		[Fact]
+		public void AnItemIsAddedToABoundTimeLine()
+		{
+			TimeLine timeLine = CreateShown();
+			DataTable table = Tasks();
+			Bind(timeLine, table);
+			timeLine.Items.Add(new TimeLineItem(Day.AddDays(6), Day.AddDays(7), "Ship"));
+			Assert.Equal("Ship", table.Rows[3]["Name"]);
+		}
 	}
 }
 
