@@ -315,12 +315,12 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Writes dropDownCalendar under DateTimeStepsAndInterval on every call, with no default check and apart
-        /// from the property keys above; LoadLayoutProperties does not read this key.
+        /// Writes dropDownCalendar under the drop-down calendar key that ReadLayout reads, on every call, with no
+        /// default check and apart from the property keys above; LoadLayoutProperties does not read this key.
         /// </summary>
         private void SaveCalendarLayout(JanusLayoutWriter writer)
         {
-            writer.AddValue("DateTimeStepsAndInterval", dropDownCalendar);
+            writer.AddValue(global::a.apr("ᒭᓛᓘᓙᒭᓘᓠᓗᒬᓊᓕᓎᓗᓍᓊᓛ"), dropDownCalendar);
         }
     }
 }

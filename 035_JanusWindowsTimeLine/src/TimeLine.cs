@@ -571,6 +571,8 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                 this.SaveAppearanceProperties(writer);
             if ((persistence & Janus.Windows.TimeLine.PersistenceMode.OtherProperties) != 0)
                 this.SaveLayoutProperties(writer);
+            if ((persistence & Janus.Windows.TimeLine.PersistenceMode.DropDownCalendar) != 0)
+                this.SaveCalendarLayout(writer);
         }
         
         /// <summary>

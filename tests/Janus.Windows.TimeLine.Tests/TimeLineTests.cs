@@ -772,6 +772,20 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void ALayoutKeepsTheDropDownCalendarSettings()
+		{
+			TimeLine timeLine = CreateShown();
+			timeLine.DropDownCalendar.WeekNumbers = true;
+			TimeLineLayout weeks = new TimeLineLayout();
+			weeks.Key = "Weeks";
+			timeLine.Layouts.Add(weeks);
+			weeks.Update();
+			timeLine.DropDownCalendar.WeekNumbers = false;
+			timeLine.CurrentLayout = weeks;
+			Assert.True(timeLine.DropDownCalendar.WeekNumbers);
+		}
+
+		[Fact]
 		public void TheCurrentLayoutIsDirtyOnceTheTimeLineChanges()
 		{
 			TimeLine timeLine = CreateShown();
