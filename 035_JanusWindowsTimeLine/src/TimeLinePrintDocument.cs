@@ -368,6 +368,8 @@ namespace Janus.Windows.TimeLine
 				if (ticks %ticks2 != 0 || (availableIntervals==0))
 					availableIntervals++;
 			}			
+			if (intervals == 0)
+				intervals++;
 			visibleIntervalWidth = availableIntervals * pixels / intervals;
 			if ((timeLine.BottomTier.Interval == TimeLineInterval.Year) || (timeLine.BottomTier.Interval == TimeLineInterval.Month))
 			{

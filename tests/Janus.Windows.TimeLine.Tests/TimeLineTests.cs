@@ -887,6 +887,23 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void PrintDocumentPrintsMonthsWithinOneMonth()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			timeLine.TimescaleTiers = TimescaleTiers.OneTier;
+			timeLine.BottomTier.Interval = TimeLineInterval.Month;
+			TimeLinePrintDocument document = new TimeLinePrintDocument();
+			document.TimeLine = timeLine;
+			document.StartDate = Day;
+			document.EndDate = Day.AddDays(10);
+			document.PrintController = new PreviewPrintController();
+			// A failed page layout shows its error in a message box, closed here.
+			int pages = WhileClosing("MessageBoxForm", () => { document.Print(); return document.TotalPages; });
+			Assert.Equal(1, pages);
+		}
+
+		[Fact]
 		public void DropDownCalendarJumpsToADate()
 		{
 			TimeLine timeLine = Create();
