@@ -772,6 +772,20 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void ALayoutKeepsTheDropDownCalendarSettings()
+		{
+			TimeLine timeLine = CreateShown();
+			timeLine.DropDownCalendar.WeekNumbers = true;
+			TimeLineLayout weeks = new TimeLineLayout();
+			weeks.Key = "Weeks";
+			timeLine.Layouts.Add(weeks);
+			weeks.Update();
+			timeLine.DropDownCalendar.WeekNumbers = false;
+			timeLine.CurrentLayout = weeks;
+			Assert.True(timeLine.DropDownCalendar.WeekNumbers);
+		}
+
+		[Fact]
 		public void TheCurrentLayoutIsDirtyOnceTheTimeLineChanges()
 		{
 			TimeLine timeLine = CreateShown();
@@ -870,6 +884,23 @@ namespace Janus.Windows.TimeLine.Tests
 			// The control still shows its items after printing.
 			Repaint(timeLine);
 			Assert.Same(timeLine.Items[0], timeLine.GetItemAt(Center(timeLine.Items[0])));
+		}
+
+		[Fact]
+		public void PrintDocumentPrintsMonthsWithinOneMonth()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			timeLine.TimescaleTiers = TimescaleTiers.OneTier;
+			timeLine.BottomTier.Interval = TimeLineInterval.Month;
+			TimeLinePrintDocument document = new TimeLinePrintDocument();
+			document.TimeLine = timeLine;
+			document.StartDate = Day;
+			document.EndDate = Day.AddDays(10);
+			document.PrintController = new PreviewPrintController();
+			// A failed page layout shows its error in a message box, closed here.
+			int pages = WhileClosing("MessageBoxForm", () => { document.Print(); return document.TotalPages; });
+			Assert.Equal(1, pages);
 		}
 
 		[Fact]
@@ -1069,6 +1100,27 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.Equal(2, bound.Items.Count);
 			Assert.Equal("Test", bound.Items[1].Text);
 			Assert.Equal(Day.AddDays(3), bound.Items[1].StartTime);
+		}
+
+		[Fact]
+		public void AnItemWrittenIntoItsRowAgainKeepsItsRow()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			TimeLineItem item = timeLine.Items[0];
+			// The item's times and text are written into its row once more.
+			typeof(TimeLine).GetMethod("RefreshItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(timeLine, new object[] { item });
+			timeLine.Refetch(item);
+		}
+
+		[Fact]
+		public void AnItemIsAddedToABoundTimeLine()
+		{
+			TimeLine timeLine = CreateShown();
+			DataTable table = Tasks();
+			Bind(timeLine, table);
+			timeLine.Items.Add(new TimeLineItem(Day.AddDays(6), Day.AddDays(7), "Ship"));
+			Assert.Equal("Ship", table.Rows[3]["Name"]);
 		}
 	}
 }
