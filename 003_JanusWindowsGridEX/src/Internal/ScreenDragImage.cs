@@ -110,13 +110,13 @@ namespace Janus.Windows.GridEX.Internal
 
 					JNSCV.DeleteDC ( backgroundDC ) ;
 				}
-				if ( captureBitmap != System.IntPtr.Zero )
-				{
-					JNSCV.DeleteObject ( captureBitmap ) ;
-				}
 				if ( captureDC != System.IntPtr.Zero )
 				{
 					JNSCV.DeleteDC ( captureDC ) ;
+				}
+				if ( captureBitmap != System.IntPtr.Zero )
+				{
+					JNSCV.DeleteObject ( captureBitmap ) ;
 				}
 				if ( hbitmap != System.IntPtr.Zero )
 				{
