@@ -80,13 +80,13 @@ namespace Janus.Windows.GridEX.Internal
                     JNSCP.b(backgroundDc, oldBitmap);
                     JNSCP.a(backgroundDc);
                 }
-                if (captureBitmap != System.IntPtr.Zero)
-                {
-                    JNSCP.b(captureBitmap);
-                }
                 if (captureDc != System.IntPtr.Zero)
                 {
                     JNSCP.a(captureDc);
+                }
+                if (captureBitmap != System.IntPtr.Zero)
+                {
+                    JNSCP.b(captureBitmap);
                 }
                 if (headerBitmap != System.IntPtr.Zero)
                 {
