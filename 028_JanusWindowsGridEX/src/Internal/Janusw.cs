@@ -112,13 +112,13 @@ namespace Janus.Windows.GridEX.Internal
           Januse.SelectObject(backgroundDC, oldBitmap);
           Januse.DeleteDC(backgroundDC);
         }
-        if (compositeBitmap != IntPtr.Zero)
-        {
-          Januse.DeleteObject(compositeBitmap);
-        }
         if (compositeDC != IntPtr.Zero)
         {
           Januse.DeleteDC(compositeDC);
+        }
+        if (compositeBitmap != IntPtr.Zero)
+        {
+          Januse.DeleteObject(compositeBitmap);
         }
         if (imageBitmap != IntPtr.Zero)
         {
