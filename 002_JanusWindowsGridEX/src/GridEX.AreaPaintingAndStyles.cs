@@ -698,6 +698,7 @@ namespace Janus.Windows.GridEX
                 treeGliphs = (VisualStyle)Enum.ToObject(typeof(VisualStyle), JanusLayoutReader.GetPropertyValue(info, "TreeGliphsStyle", typeof(VisualStyle), VisualStyle.Default));
                 editControls = (VisualStyle)Enum.ToObject(typeof(VisualStyle), JanusLayoutReader.GetPropertyValue(info, "EditControlsStyle", typeof(VisualStyle), VisualStyle.Default));
                 scrollBars = (VisualStyle)Enum.ToObject(typeof(VisualStyle), JanusLayoutReader.GetPropertyValue(info, "ScrollBarsStyle", typeof(VisualStyle), VisualStyle.Default));
+                checkbox = (VisualStyle)Enum.ToObject(typeof(VisualStyle), JanusLayoutReader.GetPropertyValue(info, "CheckBoxStyle", typeof(VisualStyle), VisualStyle.Default));
             }
 
             /// <summary>
@@ -723,6 +724,8 @@ namespace Janus.Windows.GridEX
                     info.AddValue("EditControlsStyle", this.editControls);
                 if (this.scrollBars != VisualStyle.Default)
                     info.AddValue("ScrollBarsStyle", this.scrollBars);
+                if (this.checkbox != VisualStyle.Default)
+                    info.AddValue("CheckBoxStyle", this.checkbox);
             }
 
 
