@@ -911,8 +911,8 @@ namespace Janus.Windows.GridEX
         #region OnRowCollapsed
 
         /// <summary>
-        /// Raises RowCollapsed for every row except the root. Unlike the expanded helper, it does
-        /// not rebuild the layout cache.
+        /// Raises RowCollapsed for every row except the root, then rebuilds the layout cache as the
+        /// expanded helper does, because the hidden children change the layout.
         /// </summary>
         internal void OnRowCollapsed(JNSBF rowData)
         {
@@ -922,6 +922,9 @@ namespace Janus.Windows.GridEX
             GridEXRow row = this.GetRow(rowData);
             RowActionEventArgs args = new RowActionEventArgs(row);
             OnRowCollapsed(args);
+
+            if (!rowData.IsFilterInternalRow)
+                RebuildLayoutCache();
         }
         #endregion
 
