@@ -709,7 +709,7 @@ namespace Janus.Windows.GridEX.Design
                 {
                     ckComboColumns.ValuesDataMember = dataSourceSelector2.GetDataMember();
                     ckComboColumns.ValuesDataSource = dataSourceSelector2.GetDataSource();
-                    ckComboColumns.ValueItemDataMember = cbValueItemDataMember.Text;
+                    ckComboColumns.ValueItemDataMember = cbValueItemDataMember.SelectedIndex == 0 ? "" : cbValueItemDataMember.Text;
                 }
 			}
 			Dispose();
@@ -808,7 +808,7 @@ namespace Janus.Windows.GridEX.Design
 
 		private void LoadCheckComboControls()
 		{
-            if(cbValueItemDataMember.SelectedIndex <= -1)
+            if(cbValueItemDataMember.SelectedIndex <= 0)
                 ckComboColumns.ValueItemDataMember="";
             else
 			    ckComboColumns.ValueItemDataMember = ((GridEXValueListItem)cbValueItemDataMember.SelectedItem).Text;
