@@ -44,7 +44,7 @@ namespace Janus.Windows.GridEX
 
 		// The cell whose list the drop-down shows, and the control (a combo) that shows it.
 		internal GridEXCell ownerCell;
-		public System.Windows.Forms.Control OwnerControl { get; internal set; }
+		public System.Windows.Forms.Control OwnerControl { get { return this.dropBase; } }
 
 		// The value member of the row the drop-down shows as current.
 		public object CurrentValueMember { get; set; }

@@ -204,6 +204,38 @@ namespace Janus.Windows.GridEX.Tests
 			}
 		}
 
+		// A checked combo's drop-down designer, stepped through with Next to its values page and finished, stores the
+		// value field picked there, or none for <not selected> (item 0).
+		[Theory]
+		[InlineData(0, "")]
+		[InlineData(2, "Amount")]
+		public void TheCheckedComboDesignerStoresTheValueFieldPicked(int field, string valueItemDataMember)
+		{
+			ShowWithNoticesClosed(delegate { return new EditControls.CheckedComboBox(); }, delegate { return new GridEX(); });
+			using (DesignSurface surface = new DesignSurface(typeof(Form)))
+			{
+				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+				EditControls.CheckedComboBox combo = (EditControls.CheckedComboBox)host.CreateComponent(typeof(EditControls.CheckedComboBox));
+				combo.DropDownList.SetDataBinding(CreateSales(), "");
+				combo.DropDownList.RetrieveStructure();
+				combo.ValuesDataSource = CreateSales();
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+				Func<Form, string, Control> control = (dialog, name) => (Control)dialog.GetType().GetField(name, flags).GetValue(dialog);
+				CloseOnceShown(dialog =>
+					{
+						if (dialog.GetType().Name != "DropDownDesigner" || !dialog.Visible)
+							return false;
+						while (control(dialog, "button3").Enabled)
+							((Button)control(dialog, "button3")).PerformClick();
+						((ComboBox)control(dialog, "cbValueItemDataMember")).SelectedIndex = field;
+						((Button)control(dialog, "button4")).PerformClick();
+						return true;
+					}, ((ComponentDesigner)host.GetDesigner(combo)).Verbs[1].Invoke);
+				Assert.Equal(valueItemDataMember, combo.ValueItemDataMember);
+				host.RootComponent.Dispose();
+			}
+		}
+
 		// The value list designer's Replace Display Values box, checked and confirmed with OK, is stored in the list.
 		[Fact]
 		public void TheValueListDesignerStoresItsReplaceValuesBoxOnOk()
