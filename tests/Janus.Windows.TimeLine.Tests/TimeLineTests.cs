@@ -1111,6 +1111,7 @@ namespace Janus.Windows.TimeLine.Tests
 			// The item's times and text are written into its row once more.
 			typeof(TimeLine).GetMethod("RefreshItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(timeLine, new object[] { item });
 			timeLine.Refetch(item);
+			Assert.Equal("Planning", item.Text);
 		}
 
 		[Fact]
